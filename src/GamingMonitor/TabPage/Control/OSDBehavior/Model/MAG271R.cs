@@ -1,0 +1,8 @@
+namespace GamingMonitor.TabPage.Control.OSDBehavior.Model {
+    /// <summary>
+    /// Uses the shared FHD rule set unchanged.
+    /// </summary>
+    internal class MAG271R : FHD {
+        public MAG271R() : base() { }
+    }
+}
