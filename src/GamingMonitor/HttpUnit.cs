@@ -1,5 +1,4 @@
 using GamingMonitor.Helper;
-using GamingMonitor.Setting.Manage;
 using System;
 using System.Threading;
 using System.Collections.Specialized;

@@ -1,13 +1,8 @@
-using CommonAPI;
-using DynamicUI;
-using DynamicUI.Factory;
-using FaceRecognitionLibrary;
 using GamingMonitor;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using SecondScreenLibrary;
-using SecondScreenLibrary.Factory;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,8 +1,5 @@
 using System.Windows;
-using GamingModel.Profile;
-using SettingType.Event;
 using System.Windows.Threading;
-using GamingModel.Global;
 
 namespace UC_Dynamic
 {

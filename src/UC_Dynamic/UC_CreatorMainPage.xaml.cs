@@ -8,19 +8,15 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Xml.XPath;
 using UC_Dynamic;
-using UC_Dynamic.MainPage.ViewModel;
-using UC_Window;
 using GamingMonitor.MutilLanguage;
 using GamingMonitor.Interface;
 using System.Windows.Media.Effects;
 using Newtonsoft.Json.Linq;
 using GamingMonitor.TabPage.Profile;
-using GamingMonitor.TabPage.Config;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Control;
 using System.IO.Ports;
 using System.Security.Principal;
-using GamingMonitor.MutilLanguage.TranslateControl;
 namespace UC_Dynamic
 {
     /// <summary>

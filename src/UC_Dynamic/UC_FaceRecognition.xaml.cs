@@ -1,7 +1,6 @@
 using CS_CommonAPI;
 using GamingMonitor;
 using GamingMonitor.AIPage;
-using GamingMonitor.GamingOSDAPI;
 using GamingMonitor.Monitor;
 using Microsoft.Win32;
 using System;

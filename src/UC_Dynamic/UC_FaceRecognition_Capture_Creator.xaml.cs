@@ -1,4 +1,3 @@
-using FaceRecognitionLibrary;
 using GamingMonitor.AIPage;
 using GamingMonitor.Helper;
 using GamingMonitor.Monitor;

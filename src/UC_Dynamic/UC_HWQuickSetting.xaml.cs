@@ -21,8 +21,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using static GamingMonitor.Features.MicroKey.MicroKeyCtrl;
-using static GamingMonitor.Features.SplitWindow.ActionCreator;
 using static GamingMonitor.TabPage.Profile.Info.GlobalSetting;
 using static GamingMonitor.TabPage.Profile.ProfileInfo;
 using static MonitorControlLibrary.MonitorFactory;

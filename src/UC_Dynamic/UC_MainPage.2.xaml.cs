@@ -1,15 +1,11 @@
 using CS_CommonAPI;
-using CS_CommonAPI.WPF_Control;
 using GamingMonitor;
-using GamingMonitor.SmartView;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Control;
-using GamingMonitor.TabPage.Language;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
 using Newtonsoft.Json;
-using GamingMonitor.FaceRecognition;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,13 +15,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using FaceRecognitionLibrary;
 using System.Threading;
 using System.Xml.Linq;
 
 using GamingMonitor.Interface;
 using System.Xml.Serialization;
-using UC_Gaming_OSD;
 
 
 namespace UC_Dynamic

@@ -11,8 +11,6 @@ using System.Threading;
 using MonitorControlLibrary;
 using CS_CommonAPI;
 
-using GamingMonitor.Model.Profile.GameZone;
-using GamingMonitor.TabPage.CommonModule;
 
 using GamingMonitor.Interface;
 

@@ -11,11 +11,8 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Struct;
 using GamingMonitor;
 using GamingMonitor.Interface;
-using GamingMonitor.IO;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Control;
 using GamingMonitor.TabPage.Profile;
@@ -23,17 +20,12 @@ using GamingOSDLiteLibrary;
 using Microsoft.Win32.TaskScheduler;
 using MonitorControlLibrary;
 using GamingMonitor.Features.ScenarioActions;
-using HW_Setting;
 using SecondScreenLibrary;
 using BrightnessDetectLibrary;
 using GamingMonitor.Helper;
 using System.Windows.Threading;
-using OSD_UI;
-using GamingMonitor.TabPage.SubWindow;
 using GamingMonitor.Features;
 using GamingMonitor.Features.ScenarioActions.Control;
-using GamingMonitor.Features.ScenarioActions.HWSetting;
-using GamingMonitor.Features.ScenarioActions.OSDUI;
 
 namespace UC_Dynamic
 {

@@ -12,8 +12,6 @@ using System.Threading;
 using System.Windows.Media.Animation;
 
 using MonitorControlLibrary;
-using MonitorControlLibrary.Protocol_Interface;
-using MonitorControlLibrary.Protocol_Define;
 
 using System.ComponentModel;
 using System.Windows.Threading;
@@ -27,12 +25,8 @@ using Microsoft.Win32.TaskScheduler;
 using System.Windows.Resources;
 
 
-using OSD_Remote_Service;
 
 using CS_CommonAPI;
-using GamingOSDLib;
-using BrightnessDetectLib;
-using SecondScreenLib;
 using Newtonsoft.Json;
 using System.ComponentModel.Design;
 using System.Runtime.CompilerServices;

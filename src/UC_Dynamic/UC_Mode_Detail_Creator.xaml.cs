@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Media;
 using System.Runtime.CompilerServices;
@@ -15,14 +14,9 @@ using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Drawing;
-using CS_CommonAPI.Utility;
-using CS_CommonAPI.Manager;
 using GamingMonitor;
 using GamingMonitor.TabPage;
 using MonitorControlLibrary;
-using GamingMonitor.MonitorCommand;
-using GamingOSD.MonitorAlert;
-using GamingMonitor.InitialinzationItem;
 using CS_CommonAPI;
 using System.Management;
 using System.Drawing.Imaging;
@@ -30,13 +24,7 @@ using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using System.Linq.Expressions;
 using Newtonsoft.Json;
-using GamingMonitor.InitialinzationItem.Monitor;
-using MonitorControl.Model;
-using MonitorControl.Selector;
-using MonitorControlLibrary.MonitorFactory;
-using MonitorControlLibrary.MonitorManager;
-using GamingMonitor.Core;
-using GamingMonitor.Utility;
+using static MonitorControlLibrary.MonitorFactory;
 
 namespace UC_Dynamic
 {

@@ -2,13 +2,10 @@
 
 using GamingMonitor;
 using GamingMonitor.MutilLanguage;
-using GamingMonitor.OSD;
-using GamingMonitor.OSD.Setting;
 using GamingMonitor.TabPage.Profile;
 using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

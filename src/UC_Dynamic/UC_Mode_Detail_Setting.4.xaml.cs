@@ -12,8 +12,6 @@ using Microsoft.Win32.TaskScheduler;
 using System.Windows.Interop;
 using GamingMonitor.TabPage.Control;
 using static MonitorControlLibrary.MonitorFactory;
-using GamingMonitor.TabPage.GamingMode;
-using GamingMonitor.TabPage.DisplayEnhance;
 
 namespace UC_Dynamic {
     /// <summary>

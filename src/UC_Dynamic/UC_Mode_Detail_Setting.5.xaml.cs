@@ -8,7 +8,6 @@ using CS_CommonAPI;
 using System.Windows.Input;
 using System.Threading;
 using System.Text;
-using FaceRecognitionLibrary;
 using MonitorControlLibrary;
 
 namespace UC_Dynamic

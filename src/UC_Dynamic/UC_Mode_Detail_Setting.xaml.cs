@@ -10,7 +10,7 @@ using System.IO;
 using GamingMonitor;
 using MonitorControlLibrary;
 using GamingMonitor.TabPage.Profile;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 
 namespace UC_Dynamic
 {

@@ -1,5 +1,3 @@
-using DynamicModelList;
-using GamingMonitor.TabPage.Detail;
 using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,4 @@
 using GamingMonitor;
-using GamingMonitor.EventReporter;
-using GamingMonitor.OCM.Dialogs;
-using GamingMonitor.OCM.Pages;
 using GamingMonitor.TabPage.Profile.Info;
 using GamingOSDLiteLibrary;
 using Microsoft.Win32;
@@ -22,9 +19,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using UC_Dynamic;
-using UC_Gaming_OSD.Extension.Config;
-using UC_Gaming_OSD.Extension.Dialogs;
-using UC_Gaming_OSD.Features;
 using static UC_Dynamic.UC_Mode_Detail_Setting;
 
 namespace UC_Dynamic

@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Runtime;
@@ -14,7 +13,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 
 using MonitorControlLibrary;
-using CS_CommonAPI.Utility;
 using GamingMonitor;
 using GamingMonitor.TabPage.Profile.Info;
 

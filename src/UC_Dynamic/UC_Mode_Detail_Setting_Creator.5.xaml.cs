@@ -9,9 +9,6 @@ using System.Collections.Generic;
 
 using System.Text;
 using System.Threading;
-using System.Data;
-using MessageBox = RayalDev.Controls.MessageBox;
-using ImageControl = RayalDev.Controls.ImageControl;
 
 using System.ComponentModel;
 using GamingMonitor;

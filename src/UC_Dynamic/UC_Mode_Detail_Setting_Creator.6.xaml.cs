@@ -11,7 +11,6 @@ using SecondScreenLibrary;
 using System.Windows.Threading;
 using GamingMonitor;
 using System.Windows.Interop;
-using GamingMonitor.VM.Page;
 using GamingMonitor.TabPage.Profile.Info;
 
 namespace UC_Dynamic

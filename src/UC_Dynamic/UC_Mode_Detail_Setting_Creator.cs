@@ -1,5 +1,3 @@
-using CommonAPI;
-using CommonAPI.IPC;
 using GamingMonitor;
 using GamingMonitor.MutilLanguage;
 using GamingMonitor.TabPage.Profile;
@@ -14,7 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using UC_Gaming_OSD;
 
 namespace UC_Dynamic
 {

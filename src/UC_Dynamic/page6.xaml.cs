@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
@@ -7,13 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 
-using GamingModel.Compare;
 
-using MonitorControlLibrary.Core.BriveriaMonitor;
-using GamingModel.Profile;
-using GamingModel.Events;
-using GamingModel.Global;
-using GamingModel.Colorimeter;
 namespace UC_Dynamic
 {
     /// <summary>

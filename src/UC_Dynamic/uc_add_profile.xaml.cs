@@ -8,7 +8,7 @@ using GamingMonitor.TabPage.Profile;
 using GamingMonitor;
 using GamingMonitor.TabPage;
 using System.Collections.ObjectModel;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using Microsoft.Win32;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-using GamingMonitor.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

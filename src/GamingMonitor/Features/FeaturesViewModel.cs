@@ -1,7 +1,6 @@
 using GamingMonitor.Features.Interface;
 using GamingMonitor.Features.ScenarioActions.Control;
 using GamingMonitor.Features.SplitWindow.Control;
-using GamingMonitor.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using DirectShowLib;
-using DirectShowLib.DMO;
 using System.Threading;
 
 namespace GamingMonitor.Monitor

@@ -1,13 +1,10 @@
 using System;
 using System.Windows;
-using GamingMonitor.Common;
 using MonitorControlLibrary;
 using System.ComponentModel;
-using GamingMonitor.DDC;
 using GamingMonitor.Monitor;
 using System.Windows.Controls;
 using System.Management;
-using GamingOSDLite.MainUI;
 using System.Runtime.InteropServices;
 
 namespace GamingMonitor.Monitor

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MonitorControlLibrary;
 using System.Threading;
 using DirectShowLib;
-using DirectShowLib.DMO;
 
 namespace GamingMonitor.Monitor
 {

@@ -1,6 +1,4 @@
-using GamingMonitor.Language;
 using GamingMonitor.Monitor;
-using GamingMonitor.NotifySystem;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -8,9 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Navigation;
-using UC_Gaming_OSD.Common;
-using UC_Gaming_OSD.Common.Resource;
-using UC_Gaming_OSD.MonitorPage;
 
 namespace GamingMonitor.AIPage.Control
 {

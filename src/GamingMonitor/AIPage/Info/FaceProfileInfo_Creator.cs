@@ -1,4 +1,3 @@
-using GamingMonitor.Language;
 using GamingMonitor.Monitor;
 
 namespace GamingMonitor.AIPage.Info

@@ -1,7 +1,6 @@
 using GamingMonitor;
 using GamingMonitor.Features;
-using MonitorControlLibrary.MonitorFactory;
-using MonitorControlLibrary.MsgMonitor;
+using static MonitorControlLibrary.MonitorFactory;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,10 +1,6 @@
-using GamingMonitor.AP_Setting;
-using GamingMonitor.BasicModel.Interface;
-using GamingMonitor.CommonModel.Interface;
 using GamingMonitor.Message;
 using GamingMonitor.MutilLanguage;
 using GamingOSDLiteLibrary.Helper;
-using GamingOSDLiteLibrary.Message;
 using GamingOSDLiteLibrary.Mouse;
 using System;
 using System.Collections.Generic;

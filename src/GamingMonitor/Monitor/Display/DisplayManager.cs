@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Management;
 using System.Runtime.InteropServices;
-using GamingMonitor.Util;
 
 namespace GamingMonitor.Monitor.Display
 {

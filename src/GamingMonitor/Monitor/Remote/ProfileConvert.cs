@@ -1,13 +1,12 @@
 using GamingMonitor.MutilLanguage;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Profile;
-using GamingMonitor.Device;
 using GamingMonitor.Monitor.Remote.ValueConvert.Model;
 using Microsoft.Win32;
 using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 
 namespace GamingMonitor.Monitor.Remote
 {

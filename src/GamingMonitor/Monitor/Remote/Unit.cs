@@ -1,4 +1,3 @@
-using ControlManager;
 using System;
 using System.Collections.Generic;
 using System.IO;

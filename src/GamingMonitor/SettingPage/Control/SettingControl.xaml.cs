@@ -1,12 +1,7 @@
-using GamingMonitor.Data;
-using GamingMonitor.Enum;
-using GamingMonitor.Event;
 using GamingMonitor.Helper;
 using GamingMonitor.Interface;
 using GamingMonitor.Monitor.Remote;
-using GamingMonitor.OSD;
 using GamingMonitor.SettingPage.Model;
-using GamingMonitor.SettingPage.ViewModel;
 using MonitorControlLibrary;
 using System;
 using System.Diagnostics;
@@ -17,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using KeyBinder = GamingMonitor.Helper.Hotkey;
 using static GamingMonitor.SettingPage.Model.ModelInfo;
 
 namespace GamingMonitor.SettingPage.Control

@@ -1,5 +1,5 @@
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System;
 using System.Collections.Generic;
 

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
-using GamingMonitor.Monitor.GameTimer;
 using MonitorControlLibrary;
 using GamingMonitor.Monitor.Remote.Unit;
 using GamingMonitor.Monitor.Remote.Package;

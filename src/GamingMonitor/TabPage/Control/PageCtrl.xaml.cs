@@ -1,12 +1,5 @@
-using CommonAPI;
-using CommonAPI.Device;
-using GamingMonitor.LogicUtility;
-using GamingMonitor.TabControl;
-using GamingMonitor.TabControl.Gaming;
-using GamingMonitor.TabPage.Main;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
-using GamingOSDLite;
 using MonitorControlLibrary;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

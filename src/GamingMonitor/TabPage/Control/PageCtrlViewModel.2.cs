@@ -1,10 +1,8 @@
 using GamingMonitor.TabPage.Control;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
-using GamingOSDLiteLibrary.DataFormate;
-using GamingOSDLiteLibrary.DataManagement;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,7 +4,7 @@ using GamingMonitor.Monitor.Remote.Unit;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

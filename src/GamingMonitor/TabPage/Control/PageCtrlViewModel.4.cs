@@ -1,12 +1,6 @@
-using CommonAPI;
-using CommonAPI.EventReport;
-using CommonAPI.RecordActions;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
-using GamingMonitor.Utilities;
 using MonitorControlLibrary;
-using MonitorControlLibrary.Profile.CMDInfo;
-using MonitorControlLibrary.Profile.Mode;
 using System.Collections.Generic;
 using static System.Net.Mime.MediaTypeNames;
 using System.Windows;
@@ -19,21 +13,13 @@ using GamingMonitor.TabPage.Control;
 using System.Windows.Media.Animation;
 using GamingMonitor;
 using Microsoft.Win32.TaskScheduler;
-using GamingMonitor.FaceRecognition;
 using System.Windows.Threading;
 using System.Windows.Media.TextFormatting;
 using System.Security.AccessControl;
-using MonitorControlLibrary.Profile;
-using UC_Gaming_Monitor;
 using Microsoft.Win32;
 using System.Runtime.CompilerServices;
 using static System.Windows.Forms.LinkLabel;
-using GamingMonitor.TabPage.Page_Display;
-using GamingMonitor.MonitorVersion;
-using GamingMonitor.MonitorVersion.Item;
 using System.Windows.Forms;
-using MonitorControlLibrary.Profile.NVIDIA;
-using MonitorControlLibrary.Profile.SunplusChip;
 
 namespace GamingMonitor.TabPage.Control
 {

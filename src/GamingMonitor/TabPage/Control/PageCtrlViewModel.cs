@@ -2,8 +2,7 @@ using GamingMonitor.Helper;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.CommonAPI;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,8 +14,6 @@ using static GamingMonitor.TabPage.Profile.ProfileInfo;
 using System.Windows.Interop;
 using BrightnessDetectLibrary;
 using GamingMonitor.Param;
-using FaceRecognitionLibrary;
-using static MonitorControlLibrary.Common;
 using GamingMonitor.MutilLanguage;
 
 namespace GamingMonitor.TabPage.Control

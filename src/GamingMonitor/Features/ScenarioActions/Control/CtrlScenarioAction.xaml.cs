@@ -3,7 +3,6 @@ using GamingMonitor.Features.SplitWindow;
 using GamingMonitor.Helper;
 using GamingMonitor.TabPage.Profile;
 using Microsoft.Win32;
-using MonitorControlLibrary.MsgMonitor;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;

@@ -1,8 +1,4 @@
-using GamingMonitor.AP_Setting;
 using GamingMonitor.Features.Interface;
-using GamingMonitor.ToolClass;
-using GamingMonitor.ToolClass.UserTool;
-using GamingOSDLiteLibrary.Display;
 using Microsoft.Win32;
 using SecondScreenLibrary;
 using System;

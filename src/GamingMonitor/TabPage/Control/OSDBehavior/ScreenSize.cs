@@ -3,7 +3,7 @@ using GamingMonitor;
 using GamingMonitor.TabPage.Profile.Info;
 using GamingMonitor.TabPage.Profile;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System.Collections.Generic;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior

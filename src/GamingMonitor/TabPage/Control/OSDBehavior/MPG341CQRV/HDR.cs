@@ -1,7 +1,7 @@
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using System.Collections.Generic;
 using GamingMonitor.Interface;
 

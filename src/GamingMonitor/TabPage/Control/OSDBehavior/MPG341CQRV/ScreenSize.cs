@@ -5,7 +5,7 @@ using GamingMonitor.Interface;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 using MonitorControlLibrary;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior.MPG341CQRV {

@@ -1,5 +1,5 @@
 using GamingMonitor.Interface;
-using MonitorControlLibrary.MonitorFactory;
+using static MonitorControlLibrary.MonitorFactory;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior.Model {
     /// <summary>

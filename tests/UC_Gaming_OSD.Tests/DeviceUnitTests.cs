@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Threading;
+using GamingMonitor;
+using MonitorControlLibrary;
+using Xunit;
+
+namespace UC_Gaming_OSD.Tests
+{
+    public class DeviceUnitTests
+    {
+        private static readonly List<SimulatedMonitor> OneMonitor = new List<SimulatedMonitor>
+        {
+            new SimulatedMonitor(MonitorFactory.ModelType.G27U_DC, 19, "TEST-1")
+        };
+
+        [Fact]
+        public void InitialRequestReachesTheMonitorsInitialDone()
+        {
+            MonitorUnit.Connected = OneMonitor;
+            var done = new ManualResetEventSlim();
+            var unit = new DeviceUnit();
+            unit.OnInitialDone += (s, e) => done.Set();
+            unit.Start();
+            try
+            {
+                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
+                Assert.True(done.Wait(5000));
+                Assert.Equal(DeviceUnit.DeviceStatus.Initial, unit.GetDllStatus());
+                Assert.Equal(new List<int> { (int)MonitorFactory.ModelType.G27U_DC }, MonitorUnit.GetInstance().GetMonitorModelList());
+            }
+            finally
+            {
+                unit.Dispose();
+            }
+        }
+
+        [Fact]
+        public void NoMonitorOrAMissingOneReportsGetModelFail()
+        {
+            MonitorUnit.Connected = new List<SimulatedMonitor>();
+            var failed = new AutoResetEvent(false);
+            var unit = new DeviceUnit();
+            unit.OnGetModelFail += (s, e) => failed.Set();
+            unit.Start();
+            try
+            {
+                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
+                Assert.True(failed.WaitOne(5000));
+                Assert.Equal(DeviceUnit.DeviceStatus.Release, unit.GetDllStatus());
+
+                MonitorUnit.Connected = OneMonitor;
+                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
+                unit.SelectMonitor(3);
+                Assert.True(failed.WaitOne(5000));
+            }
+            finally
+            {
+                unit.Dispose();
+                MonitorUnit.Connected = OneMonitor;
+            }
+        }
+
+        [Fact]
+        public void ARequestMadeWhileIdleIsNotCarriedOut()
+        {
+            MonitorUnit.Connected = OneMonitor;
+            var done = new ManualResetEventSlim();
+            var unit = new DeviceUnit();
+            unit.OnInitialDone += (s, e) => done.Set();
+            unit.Start();
+            try
+            {
+                unit.ChangeStatus(false);
+                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
+                Assert.False(done.Wait(300));
+
+                unit.ChangeStatus(true);
+                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
+                Assert.True(done.Wait(5000));
+            }
+            finally
+            {
+                unit.Dispose();
+            }
+        }
+    }
+}
