@@ -19,7 +19,6 @@ using Label = System.Windows.Controls.Label;
 using ComboBox = System.Windows.Controls.ComboBox;
 using Brushes = System.Windows.Media.Brushes;
 using ListBox = System.Windows.Controls.ListBox;
-using ScreenSizeModel = DynamicModelList.ScreenSizeModel;
 using Keyboard = System.Windows.Input.Keyboard;
 
 namespace UC_Dynamic
