@@ -62,7 +62,7 @@ namespace UC_Dynamic
         GamingMonitor.Helper.MonitorDetector monitorDetector;
         GamingMonitor.MonitorCtrlUnit monitorCtrlUnit;
         MonitorControlLibrary.MonitorUnit monitorUnit;
-        GamingMonitor.TabPage.Profile.ProfileConverter_Creator pConvert;
+        GamingMonitor.TabPage.Profile.ProfileConverter pConvert;
         GamingMonitor.TabPage.Profile.ProfileEditor_Creator pEditor;
 
         int eventCount = 0;

@@ -133,7 +133,7 @@ namespace UC_Dynamic
 
             monitorUnit = MonitorControlLibrary.MonitorUnit.GetInstance();
             monitorCtrlUnit = GamingMonitor.MonitorCtrlUnit.GetInstance();
-            pConvert = GamingMonitor.TabPage.Profile.ProfileConverter_Creator.GetInstance();
+            pConvert = GamingMonitor.TabPage.Profile.ProfileConverter.GetInstance();
             editor = GamingMonitor.TabPage.Profile.ProfileEditor_Creator.GetInstance();
             devCoordinator = GamingMonitor.DeviceCoordinator.GetInstance();
             // Monitor count and selected index are refreshed last, after the profile and UI were

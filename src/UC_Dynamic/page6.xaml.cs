@@ -16,12 +16,12 @@ namespace UC_Dynamic
     {
         private ILinkApp g_uc;
         private Microsoft.Win32.OpenFileDialog openFileDialog;
-        private UC_Dynamic.GamingMonitor.TabPage.Profile.ProfileEditor_Creator pEditor;
+        private GamingMonitor.TabPage.Profile.ProfileEditor_Creator pEditor;
         public UC_Add_App_Component_Creator(ILinkApp uc)
         {
             InitializeComponent();
             g_uc = uc;
-            pEditor = UC_Dynamic.GamingMonitor.TabPage.Profile.ProfileEditor_Creator.GetInstance();
+            pEditor = GamingMonitor.TabPage.Profile.ProfileEditor_Creator.GetInstance();
 
             
             // Eleven is the shortcut limit; the button state is set from the list as it stands

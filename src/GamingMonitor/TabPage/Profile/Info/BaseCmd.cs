@@ -50,6 +50,11 @@ namespace GamingMonitor.TabPage.Profile.Info
         public int DelayTime;
 
         /// <summary>
+        /// A name shown for the setting, such as the picture mode read from the monitor.
+        /// </summary>
+        public string CommandName { get; set; }
+
+        /// <summary>
         /// 指令是否可用
         /// </summary>
         private bool enabled = true;

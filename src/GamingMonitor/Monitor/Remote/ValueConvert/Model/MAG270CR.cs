@@ -105,7 +105,7 @@ namespace GamingMonitor.Monitor.Remote.ValueConvert.Model
             {
                 if (profile.TabSelected)
                 {
-                    if (profile.Type == PageFactory.PageType.Preset)
+                    if (profile.Type == PageFactory.PageType.Standard)
                     {
                         cveValue += profile.Info.CurMode.CmdValue.ToString("X2");
                     }
