@@ -1,7 +1,9 @@
 // Stand-in for the outside MonitorControlLibrary (the monitor's DDC/USB control library), which is
 // not to be had. CommandType names every monitor setting the program reads or writes; the values are
 // this stand-in's own. 0 is no command (OSDCoordinator stops on it); Input and OsdSetting keep the
-// values that the location combo boxes carry as Tags (PageControl.xaml).
+// values that the location combo boxes carry as Tags (PageControl.xaml); FreeSync, RefreshRate and HDR,
+// as the OSD rule tables name them, are the settings the rule selector calls FreeSyncStatus,
+// RefreshRateHz and HDRStatus, so they share their values.
 namespace MonitorControlLibrary
 {
     public enum CommandType
@@ -21,20 +23,20 @@ namespace MonitorControlLibrary
         ECOfriendlyMode = 72, ENABLE_FREE_SYNC = 73, ENABLE_ZERO_LATENCY = 74, EventInfo = 75, ExtremeLowLatency = 76, EYE_CARE = 77,
         EyeCare = 78, F_W_Version = 79, FALD = 80, FHDScreenSize = 81, FPS = 82, FPS_COUNTER_LOC = 83,
         fps_counter_location = 84, FPSCounter = 85, OsdSetting = 86, Input = 87, FPSCounterPos = 88, FPSCounterPosX = 89,
-        FPSCounterPosY = 90, FreeSync = 91, FreeSyncLevelHz = 92, FreeSyncStatus = 93, FreeSyncSwitch = 94, Frrefrestmode = 95,
+        FPSCounterPosY = 90, FreeSync = FreeSyncStatus, FreeSyncLevelHz = 92, FreeSyncStatus = 93, FreeSyncSwitch = 94, Frrefrestmode = 95,
         function_HDR = 96, GAME_TIMER = 97, GAME_TIMER_CLOCK_PLACEMENT = 98, GAME_TIMER_PLACE = 99, GAME_TIMER_SET_TIME = 100, GameMode = 101,
         GameTimer = 102, GameTimerCounterLoc = 103, Gaming_AdaptiveSync = 104, Gaming_AlarmClockIconPos = 105, Gaming_RefreshRateOnScreen_Position = 106, Gaming_RefreshRateOnScreen_Switch = 107,
         Gaming_ScreenAssistanceIconPos = 108, GamingOSD_TimeOut = 109, GamingOSD_Transparency = 110, Gamma = 111, GammaMode = 112, GET_BRIGHT_FRAME_MODE = 113,
         GET_CURVE_MODE = 114, GET_HDR_MODE = 115, GET_HYPER_RACE_MODE = 116, Get_LUT_Table = 117, GET_REMOTE_CONTROL = 118, GetScreenAssistant = 119,
         GlobalHDR = 120, GrayLevel = 121, GSync = 122, HDCR = 123, HDCR_SWITCH = 124, HDMI_PictureMode = 125,
-        HDR = 126, HDR_SETTING = 127, HDRStatus = 128, HP_Volume = 129, HueCMY = 130, HueRGB = 131,
+        HDR = HDRStatus, HDR_SETTING = 127, HDRStatus = 128, HP_Volume = 129, HueCMY = 130, HueRGB = 131,
         ImageAdjust = 132, ImageAntiBlur = 133, ImageAntiBlurStatus = 134, ImageEnhencement = 135, infoonscrn = 136, input_backlight = 137,
         InputSource = 138, inputsource = 139, Instant_Game_Response = 140, LatencyFree = 141, LIGHT = 142, LocalDimming = 143,
         LOW_INPUT_LATENCY = 144, LowBlueLight = 145, LowLightMode = 146, MBAAdjustable = 147, Mode = 148, MPRTMode = 149,
         NightVision = 150, Nightvision = 151, NonGPagingSize = 152, Null = 153, NVIDIAG_Sync = 154, OD = 155,
         ODHUD = 156, OffCrosshair = 157, Overclocking = 158, OVERDRIVE = 159, OverDrive = 160, Overdrive = 161,
         OverscanMode = 162, PbP = 163, picture_aspect_ratio = 164, Picture_Boost = 165, PictureMode = 166, PIPPBP = 167,
-        PIPPBPOff = 168, PIPShift = 169, PipStart = 170, QC30_Power = 171, RefleshRate = 172, RefreshRate = 173,
+        PIPPBPOff = 168, PIPShift = 169, PipStart = 170, QC30_Power = 171, RefleshRate = 172, RefreshRate = RefreshRateHz,
         RefreshRateHz = 174, RefreshRatePos = 175, RefreshRatePosX = 176, RefreshRatePosY = 177, Response = 178, RESPONSE_TIME = 179,
         ResponseTime = 180, ResponseTimeOutOfRange = 181, RespToOverdrive = 182, RestoreFactory = 183, SaturationCMY = 184, SaturationRGB = 185,
         ScalingSwitch = 186, ScreenAssistance = 187, ScreenAssistanceColor = 188, ScreenAssistancePos = 189, ScreenAssistancePosX = 190, ScreenAssistancePosY = 191,

@@ -54,7 +54,7 @@ namespace GamingMonitor.TabPage.AddProfile
         /// </summary>
         private void UpdateUI()
         {
-            switch (devCoordinator.GetCurrentModel())
+            switch ((MonitorFactory.ModelType)devCoordinator.GetCurrentModel())
             {
                 case MonitorFactory.ModelType.MODEL_MPG_343CQR:
                 case MonitorFactory.ModelType.MODEL_MPG_343CQRDE:
@@ -126,10 +126,10 @@ namespace GamingMonitor.TabPage.AddProfile
                 newProfile.Version = standardProfiles[selectedMode].Version;
                 // Only command types that the new profile also builds for the current model and
                 // UART version are copied. Any other commands in the template are dropped.
-                foreach (var cmd in standardProfiles[selectedMode].BuildAllCMD(devCoordinator.GetCurrentModel(), devCoordinator.GetUARTVersion() ))
+                foreach (var cmd in standardProfiles[selectedMode].BuildAllCMD((MonitorFactory.ModelType)devCoordinator.GetCurrentModel(), devCoordinator.GetUARTVersion() ))
                 {
 
-                    var modelCMD = newProfile.BuildAllCMD(devCoordinator.GetCurrentModel(), devCoordinator.GetUARTVersion()).Where(c => c.CmdType == cmd.CmdType);
+                    var modelCMD = newProfile.BuildAllCMD((MonitorFactory.ModelType)devCoordinator.GetCurrentModel(), devCoordinator.GetUARTVersion()).Where(c => c.CmdType == cmd.CmdType);
                     if (modelCMD != null && modelCMD.Count() != 0)
                     {
                         modelCMD.First().CmdValue = cmd.CmdValue;
@@ -148,7 +148,7 @@ namespace GamingMonitor.TabPage.AddProfile
             {
                 if (OnAddProfile != null)
                 {
-                    OnAddProfile(PageFactory.GetModeTemplate(PageFactory.ModeType.User, ProfileNameTbox.Text, devCoordinator.GetCurrentModel()), false);
+                    OnAddProfile(PageFactory.GetModeTemplate(PageFactory.ModeType.User, ProfileNameTbox.Text, (MonitorFactory.ModelType)devCoordinator.GetCurrentModel()), false);
                 }
             }
         }

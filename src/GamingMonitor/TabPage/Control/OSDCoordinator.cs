@@ -48,6 +48,10 @@ namespace GamingMonitor.TabPage.Control
             relatedCmd = _nextRelatedCmd;
             isKeyCmd = _isKeyCmd;
         }
+
+        public BehaviorInfo(CommandType _cmdType, CommandType _nextRelatedCmd) : this(_cmdType, _nextRelatedCmd, false)
+        {
+        }
     }
 
     /// <summary>

@@ -249,7 +249,7 @@ namespace GamingMonitor.TabPage.Control
                         list.Add(CurProfile.Global.InputSource);
                         // For this model HDR status takes the slot that adaptive sync has for
                         // other models, so its adaptive sync is not read back.
-                        if (deviceCoordinator.GetCurrentModel() == MonitorFactory.ModelType.AG275UXF)
+                        if ((MonitorFactory.ModelType)deviceCoordinator.GetCurrentModel() == MonitorFactory.ModelType.AG275UXF)
                         {
                             list.Add(CurProfile.HDRStatus);
                         }

@@ -142,7 +142,7 @@ namespace GamingMonitor.TabPage.Control
         {
             var cmds = new List<BaseCmd>();
             var monitorCmds = new CMDs();
-            var modelType = deviceCoordinator.GetCurrentModel();    
+            var modelType = (MonitorFactory.ModelType)deviceCoordinator.GetCurrentModel();    
 
 
             // For these models, input value 4 and OSD setting value 4 first need the matching

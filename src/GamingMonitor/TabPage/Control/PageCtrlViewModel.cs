@@ -753,7 +753,7 @@ namespace GamingMonitor.TabPage.Control
             // only the entries whose type matches the hotkey. An empty result means this model has
             // no such command, so the hotkey is ignored. The query is deferred, so every Count and
             // First call below re-runs BuildAllCMD.
-            var tmpCmd = CurProfile.BuildAllCMD(deviceCoordinator.GetCurrentModel(),deviceCoordinator.GetUARTVersion()).Where(c => c.CmdType == type);
+            var tmpCmd = CurProfile.BuildAllCMD((ModelType)deviceCoordinator.GetCurrentModel(),deviceCoordinator.GetUARTVersion()).Where(c => c.CmdType == type);
             if(tmpCmd!=null && tmpCmd.Count() != 0)
             {
                 // Records the old type and value before the new value is written, so the earlier
@@ -819,7 +819,7 @@ namespace GamingMonitor.TabPage.Control
             }
             // Only these two models re-evaluate HDR-dependent behaviour after a macro key. Every
             // other model only refreshes the audio and display enable state.
-            ModelType mType= deviceCoordinator.GetCurrentModel();
+            ModelType mType= (ModelType)deviceCoordinator.GetCurrentModel();
             if(mType == ModelType.GamingMonitor27_A ||
                 mType == ModelType.GamingMonitor27_A_G)
             {

@@ -22,10 +22,10 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior
             get { return valueChanged; }
         }
 
-        public BaseCmdRule(BaseCmd _cmdStatus, bool _valueChanged)
+        public BaseCmdRule(BaseCmd _cmdStatus, bool forceChange)
         {
             cmdStatus = _cmdStatus;
-            valueChanged = _valueChanged;
+            valueChanged = forceChange;
         }
     }
 }
