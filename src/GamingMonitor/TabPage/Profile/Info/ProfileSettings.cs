@@ -3,14 +3,15 @@ using MonitorControlLibrary;
 namespace GamingMonitor.TabPage.Profile.Info
 {
     /// <summary>
-    /// Picture settings of a profile.
+    /// Picture settings of a profile. A setting that the OSD rules know carries the command they
+    /// name it by (ColorTemperature, ZeroLatency, AntiMotionBlur), so their rules reach it.
     /// </summary>
     public class ImageSetting : SettingGroup
     {
         public BaseCmd Brightness { get; set; } = Cmd(CommandType.Brightness);
         public BaseCmd Contrast { get; set; } = Cmd(CommandType.Contrast);
         public BaseCmd Sharpness { get; set; } = Cmd(CommandType.Sharpness);
-        public BaseCmd ColorTemperauter { get; set; } = Cmd(CommandType.ColorTemperauter);
+        public BaseCmd ColorTemperauter { get; set; } = Cmd(CommandType.ColorTemperature);
         public BaseCmd ColorAll { get; set; } = Cmd(CommandType.Color);
         public BaseCmd ColorR { get; set; } = Cmd(CommandType.ColorR_Value);
         public BaseCmd ColorG { get; set; } = Cmd(CommandType.ColorG_Value);
@@ -37,7 +38,7 @@ namespace GamingMonitor.TabPage.Profile.Info
         public BaseCmd Mode { get; set; } = Cmd(CommandType.GameMode);
         public BaseCmd ResponseTime { get; set; } = Cmd(CommandType.ResponseTime);
         public BaseCmd AdaptiveSync { get; set; } = Cmd(CommandType.AdaptiveSync);
-        public BaseCmd LatencyFree { get; set; } = Cmd(CommandType.LatencyFree);
+        public BaseCmd LatencyFree { get; set; } = Cmd(CommandType.ZeroLatency);
         public BaseCmd Nightvision { get; set; } = Cmd(CommandType.Nightvision);
         public BaseCmd BlackEqualizer { get; set; } = Cmd(CommandType.Black_EQ);
         public BaseCmd Crosshair { get; set; } = Cmd(CommandType.Crosshair);
@@ -82,7 +83,7 @@ namespace GamingMonitor.TabPage.Profile.Info
     {
         public BaseCmd Mode { get; set; } = Cmd(CommandType.Mode);
         public BaseCmd HDCR { get; set; } = Cmd(CommandType.HDCR);
-        public BaseCmd ImageAntiBlur { get; set; } = Cmd(CommandType.ImageAntiBlur);
+        public BaseCmd ImageAntiBlur { get; set; } = Cmd(CommandType.AntiMotionBlur);
         public BaseCmd ContrastEnhance { get; set; } = Cmd(CommandType.ContrastEnhance);
         public BaseCmd EyeCare { get; set; } = Cmd(CommandType.EyeCare);
     }
