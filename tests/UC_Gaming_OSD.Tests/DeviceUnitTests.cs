@@ -18,9 +18,7 @@ namespace UC_Gaming_OSD.Tests
         {
             MonitorUnit.Connected = OneMonitor;
             var done = new ManualResetEventSlim();
-            var unit = new DeviceUnit();
-            unit.OnInitialDone += (s, e) => done.Set();
-            unit.Start();
+            var unit = Start((s, e) => done.Set(), null);
             try
             {
                 unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
@@ -39,9 +37,7 @@ namespace UC_Gaming_OSD.Tests
         {
             MonitorUnit.Connected = new List<SimulatedMonitor>();
             var failed = new AutoResetEvent(false);
-            var unit = new DeviceUnit();
-            unit.OnGetModelFail += (s, e) => failed.Set();
-            unit.Start();
+            var unit = Start(null, (s, e) => failed.Set());
             try
             {
                 unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
@@ -65,9 +61,7 @@ namespace UC_Gaming_OSD.Tests
         {
             MonitorUnit.Connected = OneMonitor;
             var done = new ManualResetEventSlim();
-            var unit = new DeviceUnit();
-            unit.OnInitialDone += (s, e) => done.Set();
-            unit.Start();
+            var unit = Start((s, e) => done.Set(), null);
             try
             {
                 unit.ChangeStatus(false);
@@ -82,6 +76,15 @@ namespace UC_Gaming_OSD.Tests
             {
                 unit.Dispose();
             }
+        }
+
+        private static DeviceUnit Start(System.EventHandler onInitialDone, System.EventHandler onGetModelFail)
+        {
+            var unit = new DeviceUnit();
+            unit.OnInitialDone += onInitialDone;
+            unit.OnGetModelFail += onGetModelFail;
+            unit.Start();
+            return unit;
         }
     }
 }
