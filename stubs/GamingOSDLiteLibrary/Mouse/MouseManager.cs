@@ -68,12 +68,7 @@ namespace GamingOSDLiteLibrary.Mouse
         /// </summary>
         public int GetMoveSpeed()
         {
-            int speed = 0;
-            if (!SystemParametersInfo(SPI_GETMOUSESPEED, 0, ref speed, 0))
-            {
-                throw new Win32Exception(Marshal.GetLastWin32Error());
-            }
-            return speed;
+            return GetSetting(SPI_GETMOUSESPEED);
         }
 
         /// <summary>
@@ -90,12 +85,17 @@ namespace GamingOSDLiteLibrary.Mouse
         /// </summary>
         public int GetWheelScrollingNumber()
         {
-            int lines = 0;
-            if (!SystemParametersInfo(SPI_GETWHEELSCROLLLINES, 0, ref lines, 0))
+            return GetSetting(SPI_GETWHEELSCROLLLINES);
+        }
+
+        private static int GetSetting(uint action)
+        {
+            int value = 0;
+            if (!SystemParametersInfo(action, 0, ref value, 0))
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }
-            return lines;
+            return value;
         }
 
         /// <summary>
