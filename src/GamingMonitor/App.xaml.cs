@@ -1,5 +1,6 @@
 using GamingMonitor.Helper;
 using GamingMonitor.TabPage.Profile;
+using GamingOSDLiteLibrary.Helper;
 using System;
 using System.Management;
 using System.Runtime.Remoting;

@@ -226,12 +226,20 @@ namespace GamingMonitor
 
         /// <summary>
         /// The first entry of the collection becomes the saved profile to return to, so the
-        /// collection must not be empty.
+        /// collection must not be empty. The applications the profiles keep linked (LinkAppList,
+        /// from entry 1) are linked here by file name.
         /// </summary>
         public void SetProfileCollection(ObservableCollection<TabInfo> tempCollection)
         {
             CurProfileCollection = tempCollection;
             SetPreProfile(CurProfileCollection[0].Info);
+            foreach (TabInfo info in CurProfileCollection)
+            {
+                for (int i = 1; i < info.Info.LinkAppList.Count; i++)
+                {
+                    AddLink(System.IO.Path.GetFileName(info.Info.LinkAppList[i].Path), info.Info.FileName);
+                }
+            }
         }
 
         /// <summary>

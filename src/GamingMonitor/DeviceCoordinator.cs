@@ -495,6 +495,23 @@ namespace GamingMonitor
 
 
 
+        /// <summary>
+        /// The profile selected on the page of the current monitor's kind (gaming or creator).
+        /// </summary>
+        public string GetCurProfileName()
+        {
+            return GetCurProfileFiletype() == "Creator" ? UC_Dynamic.DataCenter.CurrentFileName_Creator : UC_Dynamic.DataCenter.CurrentFileName;
+        }
+
+        /// <summary>
+        /// The kind of profile the current monitor takes: "Creator" for a model whose name contains
+        /// "_Creator" (as SetMonitorListStatus classes them), else "Gaming".
+        /// </summary>
+        public string GetCurProfileFiletype()
+        {
+            return ((MonitorFactory.ModelType)GetCurrentModel()).ToString().IndexOf("_Creator") >= 0 ? "Creator" : "Gaming";
+        }
+
         public DeviceSelectStatus GetDeviceSelectStatus()
         {
             return deviceSelectStatus;

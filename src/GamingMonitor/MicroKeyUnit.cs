@@ -159,7 +159,7 @@ namespace GamingMonitor
             {
                 string str = string.Empty;
                 // The registry key per model holds "SelectedFunction" as the enum's integer, plus
-                // one value per function named by its enum name, e.g. "Crosshair" = "2" for a
+                // one value per function named by its enum name ("SetProfile" for Profile), e.g. "Crosshair" = "2" for a
                 // crosshair index of 2.
                 RegistryUnit.TryGetKeyValue((RegistryUnit.MicroKeyPath + @"\" + currentModel.ToString()), "SelectedFunction", out str);
                 FuncActive foreground = FuncActive.Foreground;
@@ -174,7 +174,7 @@ namespace GamingMonitor
                 }
                 // Reads the sub-value stored under the chosen function's name, so each function
                 // keeps its own last sub-value when the selection changes.
-                RegistryUnit.TryGetKeyValue((RegistryUnit.MicroKeyPath + @"\" + currentModel.ToString()), foreground.ToString(), out str);
+                RegistryUnit.TryGetKeyValue((RegistryUnit.MicroKeyPath + @"\" + currentModel.ToString()), SubValueName(foreground), out str);
                 this.FunctionDictionary[currentModel].KeyAct = foreground;
                 try
                 {
@@ -185,6 +185,15 @@ namespace GamingMonitor
                     this.FunctionDictionary[currentModel].KeyActValue = string.Empty;
                 }
             }
+        }
+
+        /// <summary>
+        /// The registry value a function's sub-value is kept under; the pages read the profile's
+        /// as "SetProfile".
+        /// </summary>
+        private static string SubValueName(FuncActive act)
+        {
+            return act == FuncActive.Profile ? "SetProfile" : act.ToString();
         }
 
         public FuncActive GetModelMicroKeyFun()
@@ -214,7 +223,7 @@ namespace GamingMonitor
             catch
             {
             }
-            RegistryUnit.TryGetKeyValue((RegistryUnit.MicroKeyPath + "\\" + currentModel.ToString()), foreground.ToString(), out str);
+            RegistryUnit.TryGetKeyValue((RegistryUnit.MicroKeyPath + "\\" + currentModel.ToString()), SubValueName(foreground), out str);
             if (this.FunctionDictionary.ContainsKey(currentModel))
             {
                 try
@@ -245,10 +254,10 @@ namespace GamingMonitor
             if (this.FunctionDictionary.ContainsKey(model))
             {
                 this.FunctionDictionary[model].KeyActValue = value;
-                // The value is stored under the current KeyAct's name, so ChangeOneKeyFunction
+                // The value is stored under the current KeyAct's value name, so ChangeOneKeyFunction
                 // must be called first when both the function and its value change; a null value
                 // throws on ToString after the in-memory value is already set.
-                RegistryUnit.SetKeyValue((RegistryUnit.MicroKeyPath + "\\" + model), this.FunctionDictionary[model].KeyAct.ToString(), this.FunctionDictionary[model].KeyActValue.ToString());
+                RegistryUnit.SetKeyValue((RegistryUnit.MicroKeyPath + "\\" + model), SubValueName(this.FunctionDictionary[model].KeyAct), this.FunctionDictionary[model].KeyActValue.ToString());
             }
         }
 

@@ -33,6 +33,16 @@ namespace UC_Dynamic
             }
         }
         private static RegistryKey Registry_Base = Registry.LocalMachine;
+        /// <summary>
+        /// The product's own key for GetKeyValue: the project root itself.
+        /// </summary>
+        public static string RegProduct
+        {
+            get
+            {
+                return "";
+            }
+        }
 
         /// <summary>
         /// Returns false both when the key is missing and when opening it throws, for example on

@@ -91,7 +91,7 @@ namespace UC_Dynamic
                     PowerEventWatcher = null;
                 }
             }
-            else if (MethodName.IndexOf("CreatorModeSettingEventWatcher") > -1)
+            else if (MethodName.IndexOf("TrueColorSyncEventWatcher") > -1)
             {
                 if (TrueColorSyncEventWatcher != null)
                 {

@@ -102,8 +102,8 @@ namespace UC_Dynamic
         internal static int CustomNumber_Creator;
         internal static bool TypeCStatus = false;     // Checking whether USBC is connected or not
         internal static string OldMainMenuSelected = "";
-        internal static List<string> App_Link_List = null;
-        internal static List<string> App_Link_List_Creator = null;
+        internal static List<string> App_Link_List = new List<string>();
+        internal static List<string> App_Link_List_Creator = new List<string>();
         internal static W_HWQuickSetting _W_HWQuickSetting = null;
         internal static bool ZeroLatencyPanel = false;
         internal static bool IsAddProfile = false;
@@ -151,7 +151,7 @@ namespace UC_Dynamic
         internal static int Gaming_ComboxSelectedID;
         internal static int Creator_ComboxSelectedID;
         internal static ViewModel viewModel;
-        internal static ViewModel_Creator viewModel_Creator;
+        internal static ViewModel viewModel_Creator;
         internal static bool PELRAVELMonitorDetect = false;
         internal static W_PopContent _W_PopContent = null;
         internal static W_PopMask _W_PopMask = null;
@@ -199,7 +199,7 @@ namespace UC_Dynamic
         internal static List<string> _Face_Profile_List = new List<string>();
         internal static string temp_data = "";
         internal static List<UserFileInfo> UserInfo = new List<UserFileInfo>();
-        internal static List<UserFileInfo_Creator> UserInfo_Creator = new List<UserFileInfo_Creator>();
+        internal static List<UserFileInfo> UserInfo_Creator = new List<UserFileInfo>();
         internal static int Recognition = 0;
         internal static W_GDPR_PopContent _W_GDPR_PopContent = null;
         internal static W_GDPR_PopContent_Creator _W_GDPR_PopContent_Creator = null;
@@ -253,6 +253,22 @@ namespace UC_Dynamic
         internal static byte[] CMD_WinDetectRestart = new byte[] { 0x47, 0x48, 0x05 };
         internal static byte[] CMD_SetMonitorBarCode = new byte[] { 0x47, 0x48, 0x21 };
         internal static byte[] CMD_ResetMonitorBarCode = new byte[] { 0x47, 0x48, 0x22 };
+        /// <summary>
+        /// The sender of a page's OnCheckMonitor: the periodic monitor check pauses.
+        /// </summary>
+        internal enum CheckMonitorStatus
+        {
+            DisableOnCheck = 2,
+        }
+        internal static void LogCommon(string text)
+        {
+            Log.Print(text);
+        }
+        internal static event EventHandler OnFadeComplete;
+        internal static event EventHandler OnDeviceChangeHandler;
+        internal static event EventHandler OnOSDBlending;
+        internal static event EventHandler OnModeChangeBegin;
+        internal static event EventHandler OnScalingChange;
     }
     /// <summary>
     /// This class is the entry point the host uses to load the plugin. The host is expected to call

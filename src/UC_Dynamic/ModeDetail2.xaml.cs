@@ -22,7 +22,7 @@ namespace UC_Dynamic
 			DataCenter.PelravelCurrentSelectedIndex = monitorCtrlUnit.GetMonitorIndex();
 			if (this.viewModel == null)
 			{
-				this.viewModel = new ModeDetailViewModel_Creator();
+				this.viewModel = new GamingMonitor.TabPage.Control.PageCtrlViewModel_Creator();
 			}
 			// The view model is kept across loads, but the profile is always taken fresh from the
 			// main page. That way reopening the page shows the currently selected profile.

@@ -23,6 +23,17 @@ namespace UC_Dynamic
         public UC_FaceRecognition()
         {
             InitializeComponent();
+            // The page, its capture dialog and the dialog's window are the ones the tiles and the
+            // capture dialog reach through DataCenter.
+            DataCenter._UC_FaceRecognition = this;
+            if (DataCenter._FaceRecognition_Capture == null)
+            {
+                DataCenter._FaceRecognition_Capture = new UC_FaceRecognition_Capture();
+            }
+            if (DataCenter._W_FacePopContent == null)
+            {
+                new W_FacePopContent(new UserControl(), ref DataCenter._W_FacePopContent);
+            }
             Init();
             FaceProfile_UI();
         }

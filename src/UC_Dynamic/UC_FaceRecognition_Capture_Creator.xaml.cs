@@ -21,17 +21,17 @@ namespace UC_Dynamic
         /// </summary>
         public delegate void dlg_OnClosing();
         public dlg_OnClosing OnClosing;
-        private FaceRecUnit_Creator faceRecUnit_Creator;
+        private FaceRecUnit faceRecUnit_Creator;
         public UC_FaceRecognition_Capture_Creator()
         {
             InitializeComponent();
         }
         string LoadImagepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"PELRAVEL\One Dragon Center\Gaming_OSD\Profile\Creator\face\");
         private string FileGrid = "";
-        private ViewModel_Creator viewModel_Creator;
+        private ViewModel viewModel_Creator;
         private void Init()
         {
-            DataCenter.viewModel_Creator = new ViewModel_Creator();
+            DataCenter.viewModel_Creator = new ViewModel();
             this.DataContext = DataCenter.viewModel_Creator;
             DataCenter.viewModel_Creator.UpdateProfileList();
         }
@@ -101,15 +101,18 @@ namespace UC_Dynamic
             {
                 int profileCount = 0;
                 // With no saved list, 1 is passed so the panel is shown as if one profile existed;
-                // otherwise the current count is passed.
-                if (DataCenter._Face_Profile_List == null)
+                // otherwise the view model's count is passed, the index the new face takes.
+                if (DataCenter.viewModel_Creator.UserFaceProfileList == null)
                 {
                     profileCount = 1;
                 }
                 else
                 {
-                    profileCount = DataCenter._Face_Profile_List.Count;
+                    profileCount = DataCenter.viewModel_Creator.UserFaceProfileList.Count;
                 }
+                FaceRecShotBtn.Tag = profileCount;
+                FaceRecEditBtn.Tag = profileCount;
+                btn_Save_Profile.Tag = profileCount;
                 DataCenter.viewModel_Creator.ShowFaceRecPanel(profileCount);
                 DataCenter.viewModel_Creator.SelectedProfile = string.Empty;
                 DataCenter.viewModel_Creator.SelectedUserName = string.Empty;
@@ -138,6 +141,7 @@ namespace UC_Dynamic
             Currespond_box.SelectionChanged += Currespond_box_Change;
             DataCenter._W_FacePopContent.setUC(DataCenter._FaceRecognition_Capture_Creator);
             // ShowDialog blocks until Close_Window is called from close, cancel or save.
+            DataCenter._W_FacePopContent.ShowDialog();
             DataCenter._W_FacePopContent.ShowDialog();
         }
         public void Currespond_box_Change(object sender, SelectionChangedEventArgs e)
@@ -318,9 +322,9 @@ namespace UC_Dynamic
         {
             if (DataCenter.temp_data != null && !DataCenter.temp_data.Equals(filegrid))
             {
-                // Existence is checked under DataCenter.filePath, but the files are moved under
-                // LoadImagepath; both paths must point to the same folder.
-                if (File.Exists(DataCenter.filePath + DataCenter.temp_data + ".dat") && File.Exists(DataCenter.filePath + DataCenter.temp_data + ".bmp"))
+                // Existence is checked under DataCenter.filePath_Creator, the folder LoadImagepath
+                // names, where the files are moved.
+                if (File.Exists(DataCenter.filePath_Creator + DataCenter.temp_data + ".dat") && File.Exists(DataCenter.filePath_Creator + DataCenter.temp_data + ".bmp"))
                 {
                     try
                     {

@@ -1,6 +1,7 @@
 using GamingMonitor.Helper;
 using GamingMonitor.Monitor;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -24,6 +25,8 @@ namespace UC_Dynamic
             ProfileName.Text = DataCenter.UserInfo[i].UserName;
             UserName.Tag = DataCenter.UserInfo[i].FileGuid;
             ProfileName.Tag = DataCenter.UserInfo[i].ProfileName;
+            // The edit button carries the face's index in the view model's list (after its add entry).
+            editbtn.Tag = DataCenter.viewModel.UserFaceProfileList.IndexOf(DataCenter.viewModel.UserFaceProfileList.FirstOrDefault(x => x.FileGuid == DataCenter.UserInfo[i].FileGuid));
             try
             {
                 // An image that is missing or unreadable leaves the card without a picture instead
@@ -59,6 +62,9 @@ namespace UC_Dynamic
             // new one.
             DataCenter._FaceRecognition_Capture.EditWebCamImage.Tag = UserName.Tag;
             DataCenter.viewModel.ShowEditFaceRecPanel(Convert.ToInt32(c.Tag));
+            DataCenter._FaceRecognition_Capture.FaceRecShotBtn.Tag = c.Tag;
+            DataCenter._FaceRecognition_Capture.FaceRecEditBtn.Tag = c.Tag;
+            DataCenter._FaceRecognition_Capture.btn_Save_Profile.Tag = c.Tag;
             DataCenter.viewModel.SetFaceSaveBtnEnable(false);
             DataCenter.viewModel.SetFaceAlarmEnable(false);
             DataCenter.viewModel.SetUserNameAlarmEnable(false);

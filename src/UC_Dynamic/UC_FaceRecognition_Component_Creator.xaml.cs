@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -26,6 +27,8 @@ public UC_FaceRecognition_Component_Creator(int i)
     // this entry again.
     UserName.Tag = DataCenter.UserInfo_Creator[i].FileGuid;
     ProfileName.Tag = DataCenter.UserInfo_Creator[i].ProfileName;
+    // The edit button carries the face's index in the view model's list (after its add entry).
+    editbtn.Tag = DataCenter.viewModel_Creator.UserFaceProfileList.IndexOf(DataCenter.viewModel_Creator.UserFaceProfileList.FirstOrDefault(x => x.FileGuid == DataCenter.UserInfo_Creator[i].FileGuid));
     try
     {
         // A missing or unreadable image is swallowed below, so the tile still appears, just
@@ -58,8 +61,11 @@ private void editbtn_Click(object sender, RoutedEventArgs e)
     DataCenter._FaceRecognition_Capture_Creator.CreateWebCamImage.Visibility = Visibility.Collapsed;
     DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Visibility = Visibility.Visible;
     DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Tag = UserName.Tag;
-    // The panel index comes from the button's Tag; a null Tag converts to 0.
+    // The panel index comes from the button's Tag.
     DataCenter.viewModel_Creator.ShowEditFaceRecPanel(Convert.ToInt32(b.Tag));
+    DataCenter._FaceRecognition_Capture_Creator.FaceRecShotBtn.Tag = b.Tag;
+    DataCenter._FaceRecognition_Capture_Creator.FaceRecEditBtn.Tag = b.Tag;
+    DataCenter._FaceRecognition_Capture_Creator.btn_Save_Profile.Tag = b.Tag;
     DataCenter.viewModel_Creator.SetFaceSaveBtnEnable(false);
     DataCenter.viewModel_Creator.SetFaceAlarmEnable(false);
     DataCenter.viewModel_Creator.SetUserNameAlarmEnable(false);
@@ -68,7 +74,7 @@ private void editbtn_Click(object sender, RoutedEventArgs e)
     DataCenter.viewModel_Creator.SetCloseEnable(false);
     // Find returns null when no entry has this GUID, and the file.ImagePath read below would then
     // throw.
-    GamingMonitor.Monitor.UserFileInfo_Creator file = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
+    GamingMonitor.Monitor.UserFileInfo file = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
 
     // Unlike the constructor, this load has no try block, so a missing image file throws out of
     // the click handler.

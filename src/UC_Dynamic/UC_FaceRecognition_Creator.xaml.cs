@@ -17,17 +17,33 @@ namespace UC_Dynamic
 /// </summary>
 public partial class UC_FaceRecognition_Creator : UserControl
 {
-ViewModel_Creator viewModel_Creator;
+ViewModel viewModel_Creator;
 public UC_FaceRecognition_Creator()
 {
     InitializeComponent();
+    // The page, its capture dialog and the windows are the ones the tiles and the capture dialog
+    // reach through DataCenter.
+    DataCenter._UC_FaceRecognition_Creator = this;
+    if (DataCenter._FaceRecognition_Capture_Creator == null)
+    {
+        DataCenter._FaceRecognition_Capture_Creator = new UC_FaceRecognition_Capture_Creator();
+    }
+    if (DataCenter._W_FacePopContent == null)
+    {
+        new W_FacePopContent(new UserControl(), ref DataCenter._W_FacePopContent);
+    }
+    // The "no device" message of this page and its capture dialog (it replaces itself when closed).
+    if (DataCenter._W_PopMsg_Mask == null)
+    {
+        new W_PopMsg_Mask();
+    }
     Init();
     FaceProfile_UI();
 }
 
 private void Init()
 {
-    DataCenter.viewModel_Creator = new ViewModel_Creator();
+    DataCenter.viewModel_Creator = new ViewModel();
     this.DataContext = DataCenter.viewModel_Creator;
     DataCenter.viewModel_Creator.UpdateProfileList();
     return;
@@ -228,7 +244,7 @@ private void msg_delete_click(object sender, RoutedEventArgs e)
     string strtemp = Grid_DeleteUserProfile.Tag.ToString();
     // If no entry matches, s is null; Remove(null) returns false instead of throwing, so the later
     // s.FileGuid read throws.
-    UserFileInfo_Creator s = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(strtemp));
+    UserFileInfo s = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(strtemp));
 
     try
     {

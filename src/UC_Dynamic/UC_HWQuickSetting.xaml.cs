@@ -63,7 +63,7 @@ namespace UC_Dynamic
 		GlobalSetting CurrentProfile;
 
 
-		HWQuickViewModel viewModel;
+		GamingMonitor.SettingPage.Control.SettingViewModel viewModel;
 
 		public event EventHandler onScenarioActionDone;
 		public event EventHandler onScrnatioActionStart;
@@ -76,7 +76,7 @@ namespace UC_Dynamic
 			monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
 			profileManger = ProfileManager.GetInstance();
 			// Read the second-screen context while DataContext is still the one given from
-			// outside. Init() replaces DataContext with HWQuickViewModel further down, so moving
+			// outside. Init() replaces DataContext with SettingViewModel further down, so moving
 			// this cast after Init() would make it fail.
 			ISecondScrn_Action = (ISecondScreen)DataContext;
 			// The action list is loaded twice: once into the second-screen view model, and once as
@@ -142,7 +142,7 @@ namespace UC_Dynamic
 		{
 			// UserControl_Loaded calls viewModel.LoadGlobalSetting(), so the view model must exist
 			// before Loaded fires.
-			viewModel = new HWQuickViewModel();
+			viewModel = new GamingMonitor.SettingPage.Control.SettingViewModel();
 			DataContext = viewModel;
 		}
 

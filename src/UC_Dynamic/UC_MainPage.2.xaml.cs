@@ -201,10 +201,10 @@ namespace UC_Dynamic
                                             DataCenter.UC_MainPage_OSD.viewModel.TabCollection[i].TabSelected = false;
                                         }
                                         DataCenter.UC_MainPage_OSD.viewModel.TabCollection[tabSelectdIndex].TabSelected = true;
-                                        DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + tabSelectdIndex - 1].stack_button.IsChecked = true;
-                                        // Unlike the Profile case, this passes the tab's Info as
-                                        // the sender, not the RadioButton.
-                                        DataCenter.UC_MainPage.stack_button_Click(DataCenter.UC_MainPage_OSD.viewModel.TabCollection[tabSelectdIndex].Info, null);
+                                        RadioButton ss = DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + tabSelectdIndex - 1].stack_button;
+                                        ss.IsChecked = true;
+                                        // As in the Profile case, the RadioButton is the sender.
+                                        DataCenter.UC_MainPage.stack_button_Click(ss, null);
                                     }
                                     catch
                                     {
@@ -297,7 +297,7 @@ namespace UC_Dynamic
                             // index, without going through UpdateBehavior.
                             viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue = 0;
                             CMDs cmds = new CMDs();
-                            cmds.SetCMDs(new BaseCmd() { CmdType = CMD.PIPPBP, CmdValue = viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue });
+                            cmds.SetCMDs(new BaseCmd() { CmdType = CommandType.PIPPBPOff, CmdValue = viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue });
                             monitorCtrlUnit.SendCMD(cmds, monitorCtrlUnit.GetMonitorIndex());
                             PIP_PBP_start_toggle.IsChecked = false;
                         }
@@ -335,7 +335,7 @@ namespace UC_Dynamic
                         {
                             viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue = 0;
                             CMDs cmds = new CMDs();
-                            cmds.SetCMDs(new BaseCmd() { CmdType = CMD.PIPPBP, CmdValue = viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue });
+                            cmds.SetCMDs(new BaseCmd() { CmdType = CommandType.PIPPBPOff, CmdValue = viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue });
                             monitorCtrlUnit.SendCMD(cmds, monitorCtrlUnit.GetMonitorIndex());
                             PIP_PBP_start_toggle.IsChecked = false;
                         }
@@ -595,9 +595,9 @@ namespace UC_Dynamic
                     Grid.SetColumn(StackButtonArray[i], i * 2);
                     cv_SyncBTN_Window.Children.Add(StackButtonArray[i]);
 
-                    // The slot position doubles as the BehaviorType value. Slot 2 is checked when
-                    // the current profile type is (BehaviorType)2.
-                    if (viewModel.CurProfile.Type == (BehaviorType)i)
+                    // The slot position doubles as the ModeType value. Slot 2 is checked when
+                    // the current profile type is (PageFactory.ModeType)2.
+                    if (viewModel.CurProfile.Type == (PageFactory.ModeType)i)
                     {
                         StackButtonArray[i].stack_button.IsChecked = true;
                     }
@@ -624,7 +624,7 @@ namespace UC_Dynamic
                     Grid.SetColumn(StackButtonArray[i], i * 2);
                     cv_SyncBTN_Window.Children.Add(StackButtonArray[i]);
 
-                    if (viewModel.CurProfile.Type == (BehaviorType)i)
+                    if (viewModel.CurProfile.Type == (PageFactory.ModeType)i)
                     {
                         StackButtonArray[i].stack_button.IsChecked = true;
                     }
@@ -689,7 +689,7 @@ namespace UC_Dynamic
                             StackButtonArray[i].Name = StringStyleArray[i];
                             Grid.SetColumn(StackButtonArray[i], i * 2);
                             cv_SyncBTN_Window.Children.Add(StackButtonArray[i]);
-                            if (viewModel.CurProfile.Type == (BehaviorType)i)
+                            if (viewModel.CurProfile.Type == (PageFactory.ModeType)i)
                             {
                                 StackButtonArray[i].stack_button.IsChecked = true;
                             }

@@ -53,7 +53,7 @@ namespace UC_Dynamic
                             DataCenter.IsCustomizedProfileDeleted = false;
 
                             DataCenter.IsChangeSelectedMonitorModel = false;
-                            viewModel.SendStatusMessageToClient(GamingMonitor.Monitor.Remote.Unit.RemoteStatus.Check, GamingMonitor.Monitor.Remote.Package.ConnectType.ServerProfileChanged);
+                            viewModel.SendStatusMessageToClient(GamingMonitor.Monitor.Remote.Unit.RemoteStatus.Check, GamingMonitor.Monitor.Remote.Package.ConnectType.ServerProfileChanged, CommandType.Null, "");
 
                             if (OnCheckMonitor != null)
                             {

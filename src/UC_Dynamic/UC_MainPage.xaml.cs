@@ -125,6 +125,7 @@ namespace UC_Dynamic
         {
             Idle = 0,
             Setting = 1,
+            Running = 2,
         }
         private SettingStatus settingStatus = SettingStatus.Idle;
         private ProfileManager profileMagr = null;
@@ -148,6 +149,7 @@ namespace UC_Dynamic
         public UC_MainPage()
         {
             InitializeComponent();
+            MultiLang = Application.Current.Resources;
 
             DataCenter.PELRAVELMonitorDetect = MonitorControlLibrary.Helper.MonitorHelper.IsDetected();
 

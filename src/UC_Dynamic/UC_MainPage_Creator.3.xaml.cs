@@ -129,7 +129,7 @@ namespace UC_Dynamic
             Idle
         }
 
-        private enum MainMenuItem
+        public enum MainMenuItem
         {
             User = 0,
             FPS = 1,

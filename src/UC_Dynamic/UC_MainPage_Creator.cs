@@ -3,7 +3,6 @@ using GamingMonitor.Features;
 using GamingMonitor.Features.ScenarioActions.Control;
 using GamingMonitor.Helper;
 using GamingMonitor.TabPage.Profile;
-using Microsoft.Win32.TaskScheduler;
 using MonitorControlLibrary;
 using Newtonsoft.Json;
 using System;
@@ -68,17 +67,10 @@ namespace UC_Dynamic
         int eventCount = 0;
         int lastMode = -1;
 
-        enum SettingStatus
-        {
-            Idle,
-            ChangingColorTemp,
-            ChangingDisplayMode,
-        }
         SettingStatus settingStatus = SettingStatus.Idle;
 
         GamingMonitor.TabPage.Profile.ProfileInfo profile;
 
-        private UC_HWQuickSetting_Creator _UC_HWQuickSetting_Creator;
         private UC_SplitWindowSetting_Creator _UC_SplitWindowSetting_Creator;
 
         private UC_OSDUISetting_Creator _UC_OSDUISetting_Creator;
@@ -151,6 +143,7 @@ namespace UC_Dynamic
         public UC_MainPage_Creator()
         {
             InitializeComponent();
+            MultiLang = Application.Current.Resources;
 
             DataCenter.PELRAVELMonitorDetect = MonitorControlLibrary.Helper.MonitorHelper.IsDetected();
             monitorUnit = MonitorControlLibrary.MonitorUnit.GetInstance();
@@ -445,8 +438,8 @@ namespace UC_Dynamic
             pageUnit.OnMonitorStatusChange += new EventHandler(OnMonitorStatusDetected);
 
 
-            _UC_Add_Profile_Creator.OnCancelClick += new EventHandler(OnAddProfileCancel);
-            _UC_Add_Profile_Creator.OnProfileNameCreate += new EventHandler(OnAddProfileNameCreate);
+            _UC_Add_Profile_Creator.OnCancel += new EventHandler(OnAddProfileCancel);
+            _UC_Add_Profile_Creator.OnAddProfile += new UC_Add_Profile_Creator.dlg_OnAddProfile(OnAddProfileNameCreate);
 
             _UC_SplitWindowSetting_Creator.OnCancelClick += _UC_SplitWindowSetting_Creator_OnCancelClick;
 
@@ -512,12 +505,17 @@ namespace UC_Dynamic
 
         private void Btn_ModeDelete_MouseUp(object sender, MouseButtonEventArgs e)
         {
-
+            new W_PopWarnning_Creator(DataCenter.UC_MainPage_OSD_Creator).ShowDialog();
+            if (W_PopWarnning_Creator.bApplyDelete)
+            {
+                DeleteCurrentProfile(DataCenter.CurrentFileName_Creator);
+            }
         }
 
         private void Btn_Editor_MouseUp(object sender, MouseButtonEventArgs e)
         {
-
+            new W_OSDPopContent(DataCenter._Mode_Detail_Setting_Creator, ref DataCenter._W_OSDPopContent);
+            DataCenter._W_OSDPopContent.ShowDialog();
         }
 
         private void Btn_AppLink_Click(object sender, RoutedEventArgs e)

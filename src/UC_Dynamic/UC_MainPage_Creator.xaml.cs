@@ -2,13 +2,12 @@ using CS_CommonAPI;
 using DirectShowLib;
 using GamingMonitor;
 using GamingMonitor.Interface;
-using GamingMonitor.MicroKeyUnit;
+using static GamingMonitor.MicroKeyUnit;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Control;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 using MonitorControlLibrary;
 using static MonitorControlLibrary.MonitorFactory;
 using Newtonsoft.Json;
@@ -136,6 +135,11 @@ namespace UC_Dynamic
             pConvert = GamingMonitor.TabPage.Profile.ProfileConverter.GetInstance();
             editor = GamingMonitor.TabPage.Profile.ProfileEditor_Creator.GetInstance();
             devCoordinator = GamingMonitor.DeviceCoordinator.GetInstance();
+            pageUnit = GamingMonitor.TabPage.PageUnit_Creator.GetInstance();
+            _UC_SplitWindowSetting_Creator = DataCenter._UC_SplitWindowSetting_Creator;
+            _UC_Add_Profile_Creator = new UC_Add_Profile_Creator();
+            _UC_OSDUISetting_Creator = new UC_OSDUISetting_Creator();
+            SubscribeEvent();
             // Monitor count and selected index are refreshed last, after the profile and UI were
             // built from the previous values.
             DataCenter.PelravelMonitorNumber = devCoordinator.GetMonitors(); // Get total monitor number
@@ -235,11 +239,10 @@ namespace UC_Dynamic
                                                     if (tabInfo1.Info.FileName == data.Info.FileName)
                                                     {
                                                         DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[count].TabSelected = true;
-                                                        // Tab index count maps to button StandardNumber +
-                                                        // count - 1, e.g. StandardNumber 3 and tab 2 give
-                                                        // button 4; this differs from ProfileSwitch, which
-                                                        // offsets by StandardNumber_Creator.
-                                                        var temp = DataCenter.UC_MainPage_Creator.StackButtonArray[DataCenter.StandardNumber + count - 1].stack_button;
+                                                        // Tab index count maps to button
+                                                        // StandardNumber_Creator + count - 1, as in
+                                                        // ProfileSwitch.
+                                                        var temp = DataCenter.UC_MainPage_Creator.StackButtonArray[DataCenter.StandardNumber_Creator + count - 1].stack_button;
                                                         temp.IsChecked = true;
                                                         DataCenter.UC_MainPage_Creator.stack_button_Click(temp, null);
                                                     }
@@ -317,9 +320,8 @@ namespace UC_Dynamic
 
                                         var temp = DataCenter.UC_MainPage_Creator.StackButtonArray[DataCenter.StandardNumber_Creator + TabSelectdIndex - 1].stack_button;
                                         temp.IsChecked = true;
-                                        // The profile Info, not the button, is passed as sender
-                                        // here, whereas the Profile case passes the button.
-                                        DataCenter.UC_MainPage_Creator.stack_button_Click(DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[TabSelectdIndex].Info, null);
+                                        // As in the Profile case, the button is the sender.
+                                        DataCenter.UC_MainPage_Creator.stack_button_Click(temp, null);
 
                                     }
                                     catch

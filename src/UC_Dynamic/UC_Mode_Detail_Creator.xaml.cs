@@ -509,9 +509,9 @@ namespace UC_Dynamic
                     // HDR Mode Off
                     else
                     {
-                        // The picture mode is read from the registry. Convert.ToInt32 returns 0
-                        // for null, so a missing key acts as a mode with no locks.
-                        int WhichMode = Convert.ToInt32(CRegistry.GetKeyValue(CRegistry.RegProduct, "Creator_Standard"));
+                        // The picture mode is read from the registry. A missing key reads as "",
+                        // which TryParse turns into 0, a mode with no locks.
+                        int.TryParse(CRegistry.GetKeyValue(CRegistry.RegProduct, "Creator_Standard"), out int WhichMode);
                         tab_pip_pbp.IsEnabled = true;
                         viewModel.CurProfile.Image.ColorTemperauter.Enabled = true;
                         Enabled_All_RGBCMY("Saturation", true);

@@ -200,7 +200,7 @@ namespace UC_Dynamic
         /// </summary>
         private void Slider_Brightness_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             // This step must come after OnCheckMonitor and before the command is built, or a value
             // from an older profile object would be sent.
             viewModel.CurProfile = DataCenter.UC_MainPage.viewModel.CurProfile;
@@ -214,7 +214,7 @@ namespace UC_Dynamic
 
         private void Slider_Contrast_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             viewModel.CurProfile = DataCenter.UC_MainPage.viewModel.CurProfile;
             CMDs cmd = new CMDs();
             cmd.SetCMDs(new BaseCmd() { CmdType = CommandType.CONTRAST, CmdValue = viewModel.CurProfile.Image.Contrast.CmdValue });
@@ -225,7 +225,7 @@ namespace UC_Dynamic
 
         private void Slider_Sharpness_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             viewModel.CurProfile = DataCenter.UC_MainPage.viewModel.CurProfile;
             CMDs cmd = new CMDs();
             cmd.SetCMDs(new BaseCmd() { CmdType = CommandType.SHARPNESS, CmdValue = viewModel.CurProfile.Image.Sharpness.CmdValue });

@@ -20,7 +20,6 @@ namespace UC_Dynamic
         Microsoft.Win32.SaveFileDialog saveFileDialog = null;
         ProfileEditor EditorHandle = ProfileEditor.GetInstance();
         String CurProfileName = string.Empty;
-        Class_IN_PageSetting InSettingValue;
         MonitorCtrlUnit monitorCtrlUnit = null;
 
         DeviceCoordinator devCoordinator = null;
@@ -31,7 +30,7 @@ namespace UC_Dynamic
         ModelType MonitorModel;
         bool infilter;
         bool isCustomSetting = false;
-        public ModeDetailViewModel viewModel;
+        public GamingMonitor.TabPage.Control.PageCtrlViewModel viewModel;
         private MonitorUnit monitorUnit;
         private byte[] JSON_Bytes;
         private string PIP = "";
@@ -69,7 +68,7 @@ namespace UC_Dynamic
             // time.
             if (this.viewModel == null)
             {
-                this.viewModel = new ModeDetailViewModel();
+                this.viewModel = new GamingMonitor.TabPage.Control.PageCtrlViewModel();
             }
 
             viewModel.CurProfile = DataCenter.UC_MainPage.viewModel.CurProfile;

@@ -570,9 +570,7 @@ namespace UC_Dynamic
         /// <param name="e"></param>
         private void Slider_Brightness_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            // Called without a null check, unlike the combo box handler, so OnCheckMonitor must be
-            // set before these sliders are used.
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             // Takes the main page's profile object before reading the value. The slider is
             // expected to have written Brightness there, so the value sent is the shared one, not
             // a local copy.
@@ -597,7 +595,7 @@ namespace UC_Dynamic
         /// <param name="e"></param>
         private void Slider_Contrast_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             // Same pattern as brightness: adopt the shared profile first, then send only the
             // Contrast value.
             viewModel.CurProfile = DataCenter.UC_MainPage_Creator.viewModel.CurProfile;
@@ -620,7 +618,7 @@ namespace UC_Dynamic
         /// <param name="e"></param>
         private void Slider_Sharpness_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             // Same pattern as brightness: adopt the shared profile first, then send only the
             // Sharpness value.
             viewModel.CurProfile = DataCenter.UC_MainPage_Creator.viewModel.CurProfile;
@@ -643,7 +641,7 @@ namespace UC_Dynamic
         /// <param name="e"></param>
         private void Slider_GrayLevel_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            OnCheckMonitor(null, null);
+            OnCheckMonitor?.Invoke(null, null);
             // Same pattern as brightness: adopt the shared profile first, then send only the
             // GrayLevel value.
             viewModel.CurProfile = DataCenter.UC_MainPage_Creator.viewModel.CurProfile;

@@ -28,13 +28,6 @@ namespace UC_Dynamic
     /// </summary>
     public partial class UC_Mode_Detail_Setting_Creator : UserControl, ILinkApp
     {
-        #region Member Variable Declarations
-        /// <summary>
-        /// 0 while the ruler sits at the screen centre, 1 while it uses the custom X/Y position.
-        /// Set by Assistance_Location_Checked and Assistance_Default_Setting.
-        /// </summary>
-        private int Assistance_Location;
-        #endregion
         #region Main Control Event Handlers
 
         /// <summary>

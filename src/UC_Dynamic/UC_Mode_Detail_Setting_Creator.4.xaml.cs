@@ -474,16 +474,6 @@ namespace UC_Dynamic
         }
 
         #region PIP
-        /// <summary>
-        /// Set while Init_PIPPBP checks the buttons in code, so that handlers can tell a load apart
-        /// from a user click.
-        /// </summary>
-        bool PiPPbPSelfChecked = false;
-        /// <summary>
-        /// Stays true until the first Init_PIPPBP finishes. Until then PIP_Audio_Checked does
-        /// nothing, so loading does not send audio commands.
-        /// </summary>
-        bool bFirstLoad = true;
         public void Init_PIPPBP()
         {
             PiPPbPSelfChecked = true;

@@ -338,7 +338,7 @@ namespace UC_Dynamic
                         Slider_Hue_G.LabelTitle.Text = "G:";
                         Slider_Hue_G._slider.Minimum = 0;
                         Slider_Hue_G._slider.Maximum = 100;
-                        i = viewModel.CurProfile.Image.Hue_RGB.CmdValue / 1000 % 1000; viewModel.Saturation_value_G = i;
+                        i = viewModel.CurProfile.Image.Hue_RGB.CmdValue / 1000 % 1000; viewModel.Hue_value_G = i;
                         Slider_Hue_G._slider.Value = i; Slider_Hue_G.SliderValue.Text = i.ToString();
 
                         //Hue_B
@@ -347,7 +347,7 @@ namespace UC_Dynamic
                         Slider_Hue_B._slider.Minimum = 0;
                         Slider_Hue_B._slider.Maximum = 100;
                         Slider_Hue_B._slider.Value = i;
-                        i = viewModel.CurProfile.Image.Hue_RGB.CmdValue % 1000; viewModel.Saturation_value_B = i;
+                        i = viewModel.CurProfile.Image.Hue_RGB.CmdValue % 1000; viewModel.Hue_value_B = i;
                         Slider_Hue_B._slider.Value = i; Slider_Hue_B.SliderValue.Text = i.ToString();
 
                         //Hue_C

@@ -23,7 +23,6 @@ namespace UC_Dynamic
         private ProfileEditor_Creator EditorHandle = ProfileEditor_Creator.GetInstance();
         private ProfileEditor_Creator pEditor;
         private SaveFileDialog saveFileDialog;
-        private Class_IN_PageSetting InSettingValue;
         private MonitorCtrlUnit monitorCtrlUnit;
         private DeviceCoordinator devCoordinator;
         /// <summary>
@@ -40,7 +39,7 @@ namespace UC_Dynamic
         //宣告MonitorUnit
         private MonitorUnit monitorUnit;
         private bool isCustomSetting;
-        public ModeDetailViewModel_Creator viewModel;
+        public GamingMonitor.TabPage.Control.PageCtrlViewModel_Creator viewModel;
         private string CurProfileName = string.Empty;
         private int GettingValue;
         private bool CmdResult;

@@ -101,6 +101,7 @@ namespace UC_Dynamic
             EditorHandle.Save();
             // The main page is told after saving, so it reads the saved state.
             DataCenter.UC_MainPage.UC_OSDUI_Setting_CallBack();
+            DataCenter._W_OSDPopContent.Close_Window();
         }
 
         /// <summary>

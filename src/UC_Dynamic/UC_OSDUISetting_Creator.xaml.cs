@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,6 +10,8 @@ namespace UC_Dynamic
 {
     public partial class UC_OSDUISetting_Creator : UserControl
     {
+        public event EventHandler OnCancelClick;
+
         private GamingMonitor.TabPage.Profile.ProfileEditor_Creator EditorHandle = GamingMonitor.TabPage.Profile.ProfileEditor_Creator.GetInstance();
 
         private MonitorUnit monitorUnit;
@@ -101,6 +104,11 @@ namespace UC_Dynamic
             EditorHandle.Save();
             // The creator main page is told after saving, so it reads the saved state.
             DataCenter.UC_MainPage_Creator.UC_OSDUI_Setting_CallBack();
+            DataCenter._W_OSDPopContent.Close_Window();
+            if (OnCancelClick != null)
+            {
+                OnCancelClick(this, null);
+            }
         }
 
         /// <summary>

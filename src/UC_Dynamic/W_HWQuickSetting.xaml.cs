@@ -37,7 +37,7 @@ namespace UC_Dynamic
             // Scales the window against a 3264 x 1836 design size. The same call is repeated
             // whenever the display settings change.
             C_ScreenView.TransferWindowSize(window, 3264f, 1836f);
-            this.Owner = App.Current.Windows.OfType<Window>().FirstOrDefault();
+            this.Owner = Application.Current.Windows.OfType<Window>().FirstOrDefault();
 
             DataCenter._PopWindow_Stack = new Stack<UserControl>();
             DataCenter._PopWindow_Stack.Push(uc);
@@ -58,7 +58,7 @@ namespace UC_Dynamic
             // window's position here does not also move the other windows.
             bActive = true;
 
-            var mainwindow = App.Current.Windows.OfType<Window>().FirstOrDefault();
+            var mainwindow = Application.Current.Windows.OfType<Window>().FirstOrDefault();
             if (mainwindow != null)
             {
                 DataCenter._W_HWQuickSetting.Top = mainwindow.Top;
@@ -113,7 +113,7 @@ namespace UC_Dynamic
             if (bMouseLeftDown)
                 bMouseMove = true;
 
-            foreach (Window wd in App.Current.Windows)
+            foreach (Window wd in Application.Current.Windows)
             {
                 if (wd.GetType().Name == DataCenter._W_HWQuickSetting.GetType().Name || wd.GetType().Name == DataCenter._W_HWQuickSetting.Owner.GetType().Name)
                 {

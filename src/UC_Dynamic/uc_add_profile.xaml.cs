@@ -8,7 +8,7 @@ using GamingMonitor.TabPage.Profile;
 using GamingMonitor;
 using GamingMonitor.TabPage;
 using System.Collections.ObjectModel;
-using static MonitorControlLibrary.MonitorFactory;
+using MonitorControlLibrary;
 using Microsoft.Win32;
 using System.Collections;
 
@@ -179,7 +179,7 @@ namespace UC_Dynamic
                 if (OnAddProfile != null)
                 {
                     // The counter only advances when a listener is attached.
-                    DataCenter.CustomNumber_Creator++;
+                    DataCenter.CustomNumber++;
                     OnAddProfile(PageFactory.GetModeTemplate(PageFactory.ModeType.User, ProfileNameTbox.Text, (MonitorFactory.ModelType)devCoordinator.GetCurrentModel()), false);
                 }
             }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static GamingMonitor.DataCenter;
 
 namespace UC_Dynamic
 {
@@ -102,15 +101,19 @@ namespace UC_Dynamic
             try
             {
                 int itemCount = 0;
-                // With no face profile list yet, the panel is shown as if for one entry.
-                if(DataCenter._Face_Profile_List == null)
+                // With no face profile list yet, the panel is shown as if for one entry. The new face
+                // takes the index after the last entry of the view model's list.
+                if(DataCenter.viewModel.UserFaceProfileList == null)
                 {
                     itemCount = 1;
                 }
                 else
                 {
-                    itemCount = DataCenter._Face_Profile_List.Count;
+                    itemCount = DataCenter.viewModel.UserFaceProfileList.Count;
                 }
+                FaceRecShotBtn.Tag = itemCount;
+                FaceRecEditBtn.Tag = itemCount;
+                btn_Save_Profile.Tag = itemCount;
 
                 DataCenter.viewModel.ShowFaceRecPanel(itemCount);
                 DataCenter.viewModel.SelectedProfile = string.Empty;

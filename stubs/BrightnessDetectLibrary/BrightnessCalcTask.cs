@@ -1,8 +1,9 @@
 // Stand-in for BrightnessDetectLibrary (ambient brightness measured from the webcam), which is not served here: the
 // task that src/GamingMonitor/Monitor/AmbientLightUnit.cs runs. It looks the webcam up by index among DirectShowLib's
-// video input devices; the DirectShowLib stand-in gives names and paths only, no frames, so no brightness can be
-// measured and every run finishes with Result false.
+// video input devices and measures the mean luminance of the picture the camera sees (the DirectShowLib stand-in's
+// DsDevice.Frame), as a brightness from 0 to 100; a camera that gives no frame gives no measurement (Result false).
 using System;
+using System.Drawing;
 using System.Threading;
 using DirectShowLib;
 
@@ -21,6 +22,8 @@ namespace BrightnessDetectLibrary
         private ManualResetEvent webcamReleased;
         private bool active;
         private bool webcamNotAvailable;
+        private int brightness;
+        private bool result;
 
         /// <summary>
         /// Raised on the task's thread when a run ends. IsActive already returns false in the handlers, and Result,
@@ -55,6 +58,7 @@ namespace BrightnessDetectLibrary
                 }
                 active = true;
                 webcamNotAvailable = false;
+                result = false;
                 webcamReleased = new ManualResetEvent(false);
                 worker = new Thread(Run);
                 worker.IsBackground = true;
@@ -64,21 +68,21 @@ namespace BrightnessDetectLibrary
         }
 
         /// <summary>
-        /// The measured brightness, meaningful only when Result is true. No run measures one in the stand-in (there
-        /// are no frames to measure), so Result is always false and this stays at its unmeasured value, 0.
+        /// The measured brightness, 0 (black) to 100 (white): the frame's mean luminance (0.299 R + 0.587 G +
+        /// 0.114 B) scaled from 0-255. Meaningful only when Result is true; it keeps the last measurement otherwise.
         /// </summary>
         public int Brightness
         {
-            get { return 0; }
+            get { lock (sync) { return brightness; } }
         }
 
         /// <summary>
-        /// Whether the last finished run measured the brightness. No run measures in the stand-in (the DirectShowLib
-        /// stand-in gives no frames), so this is false, with or without a webcam at the index.
+        /// Whether the last finished run measured the brightness: false when there was no webcam at the index or the
+        /// webcam gave no frame.
         /// </summary>
         public bool Result
         {
-            get { return false; }
+            get { lock (sync) { return result; } }
         }
 
         /// <summary>
@@ -126,16 +130,19 @@ namespace BrightnessDetectLibrary
             int index = (int)args[0];
             ManualResetEvent released = (ManualResetEvent)args[1];
             bool found = false;
+            int measured = -1;
             try
             {
                 DsDevice[] devices = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice);
                 found = index >= 0 && index < devices.Length;
+                if (found && devices[index].Frame != null)
+                {
+                    measured = MeanLuminance(devices[index].Frame);
+                }
                 foreach (DsDevice device in devices)
                 {
                     device.Dispose();
                 }
-                // A webcam at the index would be opened here and its frames averaged into Brightness, but the
-                // DirectShowLib stand-in has no frames to give, so the run ends without a measurement.
             }
             catch (Exception)
             {
@@ -149,6 +156,11 @@ namespace BrightnessDetectLibrary
                 lock (sync)
                 {
                     webcamNotAvailable = !found;
+                    if (measured >= 0)
+                    {
+                        brightness = measured;
+                        result = true;
+                    }
                     active = false;
                     worker = null;
                     handler = onTaskFinished;
@@ -158,6 +170,27 @@ namespace BrightnessDetectLibrary
                 {
                     handler();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Mean luminance of the frame, scaled to 0-100 and rounded. The frame is locked while read, as the device
+        /// shares it with every enumeration.
+        /// </summary>
+        private static int MeanLuminance(Bitmap frame)
+        {
+            lock (frame)
+            {
+                double sum = 0;
+                for (int y = 0; y < frame.Height; y++)
+                {
+                    for (int x = 0; x < frame.Width; x++)
+                    {
+                        Color c = frame.GetPixel(x, y);
+                        sum += 0.299 * c.R + 0.587 * c.G + 0.114 * c.B;
+                    }
+                }
+                return (int)Math.Round(sum / (frame.Width * frame.Height) * 100 / 255);
             }
         }
     }

@@ -1,7 +1,10 @@
 // Stand-in for DirectShowLib (webcam enumeration), which is not served here: a device list that starts empty and that a
-// test fills, enumerated the way src/GamingMonitor/Monitor/DsVideoDeviceHelper.cs and WebcamFactory.cs call it.
+// test fills, enumerated the way src/GamingMonitor/Monitor/DsVideoDeviceHelper.cs and WebcamFactory.cs call it. A
+// device may carry the picture its camera sees (Frame), which the BrightnessDetectLibrary and FaceRecognitionLibrary
+// stand-ins read in place of a capture graph.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace DirectShowLib
 {
@@ -41,6 +44,12 @@ namespace DirectShowLib
         public string DevicePath { get; private set; }
 
         /// <summary>
+        /// The picture the camera sees now, for a test to set; null means the camera delivers no frames. Copies made
+        /// by GetDevicesOfCat share it.
+        /// </summary>
+        public Bitmap Frame { get; set; }
+
+        /// <summary>
         /// The devices of the given filter category, in enumeration order, as new objects the caller owns (and may
         /// dispose). Only FilterCategory.VideoInputDevice has devices here; any other category gives an empty array.
         /// Never null.
@@ -57,7 +66,7 @@ namespace DirectShowLib
                 DsDevice[] devices = new DsDevice[VideoInputDevices.Count];
                 for (int i = 0; i < devices.Length; i++)
                 {
-                    devices[i] = new DsDevice(VideoInputDevices[i].Name, VideoInputDevices[i].DevicePath);
+                    devices[i] = new DsDevice(VideoInputDevices[i].Name, VideoInputDevices[i].DevicePath) { Frame = VideoInputDevices[i].Frame };
                 }
                 return devices;
             }

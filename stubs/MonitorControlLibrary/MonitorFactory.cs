@@ -112,7 +112,7 @@ namespace MonitorControlLibrary
             PSMP324R5 = 500, Rhino_C34Lqi = 501, Rhino_C34wq = 502, Rhino_F34CQ = 503, Rhino_F34DQ = 504,
             Titan271UPS_OrganicLED = 505, Titan271UPS_OrganicLED_2 = 506, Titan271UPS_OrganicLED_2_zero = 507, TMTCS_24_OrganicLED = 508, TMTCS_24_OrganicLED_2 = 509,
             TMTCS_24_OrganicLED_2_zero = 510, UC32QD65 = 511, UC_Gaming = 512, UP341QP = 513, X35_FW18 = 514,
-            Xm241P_AMD = 515, Xp272P_AMD = 516,
+            Xm241P_AMD = 515, Xp272P_AMD = 516, PDGL271 = 517, MPG271CR = 518,
             // BehaviorCoordinator's ids of the monitors that BehaviorConvertor knows by name.
             BG76913 = MAG271URV, M2801 = MAG321CUR, M3911 = MAG271R, M3959 = MAG272C,
             M3996 = MAG272CQR, M4231 = MAG322CQR, M4460 = MPG27C, M4466 = MAG271CQR,

@@ -1,9 +1,6 @@
 // Stand-in for the outside SecondScreenLibrary (window split engine), which is not to be had: the list of
-// connected monitors (System.Windows.Forms.Screen plus the names of the monitors on each display output).
-using System.Collections.Generic;
+// connected monitors (the display outputs of Desktop.Current, with the names of the monitors on each).
 using System.Collections.ObjectModel;
-using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 namespace SecondScreenLibrary
 {
@@ -26,44 +23,12 @@ namespace SecondScreenLibrary
             DisplayDevList = new ObservableCollection<DeviceInfo>();
         }
 
-        /// <summary>Rebuilds the list from the current screens. Call on the thread that owns the list.</summary>
+        /// <summary>Rebuilds the list from the current outputs. Call on the thread that owns the list.</summary>
         internal void Refresh()
         {
             DisplayDevList.Clear();
-            foreach (Screen screen in Screen.AllScreens)
-            {
-                string names = string.Join(" | ", MonitorNames(screen.DeviceName));
-                DisplayDevList.Add(new DeviceInfo
-                {
-                    DeviceName = screen.DeviceName,
-                    FriendlyName = names.Length > 0 ? names : screen.DeviceName,
-                });
-            }
-        }
-
-        /// <summary>The screen whose device name matches, else the primary screen.</summary>
-        internal static Screen FindScreen(string deviceName)
-        {
-            foreach (Screen screen in Screen.AllScreens)
-            {
-                if (screen.DeviceName == deviceName)
-                    return screen;
-            }
-            return Screen.PrimaryScreen;
-        }
-
-        static List<string> MonitorNames(string adapterDeviceName)
-        {
-            List<string> names = new List<string>();
-            NativeMethods.DISPLAY_DEVICE dd = new NativeMethods.DISPLAY_DEVICE();
-            dd.cb = Marshal.SizeOf(typeof(NativeMethods.DISPLAY_DEVICE));
-            for (uint i = 0; NativeMethods.EnumDisplayDevices(adapterDeviceName, i, ref dd, 0); i++)
-            {
-                if ((dd.StateFlags & NativeMethods.DISPLAY_DEVICE_ACTIVE) != 0 && !string.IsNullOrEmpty(dd.DeviceString))
-                    names.Add(dd.DeviceString);
-                dd.cb = Marshal.SizeOf(typeof(NativeMethods.DISPLAY_DEVICE));
-            }
-            return names;
+            foreach (DeviceInfo device in Desktop.Current.GetDevices())
+                DisplayDevList.Add(device);
         }
     }
 }

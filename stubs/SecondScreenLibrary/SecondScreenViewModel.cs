@@ -1,11 +1,10 @@
 // Stand-in for the outside SecondScreenLibrary (window split engine), which is not to be had: the view model
-// the split window panels create in XAML. It keeps the monitor, window and action lists and applies an action:
-// each enabled slot's application (started if it has no window yet) is moved into its pane on the action's monitor.
+// the split window panels create in XAML. It keeps the monitor, window and action lists and moves windows into the
+// panes of a layout on a monitor: the windows chosen in the window list (MoveWindowCommand), or an action's
+// applications, each started if it has no window yet (ActionApplyCommand). All through Desktop.Current.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -33,7 +32,9 @@ namespace SecondScreenLibrary
             dispatcher = Dispatcher.CurrentDispatcher;
             ChangeActionCommand = new RelayCommand(ChangeAction);
             ActionApplyCommand = new RelayCommand(p => ApplyAction());
+            MoveWindowCommand = new RelayCommand(MoveWindows);
             devViewModel.Refresh();
+            wndViewModel.Refresh();
             SystemEvents.DisplaySettingsChanged += (s, e) => dispatcher.BeginInvoke(new Action(RefreshDevices));
         }
 
@@ -42,6 +43,28 @@ namespace SecondScreenLibrary
 
         /// <summary>Applies the chosen action in the background; OnMoveWindowsCompleted follows.</summary>
         public ICommand ActionApplyCommand { get; private set; }
+
+        /// <summary>
+        /// Parameter: Tuple of device name and BoundsType name. Moves the windows chosen in the window list, in
+        /// list order, into the layout's panes on that monitor and numbers them; OnMoveWindowsCompleted follows.
+        /// </summary>
+        public ICommand MoveWindowCommand { get; private set; }
+
+        /// <summary>The same lists as the Get*ViewModel methods, for XAML bindings.</summary>
+        public ActionListViewModel ActViewModel
+        {
+            get { return actViewModel; }
+        }
+
+        public DeviceListViewModel DevViewModel
+        {
+            get { return devViewModel; }
+        }
+
+        public WindowListViewModel WndViewModel
+        {
+            get { return wndViewModel; }
+        }
 
         public ActionListViewModel GetActViewModel()
         {
@@ -74,16 +97,11 @@ namespace SecondScreenLibrary
 
         void ChangeAction(object parameter)
         {
-            ActionInfo action = parameter as ActionInfo;
-            if (action != null)
-                action.EnsureSlots();
-            actViewModel.CurrentAction = action;
+            actViewModel.CurrentAction = parameter as ActionInfo;
         }
 
         void ApplyAction()
         {
-            if (Interlocked.CompareExchange(ref applying, 1, 0) != 0)
-                return; // one apply at a time
             ActionInfo action = actViewModel.CurrentAction ?? actViewModel.NorActionInfo;
             action.EnsureSlots();
             // Read on the UI thread; the moving runs in the background.
@@ -92,18 +110,51 @@ namespace SecondScreenLibrary
             List<string> paths = new List<string>();
             foreach (ProcessInfo slot in action.ProcessPath)
                 paths.Add(slot.Enabled ? slot.ProcessPath : "");
+            RunInBackground(() => Arrange(deviceName, bounds, paths));
+        }
 
+        void MoveWindows(object parameter)
+        {
+            Tuple<string, string> target = parameter as Tuple<string, string>;
+            BoundsType bounds;
+            if (target == null || !Enum.TryParse(target.Item2, out bounds))
+                return; // no layout chosen
+            string deviceName = target.Item1;
+            List<WindowInfo> chosen = new List<WindowInfo>();
+            foreach (WindowInfo window in wndViewModel.WindowList)
+            {
+                window.WindowID = 0;
+                if (window.IsSelected)
+                    chosen.Add(window);
+            }
+            int panes = BoundsLayout.GetRegions(bounds, Rectangle.Empty).Length;
+            for (int i = 0; i < chosen.Count && i < panes; i++)
+                chosen[i].WindowID = i + 1;
+            RunInBackground(() =>
+            {
+                Rectangle[] regions = BoundsLayout.GetRegions(bounds, Desktop.Current.GetWorkingArea(deviceName));
+                for (int i = 0; i < chosen.Count && i < regions.Length; i++)
+                    Desktop.Current.MoveWindow(chosen[i], regions[i]);
+            });
+        }
+
+        /// <summary>One move at a time; OnMoveWindowsCompleted is raised on the UI dispatcher when it ends.</summary>
+        void RunInBackground(Action move)
+        {
+            if (Interlocked.CompareExchange(ref applying, 1, 0) != 0)
+                return;
             Task.Run(() =>
             {
                 try
                 {
-                    Arrange(deviceName, bounds, paths);
+                    move();
                 }
                 finally
                 {
                     Interlocked.Exchange(ref applying, 0);
                     dispatcher.BeginInvoke(new Action(() =>
                     {
+                        wndViewModel.Refresh();
                         dlg_MoveWindowsCompleted handler = OnMoveWindowsCompleted;
                         if (handler != null)
                             handler();
@@ -114,64 +165,48 @@ namespace SecondScreenLibrary
 
         void Arrange(string deviceName, BoundsType bounds, List<string> paths)
         {
-            Rectangle[] panes = BoundsLayout.GetRegions(bounds, DeviceListViewModel.FindScreen(deviceName).WorkingArea);
-            HashSet<IntPtr> placed = new HashSet<IntPtr>();
-            wndViewModel.Refresh();
+            Rectangle[] panes = BoundsLayout.GetRegions(bounds, Desktop.Current.GetWorkingArea(deviceName));
+            List<WindowInfo> placed = new List<WindowInfo>();
+            List<WindowInfo> windows = Desktop.Current.GetWindows();
             for (int i = 0; i < panes.Length && i < paths.Count; i++)
             {
                 if (string.IsNullOrEmpty(paths[i]))
                     continue;
-                IntPtr hWnd = FindWindow(paths[i], placed);
-                if (hWnd == IntPtr.Zero)
-                    hWnd = Launch(paths[i], placed);
-                if (hWnd == IntPtr.Zero)
+                WindowInfo window = FindWindow(windows, paths[i], placed);
+                if (window == null)
+                    window = Launch(paths[i], placed);
+                if (window == null)
                     continue;
-                placed.Add(hWnd);
-                if (NativeMethods.IsIconic(hWnd) || NativeMethods.IsZoomed(hWnd))
-                    NativeMethods.ShowWindow(hWnd, NativeMethods.SW_RESTORE);
-                Rectangle r = panes[i];
-                NativeMethods.SetWindowPos(hWnd, IntPtr.Zero, r.X, r.Y, r.Width, r.Height,
-                    NativeMethods.SWP_NOACTIVATE | NativeMethods.SWP_SHOWWINDOW);
+                placed.Add(window);
+                Desktop.Current.MoveWindow(window, panes[i]);
             }
         }
 
-        /// <summary>Topmost listed window of that executable not yet placed, or IntPtr.Zero.</summary>
-        IntPtr FindWindow(string path, HashSet<IntPtr> placed)
+        /// <summary>Topmost listed window of that executable not yet placed, or null.</summary>
+        static WindowInfo FindWindow(List<WindowInfo> windows, string path, List<WindowInfo> placed)
         {
-            foreach (WindowInfo window in wndViewModel.Windows)
+            foreach (WindowInfo window in windows)
             {
-                if (!placed.Contains(window.Handle) && string.Equals(window.ProcessPath, path, StringComparison.OrdinalIgnoreCase))
-                    return window.Handle;
+                if (!placed.Exists(p => p == window || (p.Handle != IntPtr.Zero && p.Handle == window.Handle))
+                    && string.Equals(window.ProcessPath, path, StringComparison.OrdinalIgnoreCase))
+                    return window;
             }
-            return IntPtr.Zero;
+            return null;
         }
 
         /// <summary>Starts the executable and waits up to 10 s for a window of it.</summary>
-        IntPtr Launch(string path, HashSet<IntPtr> placed)
+        static WindowInfo Launch(string path, List<WindowInfo> placed)
         {
-            try
-            {
-                ProcessStartInfo start = new ProcessStartInfo(path);
-                start.WorkingDirectory = Path.GetDirectoryName(path);
-                using (Process process = Process.Start(start))
-                {
-                    if (process != null)
-                        try { process.WaitForInputIdle(5000); } catch (InvalidOperationException) { }
-                }
-            }
-            catch (Exception)
-            {
-                return IntPtr.Zero; // missing or unstartable file: the pane stays empty
-            }
+            if (!Desktop.Current.Start(path))
+                return null; // the pane stays empty
             for (int tries = 0; tries < 40; tries++)
             {
-                wndViewModel.Refresh();
-                IntPtr hWnd = FindWindow(path, placed);
-                if (hWnd != IntPtr.Zero)
-                    return hWnd;
+                WindowInfo window = FindWindow(Desktop.Current.GetWindows(), path, placed);
+                if (window != null)
+                    return window;
                 Thread.Sleep(250);
             }
-            return IntPtr.Zero;
+            return null;
         }
 
         sealed class RelayCommand : ICommand

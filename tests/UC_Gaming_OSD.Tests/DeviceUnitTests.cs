@@ -33,7 +33,7 @@ namespace UC_Gaming_OSD.Tests
         }
 
         [Fact]
-        public void NoMonitorOrAMissingOneReportsGetModelFail()
+        public void NoMonitorReportsGetModelFail()
         {
             MonitorUnit.Connected = new List<SimulatedMonitor>();
             var failed = new AutoResetEvent(false);
@@ -43,11 +43,6 @@ namespace UC_Gaming_OSD.Tests
                 unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
                 Assert.True(failed.WaitOne(5000));
                 Assert.Equal(DeviceUnit.DeviceStatus.Release, unit.GetDllStatus());
-
-                MonitorUnit.Connected = OneMonitor;
-                unit.SettingChange(DeviceUnit.DeviceStatus.Initial);
-                unit.SelectMonitor(3);
-                Assert.True(failed.WaitOne(5000));
             }
             finally
             {

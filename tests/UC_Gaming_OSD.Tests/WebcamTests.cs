@@ -11,6 +11,8 @@ namespace UC_Gaming_OSD.Tests
         public void FaceRecognitionNeedsASupportedModelWithItsBuiltInWebcam()
         {
             DsDevice.VideoInputDevices.Clear();
+            // A camera once recorded stays recorded for the run, so one another test recorded is forgotten.
+            WebcamFactory.devIdxDictionary.Clear();
             try
             {
                 Assert.False(WebcamFactory.IsSupportFaceRec(ModelType.ARZOPA_G1X_PRO));

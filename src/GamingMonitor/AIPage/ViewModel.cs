@@ -385,7 +385,7 @@ namespace GamingMonitor.AIPage
             set
             {
                 this.loginFaceRecEnabled = value;
-                OnPropertyChanged("loginFaceRecEnabled");
+                OnPropertyChanged("LoginFaceRecEnabled");
             }
         }
 

@@ -11,9 +11,14 @@ namespace GamingMonitor.Features
 
         public event System.EventHandler OnMoveWindowCompleted;
         public event System.EventHandler OnSplitWindowActStart;
+        public ApplicationsHandle _ApplicationsHandle;
+        public PdfHandle _PdfHandle;
         public CtrlFeatures()
         {
             InitializeComponent();
+
+            _ApplicationsHandle = new ApplicationsHandle(this);
+            _PdfHandle = new PdfHandle(this);
 
             viewModel = new FeaturesViewModel();
             // The DataContext is the info provider, not the view model, so the XAML binding to

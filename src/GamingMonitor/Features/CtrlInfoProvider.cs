@@ -58,9 +58,6 @@ namespace GamingMonitor.Features
             }
         }
 
-        /// <summary>
-        /// SplitWindowAction has no case here, so its tab gets an empty caption.
-        /// </summary>
         private string ConvertTabName(CtrlFactory.CtrlType type)
         {
             switch (type)
@@ -69,6 +66,8 @@ namespace GamingMonitor.Features
                     return "Tool / Setting";
                 case CtrlFactory.CtrlType.SplitWindow:
                     return "Split Window";
+                case CtrlFactory.CtrlType.SplitWindowAction:
+                    return "Split Window - Action";
                 case CtrlFactory.CtrlType.OneKey:
                     return "PELRAVEL One Key";
                 default:

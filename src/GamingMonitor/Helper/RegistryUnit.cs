@@ -35,8 +35,8 @@ namespace GamingMonitor.Helper
         public static string DragonCenterWithMY3Path = @"Software\PELRAVEL\DragonCenter";
         public static string DragonCenterWithMY3Key = "WorkDir";
 
-        // For Micro key
-        public static string MicroKeyPath = @"Software\PELRAVEL\GamingMonitor\MicroKey";
+        // For Micro key: under the component key, where the pages read it (CRegistry "\MicroKey\<model>")
+        public static string MicroKeyPath = path + @"\MicroKey";
 
         // For FaceRecognation
         public static  string FaceRecPath = @"SOFTWARE\Wow6432Node\PELRAVEL\One Dragon Center\Component\Gaming_OSD\Face";

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MicroKeyUnit;
+using static GamingMonitor.MicroKeyUnit;
 
 namespace GamingMonitor.Interface {
     public interface IMicroKey {

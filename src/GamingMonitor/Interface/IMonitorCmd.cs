@@ -13,7 +13,7 @@ namespace GamingMonitor.Interface
 
         void Start();
         /// <summary>
-        /// The index picks which entry of the command set is sent.
+        /// The index picks the monitor (its position on the driver's list) the command set is sent to.
         /// </summary>
         void SendCommand(CMDs cmds, int index);
         void GetMonitorStatus(CMDs cmds, int index);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrightnessDetectLibrary;
+using GamingMonitor.TabPage.Profile.Info;
+using MonitorControlLibrary;
 
 namespace GamingMonitor.Monitor
 {
@@ -77,6 +79,13 @@ namespace GamingMonitor.Monitor
 
         void brightnessCalcTask_onTaskFinished()
         {
+            // A measured ambient brightness becomes the brightness of the selected monitor.
+            if (brightnessCalcTask.Result)
+            {
+                CMDs cmds = new CMDs();
+                cmds.SetCMDs(new BaseCmd() { CmdType = CommandType.Brightness, CmdValue = brightnessCalcTask.Brightness });
+                MonitorCtrlUnit.GetInstance().SendCMD(cmds, MonitorCtrlUnit.GetInstance().GetMonitorIndex());
+            }
             // Listeners run before OnUsing resets, so inside them GetAmbientLightUsingStatus still
             // returns true.
             if (this.onTaskFinished != null)

@@ -82,7 +82,7 @@ namespace GamingMonitor.TabPage
            
         }
 
-        private ProfileEditor editor = ProfileEditor.GetInstance();
+        protected ProfileEditor editor = ProfileEditor.GetInstance();
         private DeviceCoordinator devCoordinator = DeviceCoordinator.GetInstance();
         static int count;
         private TabInfo GetDefaultInfo()

@@ -27,8 +27,23 @@ namespace SecondScreenLibrary.SplitWindowAction
             set { actionBound = value; UpdateEnabled(); }
         }
 
-        /// <summary>Application slots in pane order; the library keeps SlotCount of them.</summary>
-        public ObservableCollection<ProcessInfo> ProcessPath { get; private set; }
+        /// <summary>Application slots in pane order; the library keeps SlotCount of them. Settable for a saved copy.</summary>
+        public ObservableCollection<ProcessInfo> ProcessPath { get; set; }
+
+        /// <summary>
+        /// The layout under its BoundsType name, the scheme WindowListViewModel.BoundsTypeList offers
+        /// (ActionBound.ToString() gives the other scheme: TripleLeft for tripleWindow).
+        /// </summary>
+        public string BoundsTypeName
+        {
+            get { return Bounds.ToString(); }
+            set
+            {
+                BoundsType bounds;
+                if (System.Enum.TryParse(value, out bounds))
+                    ActionBound = (ActionBoundType)(int)bounds;
+            }
+        }
 
         internal BoundsType Bounds
         {

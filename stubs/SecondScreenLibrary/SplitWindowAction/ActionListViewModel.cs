@@ -3,11 +3,16 @@
 // the callers never write this type's name, it is the stand-in's own.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 
 namespace SecondScreenLibrary.SplitWindowAction
 {
-    public class ActionListViewModel
+    public class ActionListViewModel : INotifyPropertyChanged
     {
+        ActionInfo currentAction;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         internal ActionListViewModel()
         {
             ActionList = new ObservableCollection<ActionInfo>();
@@ -21,8 +26,23 @@ namespace SecondScreenLibrary.SplitWindowAction
         /// <summary>The action edited and applied when no saved action is chosen.</summary>
         public ActionInfo NorActionInfo { get; private set; }
 
-        /// <summary>Action chosen with SecondScreenViewModel.ChangeActionCommand; null for NorActionInfo.</summary>
-        internal ActionInfo CurrentAction { get; set; }
+        /// <summary>
+        /// Action chosen with SecondScreenViewModel.ChangeActionCommand (or bound to a list's selection); null for
+        /// NorActionInfo. Setting it pads the action's slots.
+        /// </summary>
+        public ActionInfo CurrentAction
+        {
+            get { return currentAction; }
+            set
+            {
+                if (value != null)
+                    value.EnsureSlots();
+                currentAction = value;
+                PropertyChangedEventHandler handler = PropertyChanged;
+                if (handler != null)
+                    handler(this, new PropertyChangedEventArgs("CurrentAction"));
+            }
+        }
 
         public void LoadActionList(ObservableCollection<ActionInfo> actions)
         {

@@ -25,6 +25,7 @@ namespace GamingMonitor.AIPage.Control
     public MainPage()
     {
       this.InitializeComponent();
+      this.Init();
     }
 
     private void Init()

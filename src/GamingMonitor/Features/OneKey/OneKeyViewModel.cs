@@ -18,9 +18,8 @@ namespace GamingMonitor.Features.OneKey
         MicroKeyUnit microKeyUnit;
         DeviceCoordinator devCoordinator;
         /// <summary>
-        /// Tags run from 1 to 12: red styles 1 to 6, then white styles 1 to 6.
-        /// UpdateScreenAssistance indexes this list from zero, so sub-value "0" checks Tag "1", and
-        /// "7" checks Tag "8" (white style 2).
+        /// Tags run from 1 to 12: red styles 1 to 6, then white styles 1 to 6. The stored sub-value
+        /// is the Tag of the button picked, and UpdateScreenAssistance checks the button with that Tag.
         /// </summary>
         ObservableCollection<BaseRadioBtn> crosshairList = new ObservableCollection<BaseRadioBtn>()
         {
@@ -150,8 +149,8 @@ namespace GamingMonitor.Features.OneKey
         {
             try
             {
-                // A non-numeric or out-of-range sub-value is ignored, and no radio button changes.
-                CrosshairList[Convert.ToInt32(SelectedFuncValueIndex)].IsChecked = true;
+                // A sub-value that is no button's Tag is ignored, and no radio button changes.
+                CrosshairList.First(c => c.Tag == SelectedFuncValueIndex).IsChecked = true;
             }
             catch { }
         }

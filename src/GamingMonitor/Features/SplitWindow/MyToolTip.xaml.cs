@@ -9,8 +9,13 @@ namespace GamingMonitor.Features.SplitWindow
     /// Opens the tooltip once while collapsed so its template is applied and the hosting popup
     /// exists, then turns off popup transparency.
     /// </summary>
-    public class MyToolTip : ToolTip
+    public partial class MyToolTip : ToolTip
     {
+        public MyToolTip()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnTemplateChanged(ControlTemplate oldTemplate, ControlTemplate newTemplate)
         {
             if (newTemplate != null)

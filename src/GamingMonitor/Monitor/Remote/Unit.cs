@@ -471,7 +471,10 @@ namespace GamingMonitor.Monitor.Remote
                 {
                     return;
                 }
-                AddReceiveData(data);
+                // The session reads into one shared buffer, so only this read's bytes are queued.
+                byte[] received = new byte[datasize];
+                Array.Copy(data, received, datasize);
+                AddReceiveData(received);
             }
         }
 

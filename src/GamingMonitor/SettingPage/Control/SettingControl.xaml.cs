@@ -47,6 +47,9 @@ namespace GamingMonitor.SettingPage.Control
             this.DataContext = viewModel;
             viewModel.OnOneSettingDone += ViewModel_OnOneSettingDone;
             RemoteUnit = GamingMonitor.Monitor.Remote.Unit.GetInstance();
+            string remoteEnabled;
+            RegistryUnit.TryGetKeyValue(RegistryUnit.path, RegistryUnit.remoteKey, out remoteEnabled);
+            RemoteCb.IsChecked = remoteEnabled != "false";
 
             viewModel.CheckModelLayout();
         }
@@ -80,9 +83,8 @@ namespace GamingMonitor.SettingPage.Control
         private void UpdateUI()
         {
             string result = string.Empty;
-            // The auto-start value read here is stored in result but never applied to a control in
-            // this method.
             RegistryUnit.TryGetKeyValue(RegistryUnit.path, RegistryUnit.autoStartUpKey, out result);
+            AutoStartCb.IsChecked = result == "true";
 
             string local = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
 
@@ -165,9 +167,9 @@ namespace GamingMonitor.SettingPage.Control
         private void InputSource_Checked(object sender, RoutedEventArgs e)
         {
             OnSendingCommand?.Invoke(null, null);
-            int inputSource = Convert.ToInt32((sender as Button).Tag.ToString());
+            int inputSource = Convert.ToInt32((sender as RadioButton).Tag.ToString());
 
-            viewModel.SelectInputSource(CommandType.inputsource, inputSource);
+            viewModel.SelectInputSource(CommandType.InputSource, inputSource);
 
         }
 
@@ -297,7 +299,7 @@ namespace GamingMonitor.SettingPage.Control
         private void AudioSource_Checked(object sender, RoutedEventArgs e)
         {
             OnSendingCommand?.Invoke(null, null);
-            int audioSource = Convert.ToInt32((sender as Button).Tag.ToString());
+            int audioSource = Convert.ToInt32((sender as RadioButton).Tag.ToString());
 
             viewModel.SendCMD(CommandType.audio_source, audioSource);
 

@@ -9,8 +9,8 @@ using Microsoft.Win32;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using GamingMonitor.Monitor.Remote.Unit;
-using GamingMonitor.Monitor.Remote.Package;
+using static GamingMonitor.Monitor.Remote.Unit;
+using static GamingMonitor.Monitor.Remote.Package;
 using GamingMonitor.MutilLanguage;
 
 namespace GamingMonitor.TabPage.Control
@@ -719,7 +719,7 @@ namespace GamingMonitor.TabPage.Control
             {
                 case MonitorFactory.ModelType.IR100:
                 case MonitorFactory.ModelType.PEACEKEYPER:
-                    if (viewModel.GetCurrentControlSource() == RemoteSource.Local)
+                    if (viewModel.GetCurrentControlSource() == DeviceCoordinator.DeviceSelectStatus.Local)
                         ChangeProfile();
                     else
                         RemoteChangeProfile();
@@ -727,7 +727,7 @@ namespace GamingMonitor.TabPage.Control
                 default:
                     if (viewModel.EnableOSDBehavior_FW17())
                     {
-                        if (viewModel.GetCurrentControlSource() == RemoteSource.Local)
+                        if (viewModel.GetCurrentControlSource() == DeviceCoordinator.DeviceSelectStatus.Local)
                             ChangeProfile();
                         else
                             RemoteChangeProfile();
@@ -937,7 +937,7 @@ namespace GamingMonitor.TabPage.Control
             // Tag holds the CommandType. IsChecked is converted to 1 or 0. The value from before
             // the click, which is the inverse, is recorded as the pre-command before the new one
             // is sent.
-            int type = System.Convert.ToInt32(((CheckBox)sender).Tag.ToString());
+            int type = System.Convert.ToInt32(((CheckBox)sender).Tag);
             int value = System.Convert.ToInt32(((CheckBox)sender).IsChecked);
             viewModel.ChangePreCMD(type, System.Convert.ToInt32(!((CheckBox)sender).IsChecked));
             ChangeValue(type, value);
@@ -959,7 +959,7 @@ namespace GamingMonitor.TabPage.Control
             ComboBox box = (sender as ComboBox);
             // Tag holds the CommandType, and the selected index is the value sent. For example,
             // selecting the third item sends 2.
-            int type = System.Convert.ToInt32(box.Tag.ToString());
+            int type = System.Convert.ToInt32(box.Tag);
             int value = box.SelectedIndex;
             switch (viewModel.GetCurentModel())
             {
@@ -986,7 +986,7 @@ namespace GamingMonitor.TabPage.Control
         private void LocComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox box = (sender as ComboBox);
-            int type = System.Convert.ToInt32(box.Tag.ToString());
+            int type = System.Convert.ToInt32(box.Tag);
             int value = box.SelectedIndex;
             // Monitor checking is paused before the location is sent.
             if (OnCheckMonitor != null)
@@ -1000,7 +1000,7 @@ namespace GamingMonitor.TabPage.Control
         private void ScreenSizeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)        {
     
             ComboBox box = (sender as ComboBox);
-            int type = System.Convert.ToInt32(box.Tag.ToString());
+            int type = System.Convert.ToInt32(box.Tag);
             // The text of the selected item is converted to an aspect-ratio value before it is
             // sent.
             string str = box.SelectedItem.ToString();            viewModel.SendCMD((CommandType)type, viewModel.ConvertAspectRatioValue(str));
@@ -1025,7 +1025,7 @@ namespace GamingMonitor.TabPage.Control
         }
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
-            int type = System.Convert.ToInt32(((CheckBox)sender).Tag.ToString());
+            int type = System.Convert.ToInt32(((CheckBox)sender).Tag);
             int value = System.Convert.ToInt32(((CheckBox)sender).IsChecked);
             switch (viewModel.GetCurentModel())
             {
@@ -1053,7 +1053,7 @@ namespace GamingMonitor.TabPage.Control
 
         private void HDCR_Click(object sender, RoutedEventArgs e)
         {
-            int type = System.Convert.ToInt32(((CheckBox)sender).Tag.ToString());
+            int type = System.Convert.ToInt32(((CheckBox)sender).Tag);
             int value = System.Convert.ToInt32(((CheckBox)sender).IsChecked);
 
             switch (viewModel.GetCurentModel())
@@ -1085,7 +1085,7 @@ namespace GamingMonitor.TabPage.Control
 
         private void AntiMotionBlur_Click(object sender, RoutedEventArgs e)
         {
-            int type = System.Convert.ToInt32(((CheckBox)sender).Tag.ToString());
+            int type = System.Convert.ToInt32(((CheckBox)sender).Tag);
             int value = System.Convert.ToInt32(((CheckBox)sender).IsChecked);
 
             switch (viewModel.GetCurentModel())
@@ -1189,7 +1189,7 @@ namespace GamingMonitor.TabPage.Control
         private void Slider_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             Slider slider = sender as Slider;
-            int type = System.Convert.ToInt32(slider.Tag.ToString());
+            int type = System.Convert.ToInt32(slider.Tag);
             // Slider values are truncated to int. Sharpness runs from 0 to 10, black equalizer
             // from 0 to 20, and the others from 0 to 100.
             int value = (int)slider.Value;
@@ -1201,13 +1201,13 @@ namespace GamingMonitor.TabPage.Control
             ComboBox box = sender as ComboBox;
             // Tag is the timer slot from 1 to 4, shared by that slot's minute and second combo
             // boxes.
-            viewModel.SetGameTimer(System.Convert.ToInt32(box.Tag.ToString()));
+            viewModel.SetGameTimer(System.Convert.ToInt32(box.Tag));
             UpdateUI_AlarmClock();
         }
         private void GameTimerRbtn_Checked(object sender, RoutedEventArgs e)
         {
             RadioButton rbtn = sender as RadioButton;
-            viewModel.SetSelectedGameTimer(System.Convert.ToInt32(rbtn.Tag.ToString()));
+            viewModel.SetSelectedGameTimer(System.Convert.ToInt32(rbtn.Tag));
         }
         private void StartGameTimer_Click(object sender, RoutedEventArgs e)
         {
@@ -1297,7 +1297,7 @@ namespace GamingMonitor.TabPage.Control
                 || e.Key == Key.Up || e.Key == Key.Down
                 || e.Key == Key.PageUp || e.Key == Key.PageDown)
             {
-                int type = System.Convert.ToInt32(slider.Tag.ToString());
+                int type = System.Convert.ToInt32(slider.Tag);
                 int value = (int)slider.Value;
                 ChangeValue(type, value);
                 OnProfileChanged();
@@ -1829,7 +1829,7 @@ namespace GamingMonitor.TabPage.Control
         private void Slider_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Slider slider = sender as Slider;
-            int type = Convert.ToInt32(slider.Tag.ToString());
+            int type = Convert.ToInt32(slider.Tag);
             int value = Convert.ToInt32(slider.Value);
             // Stores the slider value from before the drag as the pre-command.
             viewModel.ChangePreCMD(type, value);
@@ -1839,7 +1839,7 @@ namespace GamingMonitor.TabPage.Control
         private void Cob_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            int type = Convert.ToInt32(cob.Tag.ToString());
+            int type = Convert.ToInt32(cob.Tag);
             int value = Convert.ToInt32(cob.SelectedIndex);
             // Stores the selection from before the change as the pre-command.
             viewModel.ChangePreCMD(type, value);

@@ -27,7 +27,7 @@ namespace GamingMonitor.TabPage.Control
             CurProfile.FreeSyncStatus.DelayTime = 0;
             CurProfile.RefreshRateHz.DelayTime = 0;
             List<BaseCmd> list = new List<BaseCmd>();
-            switch (deviceCoordinator.GetCurrentModel())
+            switch ((MonitorFactory.ModelType)deviceCoordinator.GetCurrentModel())
             {
                 case MonitorFactory.ModelType.MP27G15G:
                 case MonitorFactory.ModelType.MP27G15GFP:
@@ -261,7 +261,7 @@ namespace GamingMonitor.TabPage.Control
                         // Only the listed models add picture-in-picture and picture size here;
                         // other models go straight to the game timer. G35SXI is matched by its own
                         // case above, so it never reaches this list.
-                        switch (deviceCoordinator.GetCurrentModel())
+                        switch ((MonitorFactory.ModelType)deviceCoordinator.GetCurrentModel())
                         {
                             case MonitorFactory.ModelType.MAG27CQDP:
                             case MonitorFactory.ModelType.OI27G4SP:

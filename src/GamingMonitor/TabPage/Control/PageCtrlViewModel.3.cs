@@ -1,6 +1,6 @@
 using GamingMonitor.Monitor.IconOnScreen;
-using GamingMonitor.Monitor.Remote.Package;
-using GamingMonitor.Monitor.Remote.Unit;
+using static GamingMonitor.Monitor.Remote.Package;
+using static GamingMonitor.Monitor.Remote.Unit;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
@@ -553,12 +553,12 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void UpdateIconPos()
         {
-            ScreenAssistancePosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.Gaming_ScreenAssistanceIconPos);
-            ScreenAssistancePosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.Gaming_ScreenAssistanceIconPos);
-            AlarmClockPosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.Gaming_AlarmClockIconPos);
-            AlarmClockPosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.Gaming_AlarmClockIconPos);            
-            RefreshRatePosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.Gaming_RefreshRateOnScreen_Position);
-            RefreshRatePosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.Gaming_RefreshRateOnScreen_Position);
+            ScreenAssistancePosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.ScreenAssistance);
+            ScreenAssistancePosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.ScreenAssistance);
+            AlarmClockPosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.AlarmClock);
+            AlarmClockPosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.AlarmClock);            
+            RefreshRatePosX = monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.RefreshRate);
+            RefreshRatePosY = monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.RefreshRate);
            
             PreScreenAssistancePosX = ScreenAssistancePosX;
             PreScreenAssistancePosY = ScreenAssistancePosY;
@@ -574,16 +574,16 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void OnSetIconPosX(int _value,CommandType type)
         {
-            switch (type)
+            switch (IconPosType(type))
             {
-                case CommandType.Gaming_ScreenAssistanceIconPos:
+                case CommandType.ScreenAssistance:
                     ScreenAssistancePosX += _value;
                     if (ScreenAssistancePosX < 0)
                         ScreenAssistancePosX = 0;
                     else if (ScreenAssistancePosX > ScreenAssistancePosXMax)
                         ScreenAssistancePosX = ScreenAssistancePosXMax;
                     break;
-                case CommandType.Gaming_AlarmClockIconPos:
+                case CommandType.AlarmClock:
                     AlarmClockPosX += _value;
                     if (AlarmClockPosX < 0)
                         AlarmClockPosX = 0;
@@ -592,7 +592,7 @@ namespace GamingMonitor.TabPage.Control
                     break;
                 // The two checks here are written as separate ifs, unlike the other cases. Because
                 // the value cannot be both below 0 and above Max, the result is the same.
-                case CommandType.Gaming_RefreshRateOnScreen_Position:
+                case CommandType.RefreshRate:
                     RefreshRatePosX += _value;
                     if (RefreshRatePosX < 0)
                         RefreshRatePosX = 0;
@@ -609,23 +609,23 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void OnSetIconPosY(int _value, CommandType type)
         {
-            switch (type)
+            switch (IconPosType(type))
             {
-                case CommandType.Gaming_ScreenAssistanceIconPos:
+                case CommandType.ScreenAssistance:
                     ScreenAssistancePosY += _value;
                     if (ScreenAssistancePosY < 0)
                         ScreenAssistancePosY = 0;
                     else if (ScreenAssistancePosY > ScreenAssistancePosYMax)
                         ScreenAssistancePosY = ScreenAssistancePosYMax;
                     break;
-                case CommandType.Gaming_AlarmClockIconPos:
+                case CommandType.AlarmClock:
                     AlarmClockPosY += _value;
                     if (AlarmClockPosY < 0)
                         AlarmClockPosY = 0;
                     else if (AlarmClockPosY > AlarmClockPosYMax)
                         AlarmClockPosY = AlarmClockPosYMax;
                     break;
-                case CommandType.Gaming_RefreshRateOnScreen_Position:
+                case CommandType.RefreshRate:
                     RefreshRatePosY += _value;
                     if (RefreshRatePosY < 0)
                         RefreshRatePosY = 0;
@@ -649,19 +649,19 @@ namespace GamingMonitor.TabPage.Control
             // The flag is raised before the commands are built and sent. This method never clears
             // it.
             OnPositionSetting = true;
-            switch (type)
+            switch (IconPosType(type))
             {
-                case CommandType.Gaming_ScreenAssistanceIconPos:
+                case CommandType.ScreenAssistance:
                     PreScreenAssistancePosX = ScreenAssistancePosX;
                     PreScreenAssistancePosY = ScreenAssistancePosY;
                     cmds.AddRange(CurProfile.BuildScreenAssistancePositionCMD(ScreenAssistancePosX, ScreenAssistancePosY));
                     break;
-                case CommandType.Gaming_RefreshRateOnScreen_Position:
+                case CommandType.RefreshRate:
                     PreRefreshRatePosX = RefreshRatePosX;
                     PreRefreshRatePosY = RefreshRatePosY;
                     cmds.AddRange(CurProfile.BuildRefreshRatePositionCMD(RefreshRatePosX, RefreshRatePosY));
                     break;
-                case CommandType.Gaming_AlarmClockIconPos:
+                case CommandType.AlarmClock:
                     PreAlarmClockPosX = AlarmClockPosX;
                     PreAlarmClockPosY = AlarmClockPosY;
                     cmds.AddRange(CurProfile.BuildAlarmClockPositionCMD(AlarmClockPosX, AlarmClockPosY));
@@ -679,19 +679,19 @@ namespace GamingMonitor.TabPage.Control
         public List<BaseCmd> BuildPositionCMD(CommandType type)
         {
             List<BaseCmd> result = new List<BaseCmd>();
-            switch (type)
+            switch (IconPosType(type))
             {
-                case CommandType.Gaming_ScreenAssistanceIconPos:
+                case CommandType.ScreenAssistance:
                     PreScreenAssistancePosX = ScreenAssistancePosX;
                     PreScreenAssistancePosY = ScreenAssistancePosY;
                     result.AddRange(CurProfile.BuildScreenAssistancePositionCMD(ScreenAssistancePosX, ScreenAssistancePosY));
                     break;
-                case CommandType.Gaming_RefreshRateOnScreen_Position:
+                case CommandType.RefreshRate:
                     PreRefreshRatePosX = RefreshRatePosX;
                     PreRefreshRatePosY = RefreshRatePosY;
                     result.AddRange(CurProfile.BuildRefreshRatePositionCMD(RefreshRatePosX, RefreshRatePosY));
                     break;
-                case CommandType.Gaming_AlarmClockIconPos:
+                case CommandType.AlarmClock:
                     PreAlarmClockPosX = AlarmClockPosX;
                     PreAlarmClockPosY = AlarmClockPosY;
                     result.AddRange(CurProfile.BuildAlarmClockPositionCMD(AlarmClockPosX, AlarmClockPosY));

@@ -50,7 +50,7 @@ namespace GamingMonitor.TabPage.Control
 
 
         //Func - Sys
-        private void OnPropertyChanged(string propName)
+        protected void OnPropertyChanged(string propName)
         {
             if (PropertyChanged != null) {
                 PropertyChanged(this, new PropertyChangedEventArgs(propName));
@@ -75,7 +75,7 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public bool SetPositionXValue(CommandType type, int value)
         {
-            switch (type) {
+            switch (IconPosType(type)) {
                 case CommandType.ScreenAssistance:
                     // An unchanged value returns early, so callers can use the result to skip
                     // sending a command.
@@ -105,7 +105,7 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public bool SetPositionYValue(CommandType type, int value)
         {
-            switch (type) {
+            switch (IconPosType(type)) {
                 case CommandType.ScreenAssistance:
                     if (ScreenAssistancePosY == value) {
                         return false;

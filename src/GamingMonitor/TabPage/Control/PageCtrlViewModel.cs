@@ -13,7 +13,6 @@ using static GamingMonitor.TabPage.Profile.Info.BaseCmd;
 using static GamingMonitor.TabPage.Profile.ProfileInfo;
 using System.Windows.Interop;
 using BrightnessDetectLibrary;
-using GamingMonitor.Param;
 using GamingMonitor.MutilLanguage;
 
 namespace GamingMonitor.TabPage.Control
@@ -80,11 +79,11 @@ namespace GamingMonitor.TabPage.Control
         /// have run before binding. Position reads use CurProfile, so it must be set first.
         /// </summary>
         public bool ScreenAssistancePosEnable
-        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.ScreenAssistancePos); } }
+        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.ScreenAssistance); } }
         public int ScreenAssistancePosXMax
-        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.ScreenAssistancePos); } }
+        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.ScreenAssistance); } }
         public int ScreenAssistancePosYMax
-        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.ScreenAssistancePos); } }
+        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.ScreenAssistance); } }
         /// <summary>
         /// The setter writes the value twice: to the control unit through SetIconPosX and to the
         /// profile's Gaming field. The next get reads from the control unit, not from the profile
@@ -92,72 +91,72 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public int ScreenAssistancePosX
         {
-            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.ScreenAssistancePos); }
+            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.ScreenAssistance); }
             set
             {
-                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.ScreenAssistancePos, value);
+                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.ScreenAssistance, value);
                 CurProfile.Gaming.ScreenAssistancePX = value;
                 OnPropertyChanged("ScreenAssistancePosX");
             }
         }
         public int ScreenAssistancePosY
         {
-            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.ScreenAssistancePos); }
+            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.ScreenAssistance); }
             set
             {
-                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.ScreenAssistancePos, value);
+                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.ScreenAssistance, value);
                 CurProfile.Gaming.ScreenAssistancePY = value;
                 OnPropertyChanged("ScreenAssistancePosY");
             }
         }
         public bool RefreshRatePosEnable
-        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.RefreshRatePos); } }
+        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.RefreshRate); } }
         public int RefreshRatePosXMax
-        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.RefreshRatePos); } }
+        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.RefreshRate); } }
         public int RefreshRatePosYMax
-        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.RefreshRatePos); } }
+        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.RefreshRate); } }
         public int RefreshRatePosX
         {
-            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.RefreshRatePos); }
+            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.RefreshRate); }
             set
             {
-                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.RefreshRatePos, value);
+                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.RefreshRate, value);
                 CurProfile.Gaming.RefreshRatePX = value;
                 OnPropertyChanged("RefreshRatePosX");
             }
         }
         public int RefreshRatePosY
         {
-            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.RefreshRatePos); }
+            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.RefreshRate); }
             set
             {
-                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.RefreshRatePos, value);
+                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.RefreshRate, value);
                 CurProfile.Gaming.RefreshRatePY = value;
                 OnPropertyChanged("RefreshRatePosY");
             }
         }
         public bool AlarmClockPosEnable
-        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.AlarmClockPos); } }
+        { get { return monitorCtrlUnit.IsCustomPositionSupport(deviceCoordinator.GetCurrentModel(), CommandType.AlarmClock); } }
         public int AlarmClockPosXMax
-        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.AlarmClockPos); } }
+        { get { return monitorCtrlUnit.IconPosXMaximum(CommandType.AlarmClock); } }
         public int AlarmClockPosYMax
-        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.AlarmClockPos); } }
+        { get { return monitorCtrlUnit.IconPosYMaximum(CommandType.AlarmClock); } }
         public int AlarmClockPosX
         {
-            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.AlarmClockPos); }
+            get { return monitorCtrlUnit.GetIconPosX(CurProfile, CommandType.AlarmClock); }
             set
             {
-                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.AlarmClockPos, value);
+                monitorCtrlUnit.SetIconPosX(CurProfile, CommandType.AlarmClock, value);
                 CurProfile.Gaming.AlarmClockPX = value;
                 OnPropertyChanged("AlarmClockPosX");
             }
         }
         public int AlarmClockPosY
         {
-            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.AlarmClockPos); }
+            get { return monitorCtrlUnit.GetIconPosY(CurProfile, CommandType.AlarmClock); }
             set
             {
-                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.AlarmClockPos, value);
+                monitorCtrlUnit.SetIconPosY(CurProfile, CommandType.AlarmClock, value);
                 CurProfile.Gaming.AlarmClockPY = value;
                 OnPropertyChanged("AlarmClockPosY");
             }
@@ -625,16 +624,6 @@ namespace GamingMonitor.TabPage.Control
 
         OSDCoordinator osdCoordinator;
 
-        /// <summary>
-        /// Tracks the progress of a pending command set. It appears to step from HasChanged to
-        /// Tosend to Done.
-        /// </summary>
-        enum ChangeCmdType
-        {
-            HasChanged,
-            Tosend,
-            Done
-        };
         ChangeCmdType CurCmdsType;
         CMDs CurCmds;
         ChangeCmdType RemoteCmdsType;
@@ -677,7 +666,7 @@ namespace GamingMonitor.TabPage.Control
 
 
         ProfileEditor EditorHandle = ProfileEditor.GetInstance();
-        ProfileEditor pEditor;
+        protected ProfileEditor pEditor;
 
 
         /// <summary>
@@ -691,13 +680,9 @@ namespace GamingMonitor.TabPage.Control
             pEditor = ProfileEditor.GetInstance();
         }
 
-        public delegate void dlg_OneKeyChecking(bool isDone);
         public event dlg_OneKeyChecking OnOneKeyChecking;
-        public delegate void Remote_OnRemote(bool isDone, Param.RemoteParam param);
         public event Remote_OnRemote OnRemote;
-        public delegate void dlg_OnHotkeySendCMD(CommandType cmdType, int cmdValue);
         public event dlg_OnHotkeySendCMD OnHotkeySendCMD;
-        public delegate void dlg_OnDeviceDetect(bool isDetected);
         public event dlg_OnDeviceDetect OnDeviceDetect;
 
         /// <summary>
@@ -710,6 +695,7 @@ namespace GamingMonitor.TabPage.Control
         {
             monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
             monitorCtrlUnit.OnApplySettingDone += new System.EventHandler(monitorCtrlUnit_OnApplySettingDone);
+            monitorCtrlUnit.OnGetMonitorStatus += new System.EventHandler(monitorCtrlUnit_OnGetMonitorStatus);
             monitorCtrlUnit.OnOneSettingDone += new System.EventHandler(monitorCtrlUnit_OnOneSettingDone);
             monitorCtrlUnit.OnCheckMonitorStatus += new System.EventHandler(monitorCtrlUnit_OnCheckMonitorStatus);
             monitorCtrlUnit.OnCheckInputSource += new System.EventHandler(monitorCtrlUnit_OnCheckInputSource);

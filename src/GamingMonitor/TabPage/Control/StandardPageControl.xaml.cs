@@ -1,7 +1,7 @@
 using GamingMonitor.Helper;
 using GamingMonitor.Interface;
-using GamingMonitor.Monitor.Remote.Package;
-using GamingMonitor.Monitor.Remote.Unit;
+using static GamingMonitor.Monitor.Remote.Package;
+using static GamingMonitor.Monitor.Remote.Unit;
 using GamingMonitor.MutilLanguage;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
@@ -1059,7 +1059,7 @@ namespace GamingMonitor.TabPage.Control
                 viewModel.UpdateProfile();
                 // The profile is sent through the queue that matches who is in control: local UI
                 // or the remote client.
-                if (viewModel.GetCurrentControlSource() == ControlSourceStatus.Standard)
+                if (viewModel.GetCurrentControlSource() == DeviceCoordinator.DeviceSelectStatus.Local)
                 {
                     ChangeProfile();
                 }
@@ -1085,7 +1085,7 @@ namespace GamingMonitor.TabPage.Control
                     catch { }
                     viewModel.UpdateProfile();
 
-                    if (viewModel.GetCurrentControlSource() == ControlSourceStatus.Standard)
+                    if (viewModel.GetCurrentControlSource() == DeviceCoordinator.DeviceSelectStatus.Local)
                     {
                         ChangeProfile();
                     }
@@ -1231,7 +1231,7 @@ namespace GamingMonitor.TabPage.Control
         private void LatencyFreeCb_Click(object sender, RoutedEventArgs e)
         {
             CheckBox cb = (sender as CheckBox);
-            int cmdType = Convert.ToInt32(cb.Tag.ToString());
+            int cmdType = Convert.ToInt32(cb.Tag);
             int cmdValue = Convert.ToInt32(cb.IsChecked);
 
             viewModel.ChangePreCMD(cmdType, Convert.ToInt32(!(cb.IsChecked)));
@@ -1704,7 +1704,7 @@ namespace GamingMonitor.TabPage.Control
             lock (ModeRbtnLock)
             {
                 viewModel.SendStatusMessageToClient(RemoteStatus.Check, ConnectType.ServerProfileChanged, CommandType.Null, "");
-                int index = Convert.ToInt32((sender as RadioButton).Tag.ToString());
+                int index = Convert.ToInt32((sender as RadioButton).Tag);
                 if (index != lastMode)
                 {
                     lastMode = index;
@@ -1876,7 +1876,7 @@ namespace GamingMonitor.TabPage.Control
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            int cmdType = Convert.ToInt32(cob.Tag.ToString());
+            int cmdType = Convert.ToInt32(cob.Tag);
             int cmdValue = cob.SelectedIndex;
             MonitorFactory.ModelType model = viewModel.GetCurentModel();
             if (model == MonitorFactory.ModelType.LG_34GN850_FW17)
@@ -1907,7 +1907,7 @@ namespace GamingMonitor.TabPage.Control
         private void LocComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            int tag = Convert.ToInt32(cob.Tag.ToString());
+            int tag = Convert.ToInt32(cob.Tag);
             int index = cob.SelectedIndex;
             if (OnCheckMonitor != null)
             {
@@ -1939,7 +1939,7 @@ namespace GamingMonitor.TabPage.Control
         private void ScreenSizeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            int tag = Convert.ToInt32(cob.Tag.ToString());
+            int tag = Convert.ToInt32(cob.Tag);
             string value = cob.SelectedItem.ToString();
             viewModel.SendCMD((CommandType)tag, viewModel.ConvertAspectRatioValue(value));
             UpdateUI_Mode();
@@ -1953,7 +1953,7 @@ namespace GamingMonitor.TabPage.Control
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
             CheckBox cb = sender as CheckBox;
-            int cmdType = Convert.ToInt32(cb.Tag.ToString());
+            int cmdType = Convert.ToInt32(cb.Tag);
             int cmdValue = Convert.ToInt32(cb.IsChecked);
             UpdateUI_Mode();
             MonitorFactory.ModelType model = viewModel.GetCurentModel();
@@ -1986,7 +1986,7 @@ namespace GamingMonitor.TabPage.Control
         private void HDCR_Click(object sender, RoutedEventArgs e)
         {
             CheckBox cb = sender as CheckBox;
-            int cmdType = Convert.ToInt32(cb.Tag.ToString());
+            int cmdType = Convert.ToInt32(cb.Tag);
             int cmdValue = Convert.ToInt32(cb.IsChecked);
             MonitorFactory.ModelType model = viewModel.GetCurentModel();
             if (model == MonitorFactory.ModelType.LG_34GN850_FW17)
@@ -2019,7 +2019,7 @@ namespace GamingMonitor.TabPage.Control
         private void AntiMotionBlur_Click(object sender, RoutedEventArgs e)
         {
             CheckBox cb = sender as CheckBox;
-            int cmdType = Convert.ToInt32(cb.Tag.ToString());
+            int cmdType = Convert.ToInt32(cb.Tag);
             int cmdValue = Convert.ToInt32(cb.IsChecked);
             MonitorFactory.ModelType model = viewModel.GetCurentModel();
             if (model == MonitorFactory.ModelType.LG_34GN850_FW17)
@@ -2054,7 +2054,7 @@ namespace GamingMonitor.TabPage.Control
         private void Slider_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             Slider slider = sender as Slider;
-            int cmdType = Convert.ToInt32(slider.Tag.ToString());
+            int cmdType = Convert.ToInt32(slider.Tag);
             int cmdValue = (int)slider.Value;
             ChangeValue(cmdType, cmdValue);
             OnProfileChanged();
@@ -2066,14 +2066,14 @@ namespace GamingMonitor.TabPage.Control
         private void GameTimer_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            viewModel.SetGameTimer(Convert.ToInt32(cob.Tag.ToString()));
+            viewModel.SetGameTimer(Convert.ToInt32(cob.Tag));
             UpdateUI_AlarmClock();
         }
 
         private void GameTimerRbtn_Checked(object sender, RoutedEventArgs e)
         {
             RadioButton rbtn = sender as RadioButton;
-            viewModel.SetSelectedGameTimer(Convert.ToInt32(rbtn.Tag.ToString()));
+            viewModel.SetSelectedGameTimer(Convert.ToInt32(rbtn.Tag));
         }
 
         private void StartGameTimer_Click(object sender, RoutedEventArgs e)
@@ -2226,7 +2226,7 @@ namespace GamingMonitor.TabPage.Control
             Slider slider = sender as Slider;
             if (e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.PageDown || e.Key == Key.PageUp)
             {
-                int cmdType = Convert.ToInt32(slider.Tag.ToString());
+                int cmdType = Convert.ToInt32(slider.Tag);
                 int cmdValue = (int)slider.Value;
                 ChangeValue(cmdType, cmdValue);
                 OnProfileChanged();
@@ -2829,7 +2829,7 @@ namespace GamingMonitor.TabPage.Control
         private void Slider_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Slider slider = sender as Slider;
-            int cmdType = Convert.ToInt32(slider.Tag.ToString());
+            int cmdType = Convert.ToInt32(slider.Tag);
             int cmdValue = Convert.ToInt32(slider.Value);
             viewModel.ChangePreCMD(cmdType, cmdValue);
         }
@@ -2840,7 +2840,7 @@ namespace GamingMonitor.TabPage.Control
         private void Cob_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             ComboBox cob = sender as ComboBox;
-            int cmdType = Convert.ToInt32(cob.Tag.ToString());
+            int cmdType = Convert.ToInt32(cob.Tag);
             int cmdValue = Convert.ToInt32(cob.SelectedIndex);
             viewModel.ChangePreCMD(cmdType, cmdValue);
         }

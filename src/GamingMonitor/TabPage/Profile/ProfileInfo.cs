@@ -12,6 +12,18 @@ namespace GamingMonitor.TabPage.Profile
     /// </summary>
     public class ProfileInfo : SettingGroup
     {
+        /// <summary>
+        /// The night vision values the 5-way key menu sends, from off (Normal) to A.I. (MostHigh).
+        /// </summary>
+        public enum NightVisionKeyCmd
+        {
+            Normal,
+            Low,
+            Medium,
+            High,
+            MostHigh,
+        }
+
         public ProfileInfo(PageFactory.ModeType type)
         {
             Type = type;

@@ -142,8 +142,7 @@ namespace GamingMonitor.Features.OneKey.Control
             // Preview events fire before the RadioButton or ListView changes its selection, so
             // OnChangeFuncValue runs ahead of the new value being applied.
             viewModel.OnChangeFuncValue();
-            // The Tag is bound to the same item as the content, so its string is the value passed
-            // on.
+            // The Tag is bound to the crosshair item's Tag, so its string is the value passed on.
             viewModel.UpdateOneKeyFuncValue(sel.Tag.ToString());
         }
         #endregion

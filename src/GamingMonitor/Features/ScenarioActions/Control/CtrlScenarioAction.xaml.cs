@@ -169,6 +169,10 @@ namespace GamingMonitor.Features.ScenarioActions.Control
 
             ActionNameExitedAlarm.Visibility = Visibility.Hidden;
             AddActionBorder.Visibility = Visibility.Hidden;
+            ActionInfo newAction = new ActionInfo() { ActionName = ActionNameBox.Text };
+            ISecondScrn.GetActViewModel().ActionList.Add(newAction);
+            ActionListCob.SelectedItem = newAction;
+            ActionNameBox.Text = string.Empty;
             SaveActionFiles();
         }
 
@@ -215,8 +219,17 @@ namespace GamingMonitor.Features.ScenarioActions.Control
                 onScrnatioActionStart.Invoke(null, null);
         }
 
+        /// <summary>
+        /// Empties every slot of the action shown; the slots themselves are kept.
+        /// </summary>
         private void CleanBtn_Click(object sender, RoutedEventArgs e)
         {
+            ActionInfo action = ActionListCob.SelectedItem as ActionInfo;
+            if (action == null)
+                return;
+            foreach (ProcessInfo proc in action.ProcessPath)
+                proc.ProcessPath = string.Empty;
+            SaveActionFiles();
         }
         private void LvBoundsList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -239,6 +252,10 @@ namespace GamingMonitor.Features.ScenarioActions.Control
 
         private void ActionDeviceList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // The action shown moves its windows to the monitor picked here.
+            ActionInfo action = ActionListCob.SelectedItem as ActionInfo;
+            if (action != null && ActionDeviceList.SelectedItem != null)
+                action.Device = (DeviceInfo)ActionDeviceList.SelectedItem;
             SaveActionFiles();
         }
 
@@ -377,6 +394,43 @@ namespace GamingMonitor.Features.ScenarioActions.Control
         }
 
 
+        /// <summary>
+        /// Reloads the saved actions (which application goes to which pane of which monitor) from the
+        /// profile store, keeping the action shown.
+        /// </summary>
+        public void LoadPiBookLocationData()
+        {
+            ActionInfo shown = ActionListCob.SelectedItem as ActionInfo;
+            ISecondScrn.GetActViewModel().LoadActionList(profileManger.LoadActionFile());
+            if (shown != null)
+                ActionListCob.SelectedItem = ISecondScrn.GetActViewModel().ActionList.FirstOrDefault(a => a.ActionName == shown.ActionName);
+        }
+
+        /// <summary>
+        /// The page's split button: moves the windows of the action shown, as the hardware key does,
+        /// for the page's current profile.
+        /// </summary>
+        public void Split_Self_Send_OnOff(string profileName, string fileType)
+        {
+            UC_Dynamic.DataCenter.LogCommon("Split_Self_Send_OnOff " + profileName + "." + fileType);
+            if (onScrnatioActionStart != null)
+                onScrnatioActionStart.Invoke(null, null);
+            ((SecondScreenViewModel)DataContext).ChangeActionCommand.Execute(ActionListCob.SelectedItem);
+            ((SecondScreenViewModel)DataContext).ActionApplyCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// Before the hardware quick setting opens, shows the first action whose layout is the one the
+        /// page has saved. regActionType is an ActionBound name (TripleLeft, not the layout list's
+        /// tripleWindow), so it is matched against each action's ActionBound.
+        /// </summary>
+        public void HWSetting_HandlerFirst(string regActionType)
+        {
+            ActionInfo action = ISecondScrn.GetActViewModel().ActionList.FirstOrDefault(a => a.ActionBound.ToString() == regActionType);
+            if (action != null)
+                ActionListCob.SelectedItem = action;
+        }
+
         #region notuse
         private void ScenarioApplyBtn_Click(object sender, RoutedEventArgs e)
         {
@@ -393,6 +447,7 @@ namespace GamingMonitor.Features.ScenarioActions.Control
         private void ActionDeleteBtn_Click(object sender, RoutedEventArgs e)
         {
             ((sender as Button).Tag as ProcessInfo).ProcessPath = string.Empty;
+            SaveActionFiles();
         }
     }
 }

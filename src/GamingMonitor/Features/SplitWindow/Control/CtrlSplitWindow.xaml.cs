@@ -35,7 +35,8 @@ namespace GamingMonitor.Features.SplitWindow.Control
         #region Public
         public void Select()
         {
-
+            // The window list shows the windows open now, not those open when the panel was built.
+            ISecondScrn.GetWndViewModel().Refresh();
         }
         public void Unselect()
         {
@@ -202,6 +203,11 @@ namespace GamingMonitor.Features.SplitWindow.Control
             int top = (int)((PreviewWindowImage.Margin.Top) * AppSetting.AppResizeFactor * Scale);
             int left = (int)((PreviewWindowImage.Margin.Left) * AppSetting.AppResizeFactor * Scale);
 
+            // The live picture is drawn by DWM into the main window over the preview area.
+            System.IntPtr mainWindow = new System.Windows.Interop.WindowInteropHelper(Application.Current.MainWindow).Handle;
+            GamingOSDLiteLibrary.DWM.ThumbnailUtil.Register(mainWindow, info.Handle, left, top, width, height);
+            PreviewWindowImage.Visibility = Visibility.Collapsed;
+            PreviewVisable.Visibility = Visibility.Visible;
         }
         #endregion
     }

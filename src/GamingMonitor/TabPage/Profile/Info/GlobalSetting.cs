@@ -25,6 +25,22 @@ namespace GamingMonitor.TabPage.Profile.Info
             Analog,
         }
 
+        /// <summary>
+        /// The monitor's input source values, as the quick-setting page reads and sends them.
+        /// </summary>
+        public enum InputSourceCmd
+        {
+            HDMI1,
+            HDMI2,
+            DP,
+            Type_C,
+        }
+
+        public enum GlobalHDR
+        {
+            OFF,
+        }
+
         public BaseCmd OSDTimerOut { get; set; } = Cmd(CommandType.GamingOSD_TimeOut);
         public BaseCmd Transparency { get; set; } = Cmd(CommandType.GamingOSD_Transparency);
         public BaseCmd InputSource { get; set; } = Cmd(CommandType.InputSource);

@@ -47,7 +47,7 @@ namespace GamingMonitor.Features.SplitWindow.Resources.Converter
                 }
 
                 // Default for every number outside 1 to 9.
-                string imgPath = "pack://application:,,,/UC_Gaming_OSD;Component/Images/"+ imageFile +"/ SplitWindow/zero.png";
+                string imgPath = "pack://application:,,,/UC_Gaming_OSD;Component/Images/"+ imageFile +"/SplitWindow/zero.png";
 				switch (wndID)
 				{
 					case 1:

@@ -1,0 +1,164 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+using CS_CommonAPI;
+using GamingMonitor.Helper;
+using GamingMonitor.Monitor.Display;
+using GamingMonitor.Monitor.Remote;
+using GamingMonitor.PopupPage;
+using UC_Dynamic;
+
+namespace GamingMonitor
+{
+    /// <summary>
+    /// The program's window. It does the host program's part for the plug-in (UC_Dynamic.PluginClass), in the
+    /// order the plug-in's comment gives, and starts the parts of the program that nothing else starts.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// App posts this message to the running copy when a second copy is started.
+        /// </summary>
+        private const int WM_SHOW_RUNNING_COPY = 4752;
+        private const int WM_HOTKEY = 0x0312;
+        private const int PluginComponentID = 1;
+
+        private readonly PluginClass plugin = new PluginClass();
+        private bool isContentMapped = false;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            C_Client.DataSent += C_Client_DataSent;
+            plugin.ComponentID(PluginComponentID);
+            plugin.Transfer_StructData(new Struct_PlatformInfo());
+            plugin.Transfer_ToUI(Plugin_ToUI);
+            plugin.MainEntry();
+
+            DeviceCoordinator deviceCoordinator = DeviceCoordinator.GetInstance();
+            deviceCoordinator.OnInitialDone += (s, e) => Dispatcher.BeginInvoke(new Action(() => ShowPlugin(true)));
+            deviceCoordinator.OnGetModelFail += (s, e) => Dispatcher.BeginInvoke(new Action(() => ShowPlugin(false)));
+            MonitorCtrlUnit monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
+            monitorCtrlUnit.Start();
+            monitorCtrlUnit.ShowPinCodeWindowsEvent += (s, e) => Dispatcher.BeginInvoke(new Action(() => ShowPinCode((string)s)));
+            MicroKeyUnit.GetInstance().Start();
+            NamedPipeClient.GetInstance().Start();
+            StartRemoteUnit();
+            monitorCtrlUnit.Initial();
+        }
+
+        /// <summary>
+        /// The remote unit runs unless the remote switch in the settings is off; it is created on this thread,
+        /// whose dispatcher runs its keep-alive timer, and may take commands once the monitors are detected.
+        /// </summary>
+        private void StartRemoteUnit()
+        {
+            Unit remoteUnit = Unit.GetInstance();
+            remoteUnit.Init();
+            string remoteEnabled;
+            RegistryUnit.TryGetKeyValue(RegistryUnit.path, RegistryUnit.remoteKey, out remoteEnabled);
+            if (remoteEnabled != "false")
+            {
+                remoteUnit.Start(true);
+            }
+            DeviceCoordinator.GetInstance().OnInitialDone += (s, e) => remoteUnit.SetSystemStatus(Unit.SystemStatus.InitDone);
+            Closed += (s, e) => remoteUnit.Stop();
+        }
+
+        /// <summary>
+        /// Shows the PIN a remote client has to enter; the pop-up closes itself when pairing ends.
+        /// </summary>
+        private void ShowPinCode(string pinCode)
+        {
+            PopupWindow popupWindow = new PopupWindow();
+            popupWindow.SetPinCode(pinCode);
+            popupWindow.Show();
+        }
+
+        /// <summary>
+        /// After each detection: the page of the detected monitor's kind goes into the window once, the
+        /// macro key takes its saved setting, and the show-OSD command goes to the plug-in.
+        /// </summary>
+        private void ShowPlugin(bool isDetected)
+        {
+            if (!isContentMapped)
+            {
+                isContentMapped = true;
+                plugin.MapToContent(DataCenter.MonitorOSDType ? "Creator_OSD" : "Gaming_OSD", Grid_Content);
+            }
+            if (isDetected)
+            {
+                MicroKeyUnit microKeyUnit = MicroKeyUnit.GetInstance();
+                microKeyUnit.LoadMicrokeySetting();
+                if (AppSetting.OnStart)
+                {
+                    AppSetting.OnStart = false;
+                    microKeyUnit.ChangeStatus(AppSetting.OnStartIndex);
+                }
+                OfferOptimizedRefreshRate();
+            }
+            plugin.Transfer_Command((byte[])DataCenter.CMD_Show_GamingOSD.Clone());
+        }
+
+        /// <summary>
+        /// Sets the detected monitors to their best refresh rate when they are not at it and the user allows
+        /// the offer; the change is kept only if confirmed within the pop-up's countdown.
+        /// </summary>
+        private void OfferOptimizedRefreshRate()
+        {
+            DisplayController displayController = DisplayController.GetInstance();
+            if (RegistryUnit.CheckAllowShowOptimizedRefresh() && displayController.CheckOptimizedRefreshRateSupported()
+                && displayController.CheckCurrentRefreshRateOptimized())
+            {
+                displayController.OptimizeRefreshRate();
+                new W_PopContent(true).ShowDialog();
+                if (!W_PopContent.bApplyYesNo)
+                {
+                    displayController.RestoreRefreshRate();
+                }
+            }
+        }
+
+        protected override void OnSourceInitialized(EventArgs e)
+        {
+            base.OnSourceInitialized(e);
+            HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
+        }
+
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            if (msg == WM_SHOW_RUNNING_COPY)
+            {
+                if (WindowState == WindowState.Minimized)
+                {
+                    WindowState = WindowState.Normal;
+                }
+                Show();
+                Activate();
+                handled = true;
+            }
+            else if (msg == WM_HOTKEY && DataCenter.SettingControl != null)
+            {
+                DataCenter.SettingControl.ReceiveHotkey(wParam.ToInt32());
+                handled = true;
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// What the plug-in sends to the host's UI (the show-OSD command with the detected monitor list).
+        /// </summary>
+        private void Plugin_ToUI(string target, byte[] data)
+        {
+            Log.Print("Host UI " + target + ": " + BitConverter.ToString(data));
+        }
+
+        /// <summary>
+        /// What the plug-in sends to the host through C_Client.
+        /// </summary>
+        private void C_Client_DataSent(int componentId, byte[] data)
+        {
+            Log.Print("Host from component " + componentId + ": " + BitConverter.ToString(data));
+        }
+    }
+}

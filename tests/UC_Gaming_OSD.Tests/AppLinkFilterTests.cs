@@ -1,0 +1,37 @@
+using System.Collections.ObjectModel;
+using GamingMonitor;
+using GamingMonitor.TabPage;
+using GamingMonitor.TabPage.Profile;
+using GamingMonitor.TabPage.Profile.Info;
+using Xunit;
+
+namespace UC_Gaming_OSD.Tests
+{
+    public class AppLinkFilterTests
+    {
+        private static TabInfo Tab(PageFactory.PageType type, string name, params string[] apps)
+        {
+            var info = new ProfileInfo(PageFactory.ModeType.User) { FileName = name };
+            foreach (string app in apps)
+            {
+                info.LinkAppList.Add(new LinkAppInfo() { Path = app });
+            }
+            return new TabInfo(false, type, info, name);
+        }
+
+        [Fact]
+        public void AnApplicationAProfileKeepsLinkedIsKnownToTheFilterAndAnotherIsNot()
+        {
+            var filter = new AppLinkFilter();
+            filter.SetProfileCollection(new ObservableCollection<TabInfo>
+            {
+                Tab(PageFactory.PageType.Standard, "Standard"),
+                Tab(PageFactory.PageType.Custom, "Racing", @"C:\Games\Race\RaceGame.exe")
+            });
+
+            Assert.True(filter.CheckAppLinkExist("racegame.exe"));
+            Assert.True(filter.CheckAppLinkExist("RaceGame.EXE"));
+            Assert.False(filter.CheckAppLinkExist("notepad.exe"));
+        }
+    }
+}
