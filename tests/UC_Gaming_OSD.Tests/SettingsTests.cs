@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading;
 using GamingMonitor;
 using GamingMonitor.SettingPage;
+using GamingMonitor.SettingPage.Control;
+using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
 using Xunit;
 
@@ -55,6 +57,30 @@ namespace UC_Gaming_OSD.Tests
             finally
             {
                 hub.OnHotkeySendCMD -= onSend;
+            }
+        }
+
+        [Fact]
+        public void AnInputSourceChosenOnTheSettingsPageReachesTheMonitor()
+        {
+            Assert.True(Detection.Detect(new List<SimulatedMonitor> { new SimulatedMonitor(MonitorFactory.ModelType.G27U_DC, 19, "SETTING-2") }));
+            // SettingControl builds its view model and forwards its end-of-command event to the page.
+            var viewModel = new SettingViewModel();
+            var done = new ManualResetEventSlim();
+            EventHandler onDone = (s, e) => done.Set();
+            viewModel.OnOneSettingDone += onDone;
+            try
+            {
+                // The DisplayPort radio button (Tag "2"): InputSource_Checked.
+                viewModel.SelectInputSource(CommandType.InputSource, 2);
+                Assert.True(done.Wait(5000));
+                int value;
+                MonitorUnit.GetInstance().GetMonitorStatus(CommandType.InputSource, MonitorCtrlUnit.GetInstance().GetMonitorIndex(), out value);
+                Assert.Equal(2, value);
+            }
+            finally
+            {
+                viewModel.OnOneSettingDone -= onDone;
             }
         }
     }

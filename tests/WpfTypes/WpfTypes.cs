@@ -1,6 +1,6 @@
 // Test-only stand-in for the names of a few WPF types. Mono has no WPF, and it will not load a class whose static
-// fields or bases name a type it cannot find (UC_Dynamic.DataCenter holds pages and windows), so the tests could not
-// reach DeviceCoordinator's detection or the plug-in protocol. This assembly, copied next to the tests, only lets
+// fields or bases name a type it cannot find (UC_Dynamic.DataCenter holds pages and windows, the main pages hold
+// controls), so the tests could not reach DeviceCoordinator's detection or the plug-in protocol. This assembly, copied next to the tests, only lets
 // those classes load: it has no behaviour, and no test calls a WPF member. On Windows the real WPF is used instead.
 namespace System.Windows
 {
@@ -12,8 +12,20 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
+    public class Button { }
+    public class Canvas { }
     public class Grid { }
+    public class Image { }
+    public class RadioButton { }
+    public class ScrollViewer { }
+    public class Slider { }
+    public class TextBlock { }
     public class UserControl { }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public class ToggleButton { }
 }
 
 namespace System.Windows.Markup
