@@ -185,6 +185,10 @@ namespace UC_Dynamic
         /// </summary>
         private void Btn_OSDUI_Restore_Click(object sender, RoutedEventArgs e)
         {
+            // The restore is confirmed first.
+            new W_PopRestore(DataCenter.UC_MainPage_OSD).ShowDialog();
+            if (!W_PopRestore.bApplyDelete)
+                return;
             this.CurrentProfile.Global.Transparency.CmdValue = 0;
             this.monitorUnit.SettingChanged(CommandType.GamingOSD_Transparency, this.CurrentProfile.Global.Transparency.CmdValue, pelravelCurrentSelectedIndex);
             // Checking the button raises its Checked handler, which sends the same value again; if
