@@ -29,6 +29,15 @@ namespace GamingMonitor
         public MainWindow()
         {
             InitializeComponent();
+            Loaded += MainWindow_Loaded;
+        }
+
+        /// <summary>
+        /// The host's part runs once the window is shown: the pop-ups the pages make take it as their owner, and
+        /// a second copy's queued shutdown ends it before this runs.
+        /// </summary>
+        private void MainWindow_Loaded(object sender, RoutedEventArgs args)
+        {
             C_Client.DataSent += C_Client_DataSent;
             plugin.ComponentID(PluginComponentID);
             plugin.Transfer_StructData(new Struct_PlatformInfo());

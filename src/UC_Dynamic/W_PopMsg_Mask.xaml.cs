@@ -94,8 +94,9 @@ namespace UC_Dynamic
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Replaces the shared reference with a fresh, not yet shown mask, so DataCenter never
-            // holds a closed window.
-            DataCenter._W_PopMsg_Mask = new W_PopMsg_Mask();
+            // holds a closed window; not once the main window has closed, when WPF closes every window to end.
+            if (Application.Current.MainWindow != null)
+                DataCenter._W_PopMsg_Mask = new W_PopMsg_Mask();
         }
 
         protected override void OnSourceInitialized(EventArgs e)
