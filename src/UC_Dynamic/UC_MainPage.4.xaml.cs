@@ -24,7 +24,7 @@ namespace UC_Dynamic
     /// The tab-page part of UC_MainPage: the ITabPage members, the view-model handlers, the mode
     /// bar and the buttons of the page.
     /// </summary>
-    public partial class UC_MainPage : UserControl, ITabPage
+    public partial class UC_MainPage : UserControl, ITabPage, IProfileCMDSending
     {
         /// <summary>
         /// The preset modes in mode-number order, as the mode bar shows them (DataCenter.UserSelectMode).
@@ -537,6 +537,14 @@ namespace UC_Dynamic
         }
 
         /// <summary>
+        /// A setting sent from the settings page (ECO mode) goes out as a change made on this page.
+        /// </summary>
+        public void SendBehaviorCMD(BaseCmd cmd)
+        {
+            ChangeValue((int)cmd.CmdType, cmd.CmdValue);
+        }
+
+        /// <summary>
         /// Sends every setting of the current mode as one batch.
         /// </summary>
         private void ChangeProfile()
@@ -573,8 +581,8 @@ namespace UC_Dynamic
 
         /// <summary>
         /// The page is shown: the view-model events an Unselect took off come back, the client hears
-        /// of the profile change, and the profile is sent whole (models with the FW17 OSD
-        /// behaviour) or as a mode setting.
+        /// of the profile change, the settings page sends through this page, and the profile is sent
+        /// whole (models with the FW17 OSD behaviour) or as a mode setting.
         /// </summary>
         public void Select()
         {
@@ -613,6 +621,10 @@ namespace UC_Dynamic
             RemoveEvent();
             viewModel.UpdateIconPos();
             DataCenter.UC_MainPage = this;
+            if (DataCenter.SettingControl != null)
+            {
+                DataCenter.SettingControl.SetProfileInterface(this);
+            }
             DataCenter.CurProfile = viewModel.CurProfile;
             if (OnApplySetting != null)
             {

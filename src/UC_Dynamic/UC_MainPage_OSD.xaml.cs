@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GamingMonitor;
 using GamingMonitor.AIPage;
+using GamingMonitor.AIPage.Control;
 using GamingMonitor.Interface;
 using GamingMonitor.Monitor;
 using GamingMonitor.SettingPage.Control;
 using GamingMonitor.TabPage;
-using MonitorControlLibrary;
+using GamingMonitor.TabPage.Control;
+using GamingMonitor.TabPage.Profile.Info;
 
 namespace UC_Dynamic
 {
@@ -63,6 +66,7 @@ namespace UC_Dynamic
             {
                 TabContent.Children.Add(page);
                 ((ITabPage)page).Select();
+                LoadMonitorStatus((ITabPage)page, ((UC_MainPage)page).viewModel);
             }
             // The settings page is made once the monitors are known: it registers the hotkeys, which
             // MainWindow hands back to it.
@@ -71,6 +75,28 @@ namespace UC_Dynamic
             DataCenter.SettingControl.LoadMonitorSetting();
             DataCenter.SettingControl.OnCloseSetting += (s, e) => DataCenter._W_OSDPopContent.Close_Window();
             SettingBtn.Visibility = Visibility.Visible;
+            DataCenter.SmartProfile = new MainPage();
+            DataCenter.SmartProfile.OnClosing += () => DataCenter._W_OSDPopContent.Close_Window();
+            SmartRGBBtn.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// As a tab host does (this shell and the creator one), the monitor's current settings are read
+        /// after the commands the page sent on Select, and handed to the page shown.
+        /// </summary>
+        internal static void LoadMonitorStatus(ITabPage page, PageCtrlViewModel viewModel)
+        {
+            MonitorCtrlUnit monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
+            CMDs status = new CMDs();
+            status.SetCMDs(viewModel.GetModeSetting().GetCMDs().Select(c => new BaseCmd() { CmdType = c.CmdType }).ToList());
+            EventHandler onStatus = null;
+            onStatus = (s, e) =>
+            {
+                monitorCtrlUnit.OnGetMonitorStatus -= onStatus;
+                page.LoadMonitorStatus(s);
+            };
+            monitorCtrlUnit.OnGetMonitorStatus += onStatus;
+            monitorCtrlUnit.GetMonitorStatus(status, monitorCtrlUnit.GetMonitorIndex());
         }
 
         /// <summary>
@@ -82,6 +108,19 @@ namespace UC_Dynamic
             if (host != null)
                 host.Content = null;
             new W_OSDPopContent(DataCenter.SettingControl, ref DataCenter._W_OSDPopContent);
+            DataCenter._W_OSDPopContent.ShowDialog();
+        }
+
+        /// <summary>
+        /// Opens the Smart RGB settings, taken out of the pop-up they were last shown in.
+        /// </summary>
+        private void SmartRGBBtn_Click(object sender, RoutedEventArgs e)
+        {
+            ContentControl host = DataCenter.SmartProfile.Parent as ContentControl;
+            if (host != null)
+                host.Content = null;
+            DataCenter.SmartProfile.SwitchPage((int)GamingMonitor.Common.AI.AIWidgetType.SmartSensing);
+            new W_OSDPopContent(DataCenter.SmartProfile, ref DataCenter._W_OSDPopContent);
             DataCenter._W_OSDPopContent.ShowDialog();
         }
 
@@ -200,7 +239,7 @@ namespace UC_Dynamic
                 if (tab.Info.FileName == fileName)
                 {
                     DataCenter.MonitorOSDType = false;
-                    page = PageFactory.newInstance(tab.Type, (MonitorFactory.ModelType)DeviceCoordinator.GetInstance().GetCurrentModel());
+                    page = PageFactory.newPage(tab.Type);
                     page.DataContext = tab.Info;
                     ((ITabPage)page).Init();
                     tabContents[fileName] = page;

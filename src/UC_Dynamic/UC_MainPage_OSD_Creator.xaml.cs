@@ -8,7 +8,6 @@ using GamingMonitor.AIPage;
 using GamingMonitor.Interface;
 using GamingMonitor.Monitor;
 using GamingMonitor.TabPage;
-using MonitorControlLibrary;
 
 namespace UC_Dynamic
 {
@@ -62,6 +61,7 @@ namespace UC_Dynamic
             {
                 TabContent.Children.Add(page);
                 ((ITabPage)page).Select();
+                UC_MainPage_OSD.LoadMonitorStatus((ITabPage)page, ((UC_MainPage_Creator)page).viewModel);
             }
         }
 
@@ -179,7 +179,7 @@ namespace UC_Dynamic
                 if (tab.Info.FileName == fileName)
                 {
                     DataCenter.MonitorOSDType = true;
-                    page = PageFactory.newInstance(tab.Type, (MonitorFactory.ModelType)DeviceCoordinator.GetInstance().GetCurrentModel());
+                    page = PageFactory.newPage(tab.Type);
                     page.DataContext = tab.Info;
                     ((ITabPage)page).Init();
                     tabContents[fileName] = page;
