@@ -481,7 +481,7 @@ namespace UC_Dynamic
         /// </summary>
         private void Restore_btn_alarm_clock_Click(object sender, RoutedEventArgs e)
         {
-            if (Pop_Alarm_Msg_Restore_Setting_Canvas.Visibility == Visibility.Hidden)
+            if (Pop_Alarm_Msg_Restore_Setting_Canvas.Visibility != Visibility.Visible)
             {
                 Pop_Alarm_Msg_Restore_Setting_Canvas.Visibility = Visibility.Visible;
             }
@@ -514,7 +514,7 @@ namespace UC_Dynamic
 
         private void Restore_btn_screen_assistance_Click(object sender, RoutedEventArgs e)
         {
-            if (Pop_Assistance_Msg_Restore_Setting_Canvas.Visibility == Visibility.Hidden)
+            if (Pop_Assistance_Msg_Restore_Setting_Canvas.Visibility != Visibility.Visible)
             {
                 Pop_Assistance_Msg_Restore_Setting_Canvas.Visibility = Visibility.Visible;
             }

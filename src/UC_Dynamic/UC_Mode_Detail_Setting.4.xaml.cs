@@ -43,7 +43,7 @@ namespace UC_Dynamic {
         /// handles that confirmation, not here.
         /// </summary>
         private void Restore_btn_basic_setting_Click(object sender, RoutedEventArgs e) {
-            if (Pop_Basic_Msg_Restore_Setting_Canvas.Visibility == Visibility.Hidden) {
+            if (Pop_Basic_Msg_Restore_Setting_Canvas.Visibility != Visibility.Visible) {
                 Pop_Basic_Msg_Restore_Setting_Canvas.Visibility = Visibility.Visible;
             }
         }

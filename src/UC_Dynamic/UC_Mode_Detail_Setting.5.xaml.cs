@@ -551,7 +551,7 @@ namespace UC_Dynamic
 
         private void Restore_btn_pip_pbp_Click(object sender, RoutedEventArgs e)
         {
-            if (Pop_PIP_Msg_Restore_Setting_Canvas.Visibility == System.Windows.Visibility.Hidden)
+            if (Pop_PIP_Msg_Restore_Setting_Canvas.Visibility != System.Windows.Visibility.Visible)
                 Pop_PIP_Msg_Restore_Setting_Canvas.Visibility = System.Windows.Visibility.Visible;
         }
 
