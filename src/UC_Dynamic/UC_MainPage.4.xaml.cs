@@ -497,6 +497,11 @@ namespace UC_Dynamic
             }
             else
             {
+                if (DataCenter.iSCustomProfileRename)
+                {
+                    DataCenter.iSCustomProfileRename = false;
+                    DataCenter.CurrentFileName = viewModel.CurProfile.FileName;
+                }
                 List<ProfileInfo> profiles = editor.LoadProfiles();
                 int index = profiles.FindIndex(p => p.FileName == viewModel.CurProfile.FileName);
                 if (index >= 0)

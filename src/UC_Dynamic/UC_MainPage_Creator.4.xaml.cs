@@ -558,6 +558,11 @@ namespace UC_Dynamic
             }
             else
             {
+                if (DataCenter.iSCustomProfileRename_Creator)
+                {
+                    DataCenter.iSCustomProfileRename_Creator = false;
+                    DataCenter.CurrentFileName_Creator = viewModel.CurProfile.FileName;
+                }
                 List<ProfileInfo> profiles = editor.LoadProfiles();
                 int index = profiles.FindIndex(p => p.FileName == viewModel.CurProfile.FileName);
                 if (index >= 0)
