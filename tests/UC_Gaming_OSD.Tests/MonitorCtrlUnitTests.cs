@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using GamingMonitor;
+using GamingMonitor.TabPage;
+using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
 using Xunit;
@@ -88,6 +91,38 @@ namespace UC_Gaming_OSD.Tests
             {
                 hub.OnOneSettingDone -= onOne;
                 hub.OnApplySettingDone -= onApplied;
+            }
+        }
+
+        [Fact]
+        public void WhatTheDetailPagesSendUnderTheirNamesReadsBackIntoTheProfilesSettings()
+        {
+            ConnectOneMonitor();
+            var hub = MonitorCtrlUnit.GetInstance();
+            var applied = new ManualResetEventSlim();
+            var readDone = new ManualResetEventSlim();
+            EventHandler onApplied = (s, e) => applied.Set();
+            EventHandler onRead = (s, e) => readDone.Set();
+            hub.OnApplySettingDone += onApplied;
+            hub.OnCheckMonitorStatus += onRead;
+            try
+            {
+                var sent = new[] { CommandType.LIGHT, CommandType.CONTRAST, CommandType.SHARPNESS, CommandType.ColorTemperauter, CommandType.LatencyFree,
+                                   CommandType.RefleshRate, CommandType.CROSSHAIR, CommandType.GAME_TIMER, CommandType.ImageAntiBlur };
+                hub.SendCMD(Batch(sent.Select((type, i) => new BaseCmd() { CmdType = type, CmdValue = i + 1 }).ToArray()), 0);
+                Assert.True(applied.Wait(5000));
+
+                var profile = new ProfileInfo(PageFactory.ModeType.User);
+                var kept = new[] { profile.Image.Brightness, profile.Image.Contrast, profile.Image.Sharpness, profile.Image.ColorTemperauter, profile.Gaming.LatencyFree,
+                                   profile.Gaming.FPSCounter, profile.Gaming.Crosshair, profile.Gaming.GameTimer, profile.Perfessional.ImageAntiBlur };
+                hub.CheckMonitorStatus(Batch(kept), 0);
+                Assert.True(readDone.Wait(5000));
+                Assert.Equal(Enumerable.Range(1, sent.Length), kept.Select(c => c.CmdValue));
+            }
+            finally
+            {
+                hub.OnApplySettingDone -= onApplied;
+                hub.OnCheckMonitorStatus -= onRead;
             }
         }
 
