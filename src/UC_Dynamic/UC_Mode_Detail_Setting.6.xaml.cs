@@ -158,7 +158,7 @@ namespace UC_Dynamic
         private void DeleteProfileBtn_Click(object sender, RoutedEventArgs e)
         {
             // This button toggles the delete-confirmation overlay, so a second click closes it.
-            if (Pop_AppLink_Msg_Delete_Setting_Canvas.Visibility == Visibility.Hidden)
+            if (Pop_AppLink_Msg_Delete_Setting_Canvas.Visibility != Visibility.Visible)
                 Pop_AppLink_Msg_Delete_Setting_Canvas.Visibility = Visibility.Visible;
             else
                 Pop_AppLink_Msg_Delete_Setting_Canvas.Visibility = Visibility.Hidden;
