@@ -49,8 +49,12 @@ namespace UC_Dynamic
             DataCenter._W_OSDPopContent.Close_Window();
         }
 
+        /// <summary>
+        /// The template box lists the standard profiles in the order SetTemplateProfile indexes them.
+        /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            choose_template_combobox.ItemsSource = editor.GetStandardProfiles()?.Select(p => p.Type);
         }
 
         private void Profile_Name_Got_Focus(object sender, RoutedEventArgs e)
