@@ -65,8 +65,8 @@ namespace UC_Dynamic
             if (page != null)
             {
                 TabContent.Children.Add(page);
-                ((ITabPage)page).Select();
                 LoadMonitorStatus((ITabPage)page, ((UC_MainPage)page).viewModel);
+                ((ITabPage)page).Select();
             }
             // The settings page is made once the monitors are known: it registers the hotkeys, which
             // MainWindow hands back to it.
@@ -81,22 +81,28 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// As a tab host does (this shell and the creator one), the monitor's current settings are read
-        /// after the commands the page sent on Select, and handed to the page shown.
+        /// As a tab host does (this shell and the creator one): once the page that is about to be selected
+        /// has sent its settings, the monitor's current settings are read and handed to the page.
         /// </summary>
         internal static void LoadMonitorStatus(ITabPage page, PageCtrlViewModel viewModel)
         {
             MonitorCtrlUnit monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
-            CMDs status = new CMDs();
-            status.SetCMDs(viewModel.GetModeSetting().GetCMDs().Select(c => new BaseCmd() { CmdType = c.CmdType }).ToList());
             EventHandler onStatus = null;
             onStatus = (s, e) =>
             {
                 monitorCtrlUnit.OnGetMonitorStatus -= onStatus;
                 page.LoadMonitorStatus(s);
             };
-            monitorCtrlUnit.OnGetMonitorStatus += onStatus;
-            monitorCtrlUnit.GetMonitorStatus(status, monitorCtrlUnit.GetMonitorIndex());
+            EventHandler onSettingDone = null;
+            onSettingDone = (s, e) =>
+            {
+                page.OnSettingDone -= onSettingDone;
+                CMDs status = new CMDs();
+                status.SetCMDs(viewModel.GetModeSetting().GetCMDs().Select(c => new BaseCmd() { CmdType = c.CmdType }).ToList());
+                monitorCtrlUnit.OnGetMonitorStatus += onStatus;
+                monitorCtrlUnit.GetMonitorStatus(status, monitorCtrlUnit.GetMonitorIndex());
+            };
+            page.OnSettingDone += onSettingDone;
         }
 
         /// <summary>

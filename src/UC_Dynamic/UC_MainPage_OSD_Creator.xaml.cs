@@ -60,8 +60,8 @@ namespace UC_Dynamic
             if (page != null)
             {
                 TabContent.Children.Add(page);
-                ((ITabPage)page).Select();
                 UC_MainPage_OSD.LoadMonitorStatus((ITabPage)page, ((UC_MainPage_Creator)page).viewModel);
+                ((ITabPage)page).Select();
             }
         }
 
