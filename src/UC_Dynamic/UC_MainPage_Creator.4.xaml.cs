@@ -462,14 +462,15 @@ namespace UC_Dynamic
         #region Mode profiles
 
         /// <summary>
-        /// Keeps the outgoing profile and takes the one of the new mode: a preset mode's standard
-        /// profile, or (mode 9) the custom profile named deviceId.
+        /// The outgoing profile keeps the mode of its place in ModeProfiles (stack_button_Click has
+        /// already set its Type to the new mode), and the page takes the profile of the new mode: a
+        /// preset mode's standard profile, or (mode 9) the custom profile named deviceId.
         /// </summary>
         private void ChangeMode(int modeNumber, string deviceId)
         {
-            if ((int)viewModel.CurProfile.Type < ModeProfiles.Count && ModeProfiles[(int)viewModel.CurProfile.Type].FileName == viewModel.CurProfile.FileName)
+            if (ModeProfiles.Contains(viewModel.CurProfile))
             {
-                ModeProfiles[(int)viewModel.CurProfile.Type] = viewModel.CurProfile;
+                viewModel.CurProfile.Type = (PageFactory.ModeType)ModeProfiles.IndexOf(viewModel.CurProfile);
             }
             if (modeNumber < DataCenter.StandardNumber_Creator)
             {
