@@ -464,7 +464,8 @@ namespace UC_Dynamic
         /// <summary>
         /// The outgoing profile keeps the mode of its place in ModeProfiles (stack_button_Click has
         /// already set its Type to the new mode), and the page takes the profile of the new mode: a
-        /// preset mode's standard profile, or (mode 9) the custom profile named deviceId.
+        /// preset mode's standard profile, which becomes lastMode, or (mode 9) the custom profile
+        /// named deviceId.
         /// </summary>
         private void ChangeMode(int modeNumber, string deviceId)
         {
@@ -474,6 +475,7 @@ namespace UC_Dynamic
             }
             if (modeNumber < DataCenter.StandardNumber_Creator)
             {
+                lastMode = modeNumber;
                 viewModel.CurProfile = ModeProfiles[modeNumber];
             }
             else
