@@ -742,7 +742,8 @@ namespace UC_Dynamic
                     break;
             }
 
-            // The button array holds one slot more than the number of standard profiles.
+            // The button array holds at least one slot more than the number of standard profiles
+            // (BuildStackButtons makes room for the custom ones).
             StackButtonArraySize = DataCenter.StandardNumber_Creator + 1;
             // The zero-latency panel flag is set only for these two models.
             if (viewModel.GetCurentModel() == MonitorControlLibrary.MonitorFactory.ModelType.MPG341CQR

@@ -262,6 +262,9 @@ namespace UC_Dynamic
                 StringStyleArray.Add("CustomRbtn" + t.ToString());
             }
             IconCount = StackButtonNameArray.Count;
+            // The Loaded handler sets the size to the preset modes and one more; the bar keeps room
+            // for every button and the add-mode button.
+            StackButtonArraySize = Math.Max(StackButtonArraySize, IconCount + 1);
             while (StackButtonNameArray.Count < StackButtonArraySize)
             {
                 StackButtonNameArray.Add("");
