@@ -262,6 +262,9 @@ namespace UC_Dynamic
                 StringStyleArray.Add("CustomRbtn" + t.ToString());
             }
             IconCount = StackButtonNameArray.Count;
+            // The Loaded handler sets the size to the preset modes and one more; the bar keeps room
+            // for every button and the add-mode button.
+            StackButtonArraySize = Math.Max(StackButtonArraySize, IconCount + 1);
             while (StackButtonNameArray.Count < StackButtonArraySize)
             {
                 StackButtonNameArray.Add("");
@@ -462,17 +465,20 @@ namespace UC_Dynamic
         #region Mode profiles
 
         /// <summary>
-        /// Keeps the outgoing profile and takes the one of the new mode: a preset mode's standard
-        /// profile, or (mode 9) the custom profile named deviceId.
+        /// The outgoing profile keeps the mode of its place in ModeProfiles (stack_button_Click has
+        /// already set its Type to the new mode), and the page takes the profile of the new mode: a
+        /// preset mode's standard profile, which becomes lastMode, or (mode 9) the custom profile
+        /// named deviceId.
         /// </summary>
         private void ChangeMode(int modeNumber, string deviceId)
         {
-            if ((int)viewModel.CurProfile.Type < ModeProfiles.Count && ModeProfiles[(int)viewModel.CurProfile.Type].FileName == viewModel.CurProfile.FileName)
+            if (ModeProfiles.Contains(viewModel.CurProfile))
             {
-                ModeProfiles[(int)viewModel.CurProfile.Type] = viewModel.CurProfile;
+                viewModel.CurProfile.Type = (PageFactory.ModeType)ModeProfiles.IndexOf(viewModel.CurProfile);
             }
             if (modeNumber < DataCenter.StandardNumber_Creator)
             {
+                lastMode = modeNumber;
                 viewModel.CurProfile = ModeProfiles[modeNumber];
             }
             else
