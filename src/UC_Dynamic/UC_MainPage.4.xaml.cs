@@ -402,7 +402,7 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Keeps the outgoing profile and takes the one of the new mode: a preset mode's standard
-        /// profile, or (mode 9) the custom profile named deviceId.
+        /// profile, which becomes lastMode, or (mode 9) the custom profile named deviceId.
         /// </summary>
         private void ChangeMode(int modeNumber, string deviceId)
         {
@@ -412,6 +412,7 @@ namespace UC_Dynamic
             }
             if (modeNumber < DataCenter.StandardNumber)
             {
+                lastMode = modeNumber;
                 viewModel.CurProfile = ModeProfiles[modeNumber];
             }
             else
@@ -692,8 +693,8 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// The monitor's state read at start: the mode it reports is selected and the read-back
-        /// lands in that mode's profile.
+        /// The monitor's state read at start: the mode it reports (its picture mode, the profile's
+        /// CurMode) is selected and the read-back lands in that mode's profile.
         /// </summary>
         public void LoadMonitorStatus(object monitorData)
         {
@@ -702,7 +703,7 @@ namespace UC_Dynamic
             {
                 foreach (BaseCmd cmd in cmds)
                 {
-                    if (cmd.CmdType == CommandType.Mode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
+                    if (cmd.CmdType == CommandType.PictureMode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
                     {
                         lastMode = cmd.CmdValue;
                     }
@@ -1055,7 +1056,7 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// The monitor's state read back after Init: the mode it reports is selected.
+        /// The monitor's state read back after Init: the mode it reports (its picture mode) is selected.
         /// </summary>
         private void viewModel_OnGetMonitorStatus(object sender, EventArgs e)
         {
@@ -1064,7 +1065,7 @@ namespace UC_Dynamic
             {
                 foreach (BaseCmd cmd in cmds)
                 {
-                    if (cmd.CmdType == CommandType.Mode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
+                    if (cmd.CmdType == CommandType.PictureMode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
                     {
                         lastMode = cmd.CmdValue;
                     }

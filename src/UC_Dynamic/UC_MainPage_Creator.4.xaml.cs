@@ -747,8 +747,8 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// The monitor's state read at start: the mode it reports is selected and the read-back
-        /// lands in that mode's profile.
+        /// The monitor's state read at start: the mode it reports (its picture mode, the profile's
+        /// CurMode) is selected and the read-back lands in that mode's profile.
         /// </summary>
         public void LoadMonitorStatus(object monitorData)
         {
@@ -757,7 +757,7 @@ namespace UC_Dynamic
             {
                 foreach (BaseCmd cmd in cmds)
                 {
-                    if (cmd.CmdType == CommandType.Mode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
+                    if (cmd.CmdType == CommandType.PictureMode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
                     {
                         lastMode = cmd.CmdValue;
                     }
@@ -1110,7 +1110,7 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// The monitor's state read back after Init: the mode it reports is selected.
+        /// The monitor's state read back after Init: the mode it reports (its picture mode) is selected.
         /// </summary>
         private void viewModel_OnGetMonitorStatus(object sender, EventArgs e)
         {
@@ -1119,7 +1119,7 @@ namespace UC_Dynamic
             {
                 foreach (BaseCmd cmd in cmds)
                 {
-                    if (cmd.CmdType == CommandType.Mode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
+                    if (cmd.CmdType == CommandType.PictureMode && cmd.CmdValue >= 0 && cmd.CmdValue < ModeProfiles.Count)
                     {
                         lastMode = cmd.CmdValue;
                     }
