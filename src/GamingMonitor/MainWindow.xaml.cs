@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Interop;
 using CS_CommonAPI;
 using GamingMonitor.Helper;
+using GamingMonitor.Interface;
 using GamingMonitor.Monitor.Display;
 using GamingMonitor.Monitor.Remote;
 using GamingMonitor.PopupPage;
@@ -14,7 +16,7 @@ namespace GamingMonitor
     /// The program's window. It does the host program's part for the plug-in (UC_Dynamic.PluginClass), in the
     /// order the plug-in's comment gives, and starts the parts of the program that nothing else starts.
     /// </summary>
-    public partial class MainWindow : Window
+    public partial class MainWindow : Window, IMicroKey
     {
         /// <summary>
         /// App posts this message to the running copy when a second copy is started.
@@ -50,6 +52,7 @@ namespace GamingMonitor
             MonitorCtrlUnit monitorCtrlUnit = MonitorCtrlUnit.GetInstance();
             monitorCtrlUnit.Start();
             monitorCtrlUnit.ShowPinCodeWindowsEvent += (s, e) => Dispatcher.BeginInvoke(new Action(() => ShowPinCode((string)s)));
+            MicroKeyUnit.GetInstance().AddKeyFunction(this);
             MicroKeyUnit.GetInstance().Start();
             NamedPipeClient.GetInstance().Start();
             StartRemoteUnit();
@@ -126,6 +129,36 @@ namespace GamingMonitor
                     displayController.RestoreRefreshRate();
                 }
             }
+        }
+
+        public MicroKeyUnit.FunctionType GetMicroKeyType()
+        {
+            return MicroKeyUnit.FunctionType.ShowWindow;
+        }
+
+        /// <summary>
+        /// SmartProfile (the face page's Recognize): the smart profile of the OSD that is shown starts, as its
+        /// smart-profile button starts it.
+        /// </summary>
+        public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
+        {
+            if (act != MicroKeyUnit.FuncActive.SmartProfile)
+                return;
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (Grid_Content.Children.Contains(DataCenter.UC_MainPage_OSD_Creator))
+                    DataCenter.UC_MainPage_OSD_Creator.CallSmartProfile(1);
+                else
+                    DataCenter.UC_MainPage_OSD.CallSmartProfile(1);
+            }));
+        }
+
+        /// <summary>
+        /// The window's actions take no sub-value.
+        /// </summary>
+        public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
+        {
+            return null;
         }
 
         protected override void OnSourceInitialized(EventArgs e)

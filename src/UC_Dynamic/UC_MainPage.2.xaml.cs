@@ -51,6 +51,52 @@ namespace UC_Dynamic
         }
 
         /// <summary>
+        /// Selects the tab of the profile with this file name and clicks its mode button, on the OSD's
+        /// dispatcher: the macro key's Profile action and the smart profile switch this way.
+        /// </summary>
+        public void SwitchToProfile(string index)
+        {
+            foreach (TabInfo data in DataCenter.UC_MainPage_OSD.viewModel.TabCollection)
+            {
+                // Matches the file name (the registry value SetProfile, or a face's profile)
+                // against each tab's FileName. Every tab with that FileName gets selected and
+                // clicked, so duplicate file names select more than one.
+                if (index == data.Info.FileName)
+                {
+                    data.TabSelected = true;
+                    // Runs asynchronously on the OSD dispatcher. The foreach
+                    // above finishes before this runs.
+                    DataCenter.UC_MainPage_OSD.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        try
+                        {
+                            int i = 0;
+                            foreach (TabInfo data2 in DataCenter.UC_MainPage_OSD.viewModel.TabCollection)
+                            {
+                                if (data2.Info.FileName == data.Info.FileName)
+                                {
+                                    DataCenter.UC_MainPage_OSD.viewModel.TabCollection[i].TabSelected = true;
+                                    // Tab i maps to button StandardNumber + i - 1. For
+                                    // example, with StandardNumber 4, tab 2 uses button
+                                    // 5.
+                                    RadioButton ss = DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + i - 1].stack_button;
+                                    ss.IsChecked = true;
+                                    // Calls the click handler directly with the
+                                    // RadioButton as sender, so the profile applies as
+                                    // if the user had clicked it.
+                                    DataCenter.UC_MainPage.stack_button_Click(ss, null);
+                                }
+
+                                i++;
+                            }
+                        }
+                        catch { }
+                    }), null);
+                }
+            }
+        }
+
+        /// <summary>
         /// Runs the action bound to the current model's hotkey. It does nothing unless the registry
         /// value LaunchDC is exactly "True". After any case it reports "False" back through
         /// C_Client, so the launch request is only acted on once.
@@ -112,44 +158,7 @@ namespace UC_Dynamic
                                 string index = CRegistry.GetKeyValue("\\MicroKey\\" + Micro_CurrentModel.ToString(), "SetProfile");
                                 int TabCollectionCount = DataCenter.UC_MainPage_OSD.viewModel.TabCollection.Count;
                                 Log.Print("Microkey Profile : UC_MainPage => " + Micro_CurrentModel.ToString());
-                                foreach (TabInfo data in DataCenter.UC_MainPage_OSD.viewModel.TabCollection)
-                                {
-                                    // Matches the registry value SetProfile against each tab's
-                                    // FileName. Every tab with that FileName gets selected and
-                                    // clicked, so duplicate file names select more than one.
-                                    if (index == data.Info.FileName)
-                                    {
-                                        data.TabSelected = true;
-                                        // Runs asynchronously on the OSD dispatcher. The foreach
-                                        // above finishes before this runs.
-                                        DataCenter.UC_MainPage_OSD.Dispatcher.BeginInvoke(new Action(() =>
-                                        {
-                                            try
-                                            {
-                                                int i = 0;
-                                                foreach (TabInfo data2 in DataCenter.UC_MainPage_OSD.viewModel.TabCollection)
-                                                {
-                                                    if (data2.Info.FileName == data.Info.FileName)
-                                                    {
-                                                        DataCenter.UC_MainPage_OSD.viewModel.TabCollection[i].TabSelected = true;
-                                                        // Tab i maps to button StandardNumber + i - 1. For
-                                                        // example, with StandardNumber 4, tab 2 uses button
-                                                        // 5.
-                                                        RadioButton ss = DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + i - 1].stack_button;
-                                                        ss.IsChecked = true;
-                                                        // Calls the click handler directly with the
-                                                        // RadioButton as sender, so the profile applies as
-                                                        // if the user had clicked it.
-                                                        DataCenter.UC_MainPage.stack_button_Click(ss, null);
-                                                    }
-
-                                                    i++;
-                                                }
-                                            }
-                                            catch { }
-                                        }), null);
-                                    }
-                                }
+                                SwitchToProfile(index);
                             }
                         }
                         catch (Exception ex)

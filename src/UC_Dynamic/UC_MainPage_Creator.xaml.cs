@@ -150,6 +150,55 @@ namespace UC_Dynamic
         }
 
         /// <summary>
+        /// Selects the tab of the profile with this file name and clicks its mode button, on the OSD's
+        /// dispatcher: the macro key's Profile action and the smart profile switch this way.
+        /// </summary>
+        public void SwitchToProfile(string ProfileValue)
+        {
+            foreach (TabInfo data in DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection)
+            {
+                // Profiles are matched by file name only; every tab with that
+                // name is selected.
+                if (ProfileValue == data.Info.FileName)
+                {
+                    data.TabSelected = true;
+                    DataCenter.UC_MainPage_OSD_Creator.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        // Exceptions inside the dispatched work are swallowed
+                        // and not logged, unlike the outer handler.
+                        try
+                        {
+                            int count = 0;
+
+                            foreach (TabInfo tabInfo1 in DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection)
+                            {
+                                if (tabInfo1.Info.FileName == data.Info.FileName)
+                                {
+                                    DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[count].TabSelected = true;
+                                    // Tab index count maps to button
+                                    // StandardNumber_Creator + count - 1, as in
+                                    // ProfileSwitch.
+                                    var temp = DataCenter.UC_MainPage_Creator.StackButtonArray[DataCenter.StandardNumber_Creator + count - 1].stack_button;
+                                    temp.IsChecked = true;
+                                    DataCenter.UC_MainPage_Creator.stack_button_Click(temp, null);
+                                }
+                                count++;
+                            }
+                        }
+                        catch
+                        {
+
+                        }
+
+
+
+
+                    }));
+                }
+            }
+        }
+
+        /// <summary>
         /// Runs the action stored for the current model's hardware macro key, but only while the
         /// "LaunchDC" registry value is "True"; afterwards it always sends the LaunchDC command
         /// with "False".
@@ -219,47 +268,7 @@ namespace UC_Dynamic
 
                                 Log.Print("Microkey " + "Profile" + " : " + "UC_MainPage_Creator" + " => " + Micro_CurrentModel.ToString());
 
-                                foreach (TabInfo data in DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection)
-                                {
-                                    // Profiles are matched by file name only; every tab with that
-                                    // name is selected.
-                                    if (ProfileValue == data.Info.FileName)
-                                    {
-                                        data.TabSelected = true;
-                                        DataCenter.UC_MainPage_OSD_Creator.Dispatcher.BeginInvoke((Action)(() =>
-                                        {
-                                            // Exceptions inside the dispatched work are swallowed
-                                            // and not logged, unlike the outer handler.
-                                            try
-                                            {
-                                                int count = 0;
-
-                                                foreach (TabInfo tabInfo1 in DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection)
-                                                {
-                                                    if (tabInfo1.Info.FileName == data.Info.FileName)
-                                                    {
-                                                        DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[count].TabSelected = true;
-                                                        // Tab index count maps to button
-                                                        // StandardNumber_Creator + count - 1, as in
-                                                        // ProfileSwitch.
-                                                        var temp = DataCenter.UC_MainPage_Creator.StackButtonArray[DataCenter.StandardNumber_Creator + count - 1].stack_button;
-                                                        temp.IsChecked = true;
-                                                        DataCenter.UC_MainPage_Creator.stack_button_Click(temp, null);
-                                                    }
-                                                    count++;
-                                                }
-                                            }
-                                            catch
-                                            {
-
-                                            }
-
-
-
-
-                                        }));
-                                    }
-                                }
+                                SwitchToProfile(ProfileValue);
 
                             }
                         }

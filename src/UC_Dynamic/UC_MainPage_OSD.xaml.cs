@@ -21,7 +21,7 @@ namespace UC_Dynamic
     /// with the smart profile and ambient light buttons, and TabContent, which shows the page of the
     /// selected profile (a UC_MainPage, through PageFactory).
     /// </summary>
-    public partial class UC_MainPage_OSD : UserControl
+    public partial class UC_MainPage_OSD : UserControl, IMicroKey
     {
         public MainPageOSDViewModel viewModel = new MainPageOSDViewModel();
 
@@ -67,6 +67,7 @@ namespace UC_Dynamic
                 TabContent.Children.Add(page);
                 LoadMonitorStatus((ITabPage)page, ((UC_MainPage)page).viewModel);
                 ((ITabPage)page).Select();
+                MicroKeyUnit.GetInstance().AddKeyFunction(this);
             }
             // The settings page is made once the monitors are known: it registers the hotkeys, which
             // MainWindow hands back to it.
@@ -187,6 +188,32 @@ namespace UC_Dynamic
                 DataCenter.viewModel.StopFaceRecognization();
             }
             DataCenter.Recognition = 0;
+        }
+
+        public MicroKeyUnit.FunctionType GetMicroKeyType()
+        {
+            return MicroKeyUnit.FunctionType.OSDFunction;
+        }
+
+        /// <summary>
+        /// The profiles the macro key and a recognised face switch to: the file names of the tabs, in order.
+        /// </summary>
+        public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
+        {
+            return viewModel.TabCollection.Select(t => t.Info.FileName).ToList();
+        }
+
+        /// <summary>
+        /// Profile: the page switches to tab value, as the macro key's Profile action does; an index outside
+        /// the list changes nothing.
+        /// </summary>
+        public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (act == MicroKeyUnit.FuncActive.Profile && value >= 0 && value < viewModel.TabCollection.Count)
+                    DataCenter.UC_MainPage.SwitchToProfile(viewModel.TabCollection[value].Info.FileName);
+            }));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GamingMonitor;
@@ -16,7 +17,7 @@ namespace UC_Dynamic
     /// with the smart profile and ambient light buttons, and TabContent, which shows the page of the
     /// selected profile (a UC_MainPage_Creator, through PageFactory).
     /// </summary>
-    public partial class UC_MainPage_OSD_Creator : UserControl
+    public partial class UC_MainPage_OSD_Creator : UserControl, IMicroKey
     {
         public MainPageOSDViewModel_Creator viewModel = new MainPageOSDViewModel_Creator();
 
@@ -62,6 +63,7 @@ namespace UC_Dynamic
                 TabContent.Children.Add(page);
                 UC_MainPage_OSD.LoadMonitorStatus((ITabPage)page, ((UC_MainPage_Creator)page).viewModel);
                 ((ITabPage)page).Select();
+                MicroKeyUnit.GetInstance().AddKeyFunction(this);
             }
         }
 
@@ -122,6 +124,32 @@ namespace UC_Dynamic
                 DataCenter.viewModel_Creator.StopFaceRecognization();
             }
             DataCenter.Recognition = 0;
+        }
+
+        public MicroKeyUnit.FunctionType GetMicroKeyType()
+        {
+            return MicroKeyUnit.FunctionType.OSDFunction;
+        }
+
+        /// <summary>
+        /// The profiles the macro key and a recognised face switch to: the file names of the tabs, in order.
+        /// </summary>
+        public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
+        {
+            return viewModel.TabCollection.Select(t => t.Info.FileName).ToList();
+        }
+
+        /// <summary>
+        /// Profile: the page switches to tab value, as the macro key's Profile action does; an index outside
+        /// the list changes nothing.
+        /// </summary>
+        public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (act == MicroKeyUnit.FuncActive.Profile && value >= 0 && value < viewModel.TabCollection.Count)
+                    DataCenter.UC_MainPage_Creator.SwitchToProfile(viewModel.TabCollection[value].Info.FileName);
+            }));
         }
 
         /// <summary>
