@@ -501,7 +501,9 @@ namespace UC_Dynamic
                 if (DataCenter.iSCustomProfileRename)
                 {
                     DataCenter.iSCustomProfileRename = false;
+                    DataCenter.UC_MainPage_OSD.viewModel.RenameTab(DataCenter.CurrentFileName, viewModel.CurProfile.FileName);
                     DataCenter.CurrentFileName = viewModel.CurProfile.FileName;
+                    UpdateModeRbtns();
                 }
                 List<ProfileInfo> profiles = editor.LoadProfiles();
                 int index = profiles.FindIndex(p => p.FileName == viewModel.CurProfile.FileName);

@@ -327,10 +327,13 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Opens the add-profile dialog. The new profile becomes a tab of the OSD and a button of
-        /// the mode bar (OnAddProfileNameCreate, subscribed in SubscribeEvent).
+        /// the mode bar (OnAddProfileNameCreate). Each open builds the dialog anew, so an add starts clean.
         /// </summary>
         private void Add_Mode_click(object sender, RoutedEventArgs e)
         {
+            _UC_Add_Profile_Creator = new UC_Add_Profile_Creator();
+            _UC_Add_Profile_Creator.OnCancel += new EventHandler(OnAddProfileCancel);
+            _UC_Add_Profile_Creator.OnAddProfile += new UC_Add_Profile_Creator.dlg_OnAddProfile(OnAddProfileNameCreate);
             _UC_Add_Profile_Creator.InitProfileList(DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection);
             new W_OSDPopContent(_UC_Add_Profile_Creator, ref DataCenter._W_OSDPopContent);
             DataCenter._W_OSDPopContent.ShowDialog();
@@ -377,6 +380,9 @@ namespace UC_Dynamic
             page.UpdateModeRbtns();
             RadioButton modeButton = page.StackButtonArray[Math.Max(page.lastMode, 0)].stack_button;
             modeButton.IsChecked = true;
+            // The page may still show the deleted profile with this button marked as selected, which
+            // stack_button_Click would take as no change.
+            DataCenter.OldMainMenuSelected = string.Empty;
             page.stack_button_Click(modeButton, null);
         }
 
@@ -567,7 +573,9 @@ namespace UC_Dynamic
                 if (DataCenter.iSCustomProfileRename_Creator)
                 {
                     DataCenter.iSCustomProfileRename_Creator = false;
+                    DataCenter.UC_MainPage_OSD_Creator.viewModel.RenameTab(DataCenter.CurrentFileName_Creator, viewModel.CurProfile.FileName);
                     DataCenter.CurrentFileName_Creator = viewModel.CurProfile.FileName;
+                    UpdateModeRbtns();
                 }
                 List<ProfileInfo> profiles = editor.LoadProfiles();
                 int index = profiles.FindIndex(p => p.FileName == viewModel.CurProfile.FileName);

@@ -438,8 +438,6 @@ namespace UC_Dynamic
             pageUnit.OnMonitorStatusChange += new EventHandler(OnMonitorStatusDetected);
 
 
-            _UC_Add_Profile_Creator.OnCancel += new EventHandler(OnAddProfileCancel);
-            _UC_Add_Profile_Creator.OnAddProfile += new UC_Add_Profile_Creator.dlg_OnAddProfile(OnAddProfileNameCreate);
 
             _UC_SplitWindowSetting_Creator.OnCancelClick += _UC_SplitWindowSetting_Creator_OnCancelClick;
 

@@ -137,7 +137,6 @@ namespace UC_Dynamic
             devCoordinator = GamingMonitor.DeviceCoordinator.GetInstance();
             pageUnit = GamingMonitor.TabPage.PageUnit_Creator.GetInstance();
             _UC_SplitWindowSetting_Creator = DataCenter._UC_SplitWindowSetting_Creator;
-            _UC_Add_Profile_Creator = new UC_Add_Profile_Creator();
             _UC_OSDUISetting_Creator = new UC_OSDUISetting_Creator();
             SubscribeEvent();
             // Monitor count and selected index are refreshed last, after the profile and UI were

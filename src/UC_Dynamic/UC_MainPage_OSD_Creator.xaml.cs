@@ -244,6 +244,19 @@ namespace UC_Dynamic
         }
 
         /// <summary>
+        /// A renamed profile keeps its page under its new name.
+        /// </summary>
+        public void RenameTab(string fileName, string newFileName)
+        {
+            UserControl page;
+            if (tabContents.TryGetValue(fileName, out page))
+            {
+                tabContents.Remove(fileName);
+                tabContents[newFileName] = page;
+            }
+        }
+
+        /// <summary>
         /// A deleted profile loses its tab and its page.
         /// </summary>
         public void RemoveTab(string fileName)
