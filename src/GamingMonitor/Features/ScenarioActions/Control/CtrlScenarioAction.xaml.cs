@@ -437,8 +437,15 @@ namespace GamingMonitor.Features.ScenarioActions.Control
         }
         #endregion
 
+        /// <summary>
+        /// Removes the action shown from the action list, shows the first action left and saves the
+        /// list.
+        /// </summary>
         private void DelBtn_Click(object sender, RoutedEventArgs e)
         {
+            ISecondScrn.GetActViewModel().ActionList.Remove(ActionListCob.SelectedItem as ActionInfo);
+            ActionListCob.SelectedItem = ISecondScrn.GetActViewModel().ActionList.FirstOrDefault();
+            SaveActionFiles();
         }
 
         /// <summary>
