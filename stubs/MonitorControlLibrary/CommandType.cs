@@ -7,7 +7,9 @@
 // other names than the profile keeps them by, so each such pair shares one value too: LIGHT, CONTRAST,
 // SHARPNESS, ColorTemperauter, RefleshRate, CROSSHAIR and GAME_TIMER take those of Brightness, Contrast,
 // Sharpness, ColorTemperature, FPSCounter, Crosshair and GameTimer; ZeroLatency and AntiMotionBlur take
-// those of LatencyFree and ImageAntiBlur, which the detail pages' toggles carry as Tags.
+// those of LatencyFree and ImageAntiBlur, which the detail pages' toggles carry as Tags; Brightness_Value,
+// Constract_Value, Sharpness_Value and Color_Temperatuer, which the gaming page's Restore Defaults sends,
+// take those of Brightness, Contrast, Sharpness and ColorTemperature.
 namespace MonitorControlLibrary
 {
     public enum CommandType
@@ -17,8 +19,8 @@ namespace MonitorControlLibrary
         AntiMotionBlur = ImageAntiBlur, AntiMotionBlurMode = 13, Arrow_Down = 14, Arrow_Left = 15, Arrow_Right = 16, Arrow_Up = 17,
         Aspect_Control = 18, AspectRatio = 19, AssistanceColor = 20, Audio = 21, audio_source = 22, Auto_Source_Switch = 23,
         AUTOCONFIG = 24, BFI = 25, Black_EQ = 26, Black_Tuner = 27, BlackLevel = 28, Blacklevel = 29,
-        Brightness = 30, Brightness_Value = 31, Color = 32, Color_Temperatuer = 33, ColorB_Value = 34, ColorG_Value = 35,
-        ColorModeValue = 36, ColorR_Value = 37, ColorTemperature = 38, ColorTemperauter = ColorTemperature, Constract_Value = 40, CONTRAST = Contrast,
+        Brightness = 30, Brightness_Value = Brightness, Color = 32, Color_Temperatuer = ColorTemperature, ColorB_Value = 34, ColorG_Value = 35,
+        ColorModeValue = 36, ColorR_Value = 37, ColorTemperature = 38, ColorTemperauter = ColorTemperature, Constract_Value = Contrast, CONTRAST = Contrast,
         Contrast = 42, ContrastEnhance = 43, CreateAssistanceSetting = 44, CreatorAlarmClockContent = 45, CreatorBrightness = 46, CreatorColorTemperauter = 47,
         CreatorContrast = 48, CreatorContrastEnhance = 49, CreatorGrayLevel = 50, CreatorLocalDimming = 51, CreatorLowBlueLight = 52, CreatorRefreshRate = 53,
         CreatorScreenAssistance = 54, CreatorScreenAssistanceColor = 55, CreatorScreenAssistanceEnable = 56, CreatorScreenAssistanceSizeUnit = 57, CreatorScreenSize = 58, CreatorSharpness = 59,
@@ -46,7 +48,7 @@ namespace MonitorControlLibrary
         ScalingSwitch = 186, ScreenAssistance = 187, ScreenAssistanceColor = 188, ScreenAssistancePos = 189, ScreenAssistancePosX = 190, ScreenAssistancePosY = 191,
         ScreenAssistanceRuler = 192, ScreenSize = 193, Selector_Business_Mode = 194, Set144Hz = 195, Set180Hz = 196, Set240Hz = 197,
         SetBFI = 198, SetImageAntiBlur = 199, SetPIP_PBPMode = 200, SetPivotPosition = 201, SetRefreshRateHz = 202, SetupPosition = 203,
-        SHARPNESS = Sharpness, Sharpness = 205, Sharpness_Value = 206, Source = 207, Standard_Mode = 208, StretchResolution = 209,
+        SHARPNESS = Sharpness, Sharpness = 205, Sharpness_Value = Sharpness, Source = 207, Standard_Mode = 208, StretchResolution = 209,
         Super = 210, Timer = 211, TimerText = 212, UFO = 213, ULMB = 214, UltraLowBlue = 215,
         Unkown = 216, usbc_power_delivery = 217, VIVID_COLOR = 218, VRR = 219, VRR_2_1 = 220, VRRFreeSync = 221,
         Z_L_TrueColor = 222, ZeroLatency = LatencyFree, Zoom = 224, ZoomIn = 225, ZoomInLocation = 226, ZoomInState = 227,
