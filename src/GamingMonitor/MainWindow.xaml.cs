@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Windows;
 using System.Windows.Interop;
 using CS_CommonAPI;
@@ -163,11 +164,21 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// What the plug-in sends to the host through C_Client.
+        /// What the plug-in sends to the host through C_Client. The preset mode a page's standard profile is in
+        /// (the mode command's ASCII digits) is kept where the plug-in reads it: "Standard" for the gaming page,
+        /// "Creator_Standard" for the creator page.
         /// </summary>
         private void C_Client_DataSent(int componentId, byte[] data)
         {
             Log.Print("Host from component " + componentId + ": " + BitConverter.ToString(data));
+            if (C_API.CompareBytes(data, DataCenter.CMD_Gaming_Standard_Mode, 0, 3) == 0)
+            {
+                RegistryUnit.SetKeyValue(RegistryUnit.path, "Standard", Encoding.ASCII.GetString(data, 3, data.Length - 3));
+            }
+            else if (C_API.CompareBytes(data, DataCenter.CMD_Creator_Standard_Mode, 0, 3) == 0)
+            {
+                RegistryUnit.SetKeyValue(RegistryUnit.path, "Creator_Standard", Encoding.ASCII.GetString(data, 3, data.Length - 3));
+            }
         }
     }
 }
