@@ -9,7 +9,11 @@
 // Sharpness, ColorTemperature, FPSCounter, Crosshair and GameTimer; ZeroLatency and AntiMotionBlur take
 // those of LatencyFree and ImageAntiBlur, which the detail pages' toggles carry as Tags; Brightness_Value,
 // Constract_Value, Sharpness_Value and Color_Temperatuer, which the gaming page's Restore Defaults sends,
-// take those of Brightness, Contrast, Sharpness and ColorTemperature.
+// take those of Brightness, Contrast, Sharpness and ColorTemperature, and ImageEnhencement that of
+// ContrastEnhance; CreatorBrightness, CreatorContrast, CreatorSharpness, CreatorGrayLevel,
+// CreatorLocalDimming, CreatorLowBlueLight, CreatorContrastEnhance and CreatorScreenSize, which the
+// creator page's Restore Defaults sends, take those of Brightness, Contrast, Sharpness, GrayLevel,
+// LocalDimming, LowBlueLight, ContrastEnhance and ScreenSize.
 namespace MonitorControlLibrary
 {
     public enum CommandType
@@ -21,9 +25,9 @@ namespace MonitorControlLibrary
         AUTOCONFIG = 24, BFI = 25, Black_EQ = 26, Black_Tuner = 27, BlackLevel = 28, Blacklevel = 29,
         Brightness = 30, Brightness_Value = Brightness, Color = 32, Color_Temperatuer = ColorTemperature, ColorB_Value = 34, ColorG_Value = 35,
         ColorModeValue = 36, ColorR_Value = 37, ColorTemperature = 38, ColorTemperauter = ColorTemperature, Constract_Value = Contrast, CONTRAST = Contrast,
-        Contrast = 42, ContrastEnhance = 43, CreateAssistanceSetting = 44, CreatorAlarmClockContent = 45, CreatorBrightness = 46, CreatorColorTemperauter = 47,
-        CreatorContrast = 48, CreatorContrastEnhance = 49, CreatorGrayLevel = 50, CreatorLocalDimming = 51, CreatorLowBlueLight = 52, CreatorRefreshRate = 53,
-        CreatorScreenAssistance = 54, CreatorScreenAssistanceColor = 55, CreatorScreenAssistanceEnable = 56, CreatorScreenAssistanceSizeUnit = 57, CreatorScreenSize = 58, CreatorSharpness = 59,
+        Contrast = 42, ContrastEnhance = 43, CreateAssistanceSetting = 44, CreatorAlarmClockContent = 45, CreatorBrightness = Brightness, CreatorColorTemperauter = 47,
+        CreatorContrast = Contrast, CreatorContrastEnhance = ContrastEnhance, CreatorGrayLevel = GrayLevel, CreatorLocalDimming = LocalDimming, CreatorLowBlueLight = LowBlueLight, CreatorRefreshRate = 53,
+        CreatorScreenAssistance = 54, CreatorScreenAssistanceColor = 55, CreatorScreenAssistanceEnable = 56, CreatorScreenAssistanceSizeUnit = 57, CreatorScreenSize = ScreenSize, CreatorSharpness = Sharpness,
         CROSSHAIR = Crosshair, Crosshair = 61, CrosshairEnable = 62, CrossOverAdjust = 63, ctl_pip_hotkey = 64, DCFinalSelect = 65,
         DCR = 66, DisplayportHz = 67, DisplaySwitch = 68, DYNAMIC_CONTROL = 69, DynamicContrast = 70, EcoFriendly = 71,
         ECOfriendlyMode = 72, ENABLE_FREE_SYNC = 73, ENABLE_ZERO_LATENCY = 74, EventInfo = 75, ExtremeLowLatency = 76, EYE_CARE = 77,
@@ -36,7 +40,7 @@ namespace MonitorControlLibrary
         GET_CURVE_MODE = 114, GET_HDR_MODE = 115, GET_HYPER_RACE_MODE = 116, Get_LUT_Table = 117, GET_REMOTE_CONTROL = 118, GetScreenAssistant = 119,
         GlobalHDR = 120, GrayLevel = 121, GSync = 122, HDCR = 123, HDCR_SWITCH = 124, HDMI_PictureMode = 125,
         HDR = HDRStatus, HDR_SETTING = 127, HDRStatus = 128, HP_Volume = 129, HueCMY = 130, HueRGB = 131,
-        ImageAdjust = 132, ImageAntiBlur = 133, ImageAntiBlurStatus = 134, ImageEnhencement = 135, infoonscrn = 136, input_backlight = 137,
+        ImageAdjust = 132, ImageAntiBlur = 133, ImageAntiBlurStatus = 134, ImageEnhencement = ContrastEnhance, infoonscrn = 136, input_backlight = 137,
         InputSource = 138, inputsource = 139, Instant_Game_Response = 140, LatencyFree = 141, LIGHT = Brightness, LocalDimming = 143,
         LOW_INPUT_LATENCY = 144, LowBlueLight = 145, LowLightMode = 146, MBAAdjustable = 147, Mode = 148, MPRTMode = 149,
         NightVision = 150, Nightvision = 151, NonGPagingSize = 152, Null = 153, NVIDIAG_Sync = 154, OD = 155,
