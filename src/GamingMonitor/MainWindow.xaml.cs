@@ -139,13 +139,13 @@ namespace GamingMonitor
 
         /// <summary>
         /// SmartProfile (the face page's Recognize): the smart profile of the OSD that is shown starts, as its
-        /// smart-profile button starts it.
+        /// smart-profile button starts it, before the face page reads whether the webcam is open.
         /// </summary>
         public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
         {
             if (act != MicroKeyUnit.FuncActive.SmartProfile)
                 return;
-            Dispatcher.BeginInvoke(new Action(() =>
+            Dispatcher.Invoke(new Action(() =>
             {
                 if (Grid_Content.Children.Contains(DataCenter.UC_MainPage_OSD_Creator))
                     DataCenter.UC_MainPage_OSD_Creator.CallSmartProfile(1);

@@ -196,23 +196,24 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// The profiles the macro key and a recognised face switch to: the file names of the tabs, in order.
+        /// The profiles the macro key and a recognised face switch to: the file names of the custom profiles'
+        /// tabs (all but the standard profile's), in order.
         /// </summary>
         public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
         {
-            return viewModel.TabCollection.Select(t => t.Info.FileName).ToList();
+            return viewModel.TabCollection.Skip(1).Select(t => t.Info.FileName).ToList();
         }
 
         /// <summary>
-        /// Profile: the page switches to tab value, as the macro key's Profile action does; an index outside
-        /// the list changes nothing.
+        /// Profile: the page switches to custom profile value, as the macro key's Profile action does; an index
+        /// outside the list changes nothing.
         /// </summary>
         public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (act == MicroKeyUnit.FuncActive.Profile && value >= 0 && value < viewModel.TabCollection.Count)
-                    DataCenter.UC_MainPage.SwitchToProfile(viewModel.TabCollection[value].Info.FileName);
+                if (act == MicroKeyUnit.FuncActive.Profile && value >= 0 && value < viewModel.TabCollection.Count - 1)
+                    DataCenter.UC_MainPage.SwitchToProfile(viewModel.TabCollection[value + 1].Info.FileName);
             }));
         }
 

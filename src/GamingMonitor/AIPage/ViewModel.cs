@@ -866,7 +866,10 @@ namespace GamingMonitor.AIPage
 
         public void UserFaceRecognization()
         {
-            // Only the finish handler is needed here; no video frames are shown.
+            // Only the finish handler is needed here; no video frames are shown. The webcam is open
+            // when one is listed, as the face page reads.
+            var videoDevList = faceRecUnit.GetWebcamDev();
+            UC_Dynamic.DataCenter.DeviceOpen = videoDevList != null && videoDevList.Count > 0;
             faceRecUnit.onTaskFinished += this.FaceRecUnit_onTaskFinished;
             faceRecUnit.UserRecognization();
         }
