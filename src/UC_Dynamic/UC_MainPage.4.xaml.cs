@@ -52,7 +52,7 @@ namespace UC_Dynamic
         public void UpdateModeRbtns()
         {
             BuildStackButtons();
-            SelectModeRbtn();
+            SelectModeRbtn(true);
         }
 
         /// <summary>
@@ -87,15 +87,15 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Selects the mode the page shows: on the standard profile's page the preset mode stored
-        /// by the host, on a custom profile's page that profile's button.
+        /// Selects the mode the page shows: a preset's button (with storedMode, the preset mode stored
+        /// by the host is taken first), or the custom profile's button.
         /// </summary>
-        private void SelectModeRbtn()
+        private void SelectModeRbtn(bool storedMode)
         {
             int selected = (int)viewModel.CurProfile.Type;
             if (viewModel.CurProfile.FileName == DataCenter.UC_MainPage_OSD.viewModel.TabCollection[0].Info.FileName)
             {
-                string value = CRegistry.GetKeyValue("", "Standard");
+                string value = storedMode ? CRegistry.GetKeyValue("", "Standard") : null;
                 if (!string.IsNullOrEmpty(value))
                 {
                     lastMode = Convert.ToInt32(value);
@@ -627,6 +627,19 @@ namespace UC_Dynamic
                 viewModelEventsDetached = false;
             }
             RemoveEvent();
+            // A switch made from this page took the chosen profile here (ChangeMode); a custom profile's
+            // page takes its own profile back, and the bar lists the OSD's current profiles.
+            ProfileInfo ownProfile = DataCenter.UC_MainPage_OSD.viewModel.GetPageProfile(this);
+            if (ownProfile != null && ownProfile != viewModel.CurProfile)
+            {
+                settingStatus = SettingStatus.Running;
+                ChangeMode(DataCenter.StandardNumber, ownProfile.FileName);
+                UpdateUI_Mode();
+                Init_Data();
+                settingStatus = SettingStatus.Idle;
+            }
+            BuildStackButtons();
+            SelectModeRbtn(false);
             viewModel.UpdateIconPos();
             DataCenter.UC_MainPage = this;
             if (DataCenter.SettingControl != null)

@@ -240,7 +240,7 @@ namespace UC_Dynamic
         public void UpdateModeRbtns()
         {
             BuildStackButtons();
-            SelectModeRbtn();
+            SelectModeRbtn(true);
         }
 
         /// <summary>
@@ -278,15 +278,15 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Selects the mode the page shows: on the standard profile's page the preset mode stored
-        /// by the host, on a custom profile's page that profile's button.
+        /// Selects the mode the page shows: a preset's button (with storedMode, the preset mode stored
+        /// by the host is taken first), or the custom profile's button.
         /// </summary>
-        private void SelectModeRbtn()
+        private void SelectModeRbtn(bool storedMode)
         {
             int selected = (int)viewModel.CurProfile.Type;
             if (viewModel.CurProfile.FileName == DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[0].Info.FileName)
             {
-                string value = CRegistry.GetKeyValue("", "Creator_Standard");
+                string value = storedMode ? CRegistry.GetKeyValue("", "Creator_Standard") : null;
                 if (!string.IsNullOrEmpty(value))
                 {
                     lastMode = Convert.ToInt32(value);
@@ -691,6 +691,19 @@ namespace UC_Dynamic
                 viewModelEventsDetached = false;
             }
             RemoveEvent();
+            // A switch made from this page took the chosen profile here (ChangeMode); a custom profile's
+            // page takes its own profile back, and the bar lists the OSD's current profiles.
+            ProfileInfo ownProfile = DataCenter.UC_MainPage_OSD_Creator.viewModel.GetPageProfile(this);
+            if (ownProfile != null && ownProfile != viewModel.CurProfile)
+            {
+                settingStatus = SettingStatus.Running;
+                ChangeMode(DataCenter.StandardNumber_Creator, ownProfile.FileName);
+                UpdateUI_Mode();
+                Init_Data();
+                settingStatus = SettingStatus.Idle;
+            }
+            BuildStackButtons();
+            SelectModeRbtn(false);
             viewModel.UpdateIconPos();
             DataCenter.UC_MainPage_Creator = this;
             DataCenter.CurProfile_Creator = viewModel.CurProfile;

@@ -245,6 +245,16 @@ namespace UC_Dynamic
         }
 
         /// <summary>
+        /// The custom profile whose page this is; null for the standard profile's page.
+        /// </summary>
+        public GamingMonitor.TabPage.Profile.ProfileInfo GetPageProfile(UserControl page)
+        {
+            UserControl cached;
+            TabInfo tab = TabCollection.Skip(1).FirstOrDefault(t => tabContents.TryGetValue(t.Info.FileName, out cached) && cached == page);
+            return tab == null ? null : tab.Info;
+        }
+
+        /// <summary>
         /// A renamed profile keeps its page under its new name.
         /// </summary>
         public void RenameTab(string fileName, string newFileName)
