@@ -866,10 +866,7 @@ namespace GamingMonitor.AIPage
 
         public void UserFaceRecognization()
         {
-            // Only the finish handler is needed here; no video frames are shown. The webcam is open
-            // when one is listed, as the face page reads.
-            var videoDevList = faceRecUnit.GetWebcamDev();
-            UC_Dynamic.DataCenter.DeviceOpen = videoDevList != null && videoDevList.Count > 0;
+            // Only the finish handler is needed here; no video frames are shown.
             faceRecUnit.onTaskFinished += this.FaceRecUnit_onTaskFinished;
             faceRecUnit.UserRecognization();
         }

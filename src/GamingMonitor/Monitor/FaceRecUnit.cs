@@ -256,11 +256,13 @@ namespace GamingMonitor.Monitor
 
         /// <summary>
         /// Matches one webcam frame against the stored users; onTaskFinished tells the end, TaskResult whether the
-        /// webcam gave a frame and MatchUserName whom it matched ("" for an unknown face or none).
+        /// webcam gave a frame and MatchUserName whom it matched ("" for an unknown face or none). The webcam is open
+        /// (DataCenter.DeviceOpen, which the face page reads) when one is listed.
         /// </summary>
         public void UserRecognization()
         {
             List<string> devList = this.GetWebcamDev();
+            UC_Dynamic.DataCenter.DeviceOpen = devList.Count > 0;
             int devIdx = devList.Count > 0 ? WebcamFactory.GetDeviceIdx(devList.First()) : -1;
             Thread thread = new Thread(() => this.RecognizeRun(devIdx));
             thread.IsBackground = true;
