@@ -357,7 +357,10 @@ namespace UC_Dynamic
 			}
 			else
 			{
-				this.screen_size_combobox.ItemsSource = DataCenter.UC_MainPage_Creator.viewModel.AspectRatioList;
+				// The handler reads ScreenSizeModel items, so the aspect labels are listed as such.
+				this.ScreenSizeList = new ObservableCollection<ScreenSizeModel>(DataCenter.UC_MainPage_Creator.viewModel.AspectRatioList
+					.Select((label, index) => new ScreenSizeModel { CmdValue = index, ScreenSize = label, IsEnabled = true }));
+				this.screen_size_combobox.ItemsSource = this.ScreenSizeList;
 			}
 			// If the profile value is outside the range of the current list, WPF's selector clears
 			// the selection rather than throwing.

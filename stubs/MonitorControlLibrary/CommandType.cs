@@ -5,8 +5,9 @@
 // as the OSD rule tables name them, are the settings the rule selector calls FreeSyncStatus,
 // RefreshRateHz and HDRStatus, so they share their values. The detail pages send some settings under
 // other names than the profile keeps them by, so each such pair shares one value too: LIGHT, CONTRAST,
-// SHARPNESS, ColorTemperauter, RefleshRate, CROSSHAIR and GAME_TIMER take those of Brightness, Contrast,
-// Sharpness, ColorTemperature, FPSCounter, Crosshair and GameTimer; ZeroLatency and AntiMotionBlur take
+// SHARPNESS, ColorTemperauter, RefleshRate, CROSSHAIR, GAME_TIMER and GAME_TIMER_PLACE take those of
+// Brightness, Contrast, Sharpness, ColorTemperature, FPSCounter, Crosshair, GameTimer and
+// GameTimerCounterLoc; ZeroLatency and AntiMotionBlur take
 // those of LatencyFree and ImageAntiBlur, which the detail pages' toggles carry as Tags; Brightness_Value,
 // Constract_Value, Sharpness_Value and Color_Temperatuer, which the gaming page's Restore Defaults sends,
 // take those of Brightness, Contrast, Sharpness and ColorTemperature, and ImageEnhencement that of
@@ -34,7 +35,7 @@ namespace MonitorControlLibrary
         EyeCare = 78, F_W_Version = 79, FALD = 80, FHDScreenSize = 81, FPS = 82, FPS_COUNTER_LOC = 83,
         fps_counter_location = 84, FPSCounter = 85, OsdSetting = 86, Input = 87, FPSCounterPos = 88, FPSCounterPosX = 89,
         FPSCounterPosY = 90, FreeSync = FreeSyncStatus, FreeSyncLevelHz = 92, FreeSyncStatus = 93, FreeSyncSwitch = 94, Frrefrestmode = 95,
-        function_HDR = 96, GAME_TIMER = GameTimer, GAME_TIMER_CLOCK_PLACEMENT = 98, GAME_TIMER_PLACE = 99, GAME_TIMER_SET_TIME = 100, GameMode = 101,
+        function_HDR = 96, GAME_TIMER = GameTimer, GAME_TIMER_CLOCK_PLACEMENT = 98, GAME_TIMER_PLACE = GameTimerCounterLoc, GAME_TIMER_SET_TIME = 100, GameMode = 101,
         GameTimer = 102, GameTimerCounterLoc = 103, Gaming_AdaptiveSync = 104, Gaming_AlarmClockIconPos = 105, Gaming_RefreshRateOnScreen_Position = 106, Gaming_RefreshRateOnScreen_Switch = 107,
         Gaming_ScreenAssistanceIconPos = 108, GamingOSD_TimeOut = 109, GamingOSD_Transparency = 110, Gamma = 111, GammaMode = 112, GET_BRIGHT_FRAME_MODE = 113,
         GET_CURVE_MODE = 114, GET_HDR_MODE = 115, GET_HYPER_RACE_MODE = 116, Get_LUT_Table = 117, GET_REMOTE_CONTROL = 118, GetScreenAssistant = 119,
