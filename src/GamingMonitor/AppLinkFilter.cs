@@ -39,6 +39,9 @@ namespace GamingMonitor
         public void ApplyAppLinkProfile(string appName)
         {
             int Counter = 0;
+            // The creator shell's tabs are switched on the creator page, the gaming shell's on the
+            // gaming page.
+            bool creator = DataCenter.UC_MainPage_OSD_Creator != null && CurProfileCollection == DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection;
             // Keys are stored lower-cased, so the lookup lower-cases the application name to match
             // regardless of case.
             string TempFileName = appName.ToLowerInvariant();
@@ -51,12 +54,15 @@ namespace GamingMonitor
                         // The selection and button click run on the OSD page dispatcher because
                         // they touch WPF controls; the method returns as soon as the first
                         // matching profile is queued.
-                        UC_Dynamic.DataCenter.UC_MainPage_OSD.Dispatcher.BeginInvoke(new Action(() =>
+                        (creator ? (System.Windows.Controls.UserControl)DataCenter.UC_MainPage_OSD_Creator : UC_Dynamic.DataCenter.UC_MainPage_OSD).Dispatcher.BeginInvoke(new Action(() =>
                         {
                             try
                             {
                                 int TempCounter = 0;
-                                DataCenter.IsApplink_Status = true;
+                                if (creator)
+                                    DataCenter.IsApplink_Status_Creator = true;
+                                else
+                                    DataCenter.IsApplink_Status = true;
                                 // Trigger applink
                                 foreach (TabInfo info in CurProfileCollection)
                                 {
@@ -67,9 +73,7 @@ namespace GamingMonitor
                                         // by StandardNumber minus one, so collection index 0 maps
                                         // to button StandardNumber - 1; with StandardNumber 3,
                                         // TempCounter 2 selects button 4.
-                                        var tbtn = DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + TempCounter - 1].stack_button;
-                                        tbtn.IsChecked = true;
-                                        DataCenter.UC_MainPage.stack_button_Click(tbtn, null);
+                                        ClickModeButton(creator, (creator ? DataCenter.StandardNumber_Creator : DataCenter.StandardNumber) + TempCounter - 1);
                                     }
 
                                     TempCounter += 1;
@@ -101,15 +105,18 @@ namespace GamingMonitor
                         // Restoring happens only after a linked switch and only when the current
                         // profile differs from the one saved earlier, so an unlinked application
                         // does not reselect the same profile repeatedly.
-                        if (IsApplinkSwitch && PreProfileInfo.FileName != DataCenter.CurrentFileName)
+                        if (IsApplinkSwitch && PreProfileInfo.FileName != (creator ? DataCenter.CurrentFileName_Creator : DataCenter.CurrentFileName))
                         {
 
-                            UC_Dynamic.DataCenter.UC_MainPage_OSD.Dispatcher.BeginInvoke(new Action(() =>
+                            (creator ? (System.Windows.Controls.UserControl)DataCenter.UC_MainPage_OSD_Creator : UC_Dynamic.DataCenter.UC_MainPage_OSD).Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 try
                                 {
                                     int TempCounter = 0;
-                                    DataCenter.IsApplink_Status = true;
+                                    if (creator)
+                                        DataCenter.IsApplink_Status_Creator = true;
+                                    else
+                                        DataCenter.IsApplink_Status = true;
 
                                     foreach (TabInfo info in CurProfileCollection)
                                     {
@@ -122,17 +129,13 @@ namespace GamingMonitor
                                                 // The "Standard" profile is restored through the
                                                 // button index kept in the registry rather than its
                                                 // position in the collection.
-                                                int tempstanadard = Convert.ToInt32(CRegistry.GetKeyValue("", "Standard"));
-                                                var tempbtn = DataCenter.UC_MainPage.StackButtonArray[tempstanadard].stack_button;
-                                                tempbtn.IsChecked = true;
-                                                DataCenter.UC_MainPage.stack_button_Click(tempbtn, null);
+                                                int tempstanadard = Convert.ToInt32(CRegistry.GetKeyValue("", creator ? "Creator_Standard" : "Standard"));
+                                                ClickModeButton(creator, tempstanadard);
 
                                             }
                                             else
                                             {
-                                                var tbtn = DataCenter.UC_MainPage.StackButtonArray[DataCenter.StandardNumber + TempCounter - 1].stack_button;
-                                                tbtn.IsChecked = true;
-                                                DataCenter.UC_MainPage.stack_button_Click(tbtn, null);
+                                                ClickModeButton(creator, (creator ? DataCenter.StandardNumber_Creator : DataCenter.StandardNumber) + TempCounter - 1);
                                             }
                                         }
                                         TempCounter += 1;
@@ -156,6 +159,24 @@ namespace GamingMonitor
                 Thread.Sleep(500);
             }
 
+        }
+
+        /// <summary>
+        /// Checks and clicks the mode bar's button at index: the creator page's for the creator's tabs,
+        /// the gaming page's otherwise.
+        /// </summary>
+        private static void ClickModeButton(bool creator, int index)
+        {
+            if (creator)
+            {
+                var cbtn = DataCenter.UC_MainPage_Creator.StackButtonArray[index].stack_button;
+                cbtn.IsChecked = true;
+                DataCenter.UC_MainPage_Creator.stack_button_Click(cbtn, null);
+                return;
+            }
+            var tbtn = DataCenter.UC_MainPage.StackButtonArray[index].stack_button;
+            tbtn.IsChecked = true;
+            DataCenter.UC_MainPage.stack_button_Click(tbtn, null);
         }
 
         public void AddLink(string FileName, string profileName)

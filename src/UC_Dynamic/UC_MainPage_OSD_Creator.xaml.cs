@@ -196,6 +196,17 @@ namespace UC_Dynamic
             DataCenter.StandardNumber_Creator = Enum.GetNames(typeof(UC_MainPage_Creator.MainMenuItem)).Length;
             DataCenter.CustomNumber_Creator = TabCollection.Count - 1;
             DataCenter.CurProfile_Creator = TabCollection[0].Info;
+            HandOverTabs();
+        }
+
+        /// <summary>
+        /// AppLinkFilter switches these profiles when no gaming monitor is there; with both kinds it keeps
+        /// the gaming shell's.
+        /// </summary>
+        private void HandOverTabs()
+        {
+            if (DataCenter.GamingMonitorModelList.Count <= 0)
+                AppLinkFilter.GetInstance().SetProfileCollection(TabCollection);
         }
 
         public UserControl GetTabContent(string fileName)
@@ -242,6 +253,7 @@ namespace UC_Dynamic
         {
             TabCollection.Add(PageUnit.CreateTabInfo(PageFactory.PageType.Custom, info, TabCollection.Count));
             DataCenter.CustomNumber_Creator = TabCollection.Count - 1;
+            HandOverTabs();
         }
 
         /// <summary>
@@ -281,6 +293,7 @@ namespace UC_Dynamic
             }
             tabContents.Remove(fileName);
             DataCenter.CustomNumber_Creator = TabCollection.Count - 1;
+            HandOverTabs();
         }
     }
 }
