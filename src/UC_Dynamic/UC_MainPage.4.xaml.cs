@@ -196,6 +196,7 @@ namespace UC_Dynamic
             new W_PopWarnning(DataCenter.UC_MainPage_OSD).ShowDialog();
             if (W_PopWarnning.bApplyDelete)
             {
+                Delete();
                 DeleteCurrentProfile(DataCenter.CurrentFileName);
             }
         }
@@ -628,12 +629,13 @@ namespace UC_Dynamic
             }
             RemoveEvent();
             // A switch made from this page took the chosen profile here (ChangeMode); a custom profile's
-            // page takes its own profile back, and the bar lists the OSD's current profiles.
+            // page takes its own profile back, the standard profile's page its preset mode's, and the bar
+            // lists the OSD's current profiles.
             ProfileInfo ownProfile = DataCenter.UC_MainPage_OSD.viewModel.GetPageProfile(this);
-            if (ownProfile != null && ownProfile != viewModel.CurProfile)
+            if (ownProfile == null ? viewModel.CurProfile.FileName != DataCenter.UC_MainPage_OSD.viewModel.TabCollection[0].Info.FileName : ownProfile != viewModel.CurProfile)
             {
                 settingStatus = SettingStatus.Running;
-                ChangeMode(DataCenter.StandardNumber, ownProfile.FileName);
+                ChangeMode(ownProfile == null ? Math.Max(lastMode, 0) : DataCenter.StandardNumber, ownProfile?.FileName);
                 UpdateUI_Mode();
                 Init_Data();
                 settingStatus = SettingStatus.Idle;

@@ -692,12 +692,13 @@ namespace UC_Dynamic
             }
             RemoveEvent();
             // A switch made from this page took the chosen profile here (ChangeMode); a custom profile's
-            // page takes its own profile back, and the bar lists the OSD's current profiles.
+            // page takes its own profile back, the standard profile's page its preset mode's, and the bar
+            // lists the OSD's current profiles.
             ProfileInfo ownProfile = DataCenter.UC_MainPage_OSD_Creator.viewModel.GetPageProfile(this);
-            if (ownProfile != null && ownProfile != viewModel.CurProfile)
+            if (ownProfile == null ? viewModel.CurProfile.FileName != DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection[0].Info.FileName : ownProfile != viewModel.CurProfile)
             {
                 settingStatus = SettingStatus.Running;
-                ChangeMode(DataCenter.StandardNumber_Creator, ownProfile.FileName);
+                ChangeMode(ownProfile == null ? Math.Max(lastMode, 0) : DataCenter.StandardNumber_Creator, ownProfile?.FileName);
                 UpdateUI_Mode();
                 Init_Data();
                 settingStatus = SettingStatus.Idle;

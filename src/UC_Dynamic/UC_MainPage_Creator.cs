@@ -506,6 +506,7 @@ namespace UC_Dynamic
             new W_PopWarnning_Creator(DataCenter.UC_MainPage_OSD_Creator).ShowDialog();
             if (W_PopWarnning_Creator.bApplyDelete)
             {
+                Delete();
                 DeleteCurrentProfile(DataCenter.CurrentFileName_Creator);
             }
         }

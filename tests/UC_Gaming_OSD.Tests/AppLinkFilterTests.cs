@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using GamingMonitor;
 using GamingMonitor.TabPage;
+using GamingMonitor.TabPage.Control;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using Xunit;
@@ -32,6 +33,19 @@ namespace UC_Gaming_OSD.Tests
             Assert.True(filter.CheckAppLinkExist("racegame.exe"));
             Assert.True(filter.CheckAppLinkExist("RaceGame.EXE"));
             Assert.False(filter.CheckAppLinkExist("notepad.exe"));
+        }
+
+        [Fact]
+        public void TheApplicationsOfADeletedProfileCanBeLinkedAgain()
+        {
+            // The page's Delete (mode bar or detail page) removes the profile's links first.
+            var viewModel = new PageCtrlViewModel { CurProfile = new ProfileInfo(PageFactory.ModeType.User) { FileName = "A" } };
+            viewModel.AddAppLink(@"C:\Games\Shooter\Shooter.EXE", "Shooter.EXE");
+            Assert.False(viewModel.AddAppLinkPreCheck(@"D:\Other\shooter.exe"));
+
+            viewModel.RemoveAllAppLink();
+
+            Assert.True(viewModel.AddAppLinkPreCheck(@"D:\Other\shooter.exe"));
         }
     }
 }
