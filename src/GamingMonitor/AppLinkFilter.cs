@@ -42,6 +42,8 @@ namespace GamingMonitor
             // The creator shell's tabs are switched on the creator page, the gaming shell's on the
             // gaming page.
             bool creator = DataCenter.UC_MainPage_OSD_Creator != null && CurProfileCollection == DataCenter.UC_MainPage_OSD_Creator.viewModel.TabCollection;
+            System.Windows.Controls.UserControl osd = creator ? (System.Windows.Controls.UserControl)DataCenter.UC_MainPage_OSD_Creator : DataCenter.UC_MainPage_OSD;
+            int standardNumber = creator ? DataCenter.StandardNumber_Creator : DataCenter.StandardNumber;
             // Keys are stored lower-cased, so the lookup lower-cases the application name to match
             // regardless of case.
             string TempFileName = appName.ToLowerInvariant();
@@ -54,7 +56,7 @@ namespace GamingMonitor
                         // The selection and button click run on the OSD page dispatcher because
                         // they touch WPF controls; the method returns as soon as the first
                         // matching profile is queued.
-                        (creator ? (System.Windows.Controls.UserControl)DataCenter.UC_MainPage_OSD_Creator : UC_Dynamic.DataCenter.UC_MainPage_OSD).Dispatcher.BeginInvoke(new Action(() =>
+                        osd.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             try
                             {
@@ -73,7 +75,7 @@ namespace GamingMonitor
                                         // by StandardNumber minus one, so collection index 0 maps
                                         // to button StandardNumber - 1; with StandardNumber 3,
                                         // TempCounter 2 selects button 4.
-                                        ClickModeButton(creator, (creator ? DataCenter.StandardNumber_Creator : DataCenter.StandardNumber) + TempCounter - 1);
+                                        ClickModeButton(creator, standardNumber + TempCounter - 1);
                                     }
 
                                     TempCounter += 1;
@@ -108,7 +110,7 @@ namespace GamingMonitor
                         if (IsApplinkSwitch && PreProfileInfo.FileName != (creator ? DataCenter.CurrentFileName_Creator : DataCenter.CurrentFileName))
                         {
 
-                            (creator ? (System.Windows.Controls.UserControl)DataCenter.UC_MainPage_OSD_Creator : UC_Dynamic.DataCenter.UC_MainPage_OSD).Dispatcher.BeginInvoke(new Action(() =>
+                            osd.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 try
                                 {
@@ -135,7 +137,7 @@ namespace GamingMonitor
                                             }
                                             else
                                             {
-                                                ClickModeButton(creator, (creator ? DataCenter.StandardNumber_Creator : DataCenter.StandardNumber) + TempCounter - 1);
+                                                ClickModeButton(creator, standardNumber + TempCounter - 1);
                                             }
                                         }
                                         TempCounter += 1;
