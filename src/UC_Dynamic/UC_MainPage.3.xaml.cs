@@ -235,9 +235,14 @@ namespace UC_Dynamic
                             settingStatus = SettingStatus.Running;
 
 
-                            // A switch started from an app link must not overwrite the stored
-                            // previous profile name. The flag is consumed here, so only one switch
-                            // is treated that way.
+                            // Order matters here: the mode is applied first, then the mode UI is
+                            // refreshed, then Init_Data reads the profile that ChangeMode left in
+                            // the DataContext.
+                            ChangeMode(DataCenter.UserSelectMode, Deviceid);
+                            // A user's pick records the profile it switched to, which a linked
+                            // application's way back returns to. A switch started from an app link
+                            // records nothing; the flag is consumed here, so only one switch is
+                            // treated that way.
                             if (DataCenter.IsApplink_Status == false)
                             {
                                 monitorCtrlUnit.SetPreProfileFileName(viewModel.CurProfile);
@@ -247,11 +252,6 @@ namespace UC_Dynamic
 
                                 DataCenter.IsApplink_Status = false;
                             }
-
-                            // Order matters here: the mode is applied first, then the mode UI is
-                            // refreshed, then Init_Data reads the profile that ChangeMode left in
-                            // the DataContext.
-                            ChangeMode(DataCenter.UserSelectMode, Deviceid);
                             UpdateUI_Mode();
                             Init_Data();
                             settingStatus = SettingStatus.Idle;

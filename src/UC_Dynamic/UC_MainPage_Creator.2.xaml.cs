@@ -359,8 +359,10 @@ namespace UC_Dynamic
                         // sent back as user changes.
                         RemoveEvent();
                         settingStatus = SettingStatus.Running;
-                        // An app-link switch has already set the previous profile, so it is
-                        // skipped once and the flag reset.
+                        ChangeMode(DataCenter.UserSelectMode_Creator, cDevice_Name);
+                        // A user's pick records the profile it switched to, which a linked
+                        // application's way back returns to. An app-link switch records nothing,
+                        // so it is skipped once and the flag reset.
                         if (!DataCenter.IsApplink_Status_Creator)
                         {
                             monitorCtrlUnit.SetPreProfileFileName_Creator(viewModel.CurProfile);
@@ -369,7 +371,6 @@ namespace UC_Dynamic
                         {
                             DataCenter.IsApplink_Status_Creator = false;
                         }
-                        ChangeMode(DataCenter.UserSelectMode_Creator, cDevice_Name);
 
                         UpdateUI_Mode();
 
