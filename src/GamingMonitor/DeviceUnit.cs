@@ -224,12 +224,21 @@ namespace GamingMonitor
                     {
                         // The status reads as Release while a command runs, and returns to Initial
                         // only through monitorUnit's OnInitialDone.
-                        dllStatus = DeviceStatus.Release;
-                        DeviceStatus status = CurrentDevStatus;
-                        int index = this.monitorIndex;
+                        DeviceStatus status;
+                        int index;
                         // The request is copied and then cleared, so a wake-up with no new request
                         // does nothing.
-                        this.ClearCurrentSetting();
+                        lock (lockObj)
+                        {
+                            status = CurrentDevStatus;
+                            index = this.monitorIndex;
+                            this.ClearCurrentSetting();
+                        }
+
+                        if (status != DeviceStatus.None)
+                        {
+                            dllStatus = DeviceStatus.Release;
+                        }
 
                         if (status == DeviceStatus.Initial)
                         {
