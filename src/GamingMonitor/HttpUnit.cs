@@ -360,20 +360,30 @@ namespace GamingMonitor
 
                     // Snapshot, then reset, so each request runs once; a wake that finds None does
                     // nothing.
-                    var curStatus = CurStatus;
-                    ClearCurrentSetting();
-
-                    switch (curStatus)
+                    HttpStatus curStatus;
+                    lock (lockObj)
                     {
-                        case HttpStatus.Check:
-                            checkBarCode();
+                        curStatus = CurStatus;
+                        ClearCurrentSetting();
+                    }
+
+                    try
+                    {
+                        switch (curStatus)
+                        {
+                            case HttpStatus.Check:
+                                checkBarCode();
  
-                            break;
-                        case HttpStatus.Send:
-                            sendBarCode();
-                            break;
-                        default:
-                            break;
+                                break;
+                            case HttpStatus.Send:
+                                sendBarCode();
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+                    catch (Exception)
+                    {
                     }
                 }
             }
