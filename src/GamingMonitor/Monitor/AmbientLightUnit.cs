@@ -65,7 +65,11 @@ namespace GamingMonitor.Monitor
         public void StartBrightnessCalc(string path)
         {
             // Any earlier task is closed first, so it has released the camera before the new task
-            // opens it.
+            // opens it. Its handler is detached before that, as a closed task still reports its end.
+            if (null != brightnessCalcTask)
+            {
+                brightnessCalcTask.onTaskFinished -= brightnessCalcTask_onTaskFinished;
+            }
             this.StopBrightnessCalc();
 
             brightnessCalcTask = new BrightnessCalcTask();
@@ -115,11 +119,12 @@ namespace GamingMonitor.Monitor
             if (null != brightnessCalcTask)
             {
                 // Detaching first means a finish reported after this no longer reaches
-                // onTaskFinished listeners or clears OnUsing.
+                // onTaskFinished listeners, so OnUsing is cleared here.
                 brightnessCalcTask.onTaskFinished -= brightnessCalcTask_onTaskFinished;
             }
 
             this.StopBrightnessCalc();
+            OnUsing = false;
         }
 
         public void onAmbientDetection()
