@@ -126,10 +126,9 @@ private static string ChangeDisplaySetting(string deviceName, ref SafeNativeMeth
                     return true;
                 }
                 currentSettings.dmDisplayFrequency = refreshrate;
-                // The returned error message is not inspected, so a rejected mode still reports
-                // true; only an exception yields false.
+                // A returned error message means the mode was rejected, so false is reported.
                 var ret = ChangeDisplaySetting(devName, ref currentSettings);
-                return true;
+                return ret == null;
             }
             catch
             {
