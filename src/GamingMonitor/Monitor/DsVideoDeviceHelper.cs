@@ -28,7 +28,7 @@ namespace GamingMonitor.Monitor
 
         /// <summary>
         /// Gives the zero-based enumeration position of the first device named devName. Gives -1
-        /// when enumeration fails or yields no devices.
+        /// when enumeration fails, yields no devices or has no device of that name.
         /// </summary>
         public static int getWebcamDeviceIndex(string devName)
         {
@@ -49,7 +49,7 @@ namespace GamingMonitor.Monitor
             {
 
             }
-            return idx;
+            return -1;
         }
     }
 }
