@@ -37,6 +37,13 @@ namespace UC_Gaming_OSD.Tests
             {
                 server.Close();
             }
+
+            // A session whose stream never opens still reports its end.
+            var gone = new ManualResetEventSlim();
+            var lone = new TCPSession(new TcpClient());
+            lone.OnDisconnected += session => gone.Set();
+            lone.start();
+            Assert.True(gone.Wait(5000));
         }
 
         [Fact]

@@ -159,7 +159,7 @@ namespace GamingMonitor.Monitor.Remote.TCP
             finally
             {
 
-                this.clientStream.Dispose();
+                if (this.clientStream != null) this.clientStream.Dispose();
 
                 //關閉連線
                 tcpClient.Close();
