@@ -279,6 +279,15 @@ namespace UC_Gaming_OSD.Tests
             var commands = new BlockingCollection<Tuple<int, int>>();
             MonitorCtrlUnit.Remote_OnRemote onRemote = (cmd, value) => commands.Add(Tuple.Create(cmd, value));
             MonitorCtrlUnit.GetInstance().OnRemote += onRemote;
+            var gate = new ManualResetEventSlim();
+            MonitorCtrlUnit.Remote_OnRemote failing = (cmd, value) =>
+            {
+                if (value == 41)
+                {
+                    gate.Wait(10000);
+                    throw new InvalidOperationException();
+                }
+            };
             Client client = null;
             try
             {
@@ -300,9 +309,26 @@ namespace UC_Gaming_OSD.Tests
                 Assert.Equal(((int)Package.ConnectType.ServerAckStatus).ToString(), ack[5]);
                 Assert.Equal(((int)CommandType.Brightness).ToString(), ack[6]);
                 Assert.Equal(Status(), Client.Value(ack));
+
+                // A command whose handler fails, and two more that come while it runs: each is
+                // handled in turn.
+                MonitorCtrlUnit.GetInstance().OnRemote += failing;
+                client.Send(pinCode, Package.ConnectType.ClientSendCheckCommand, (int)CommandType.Brightness, 41);
+                Assert.True(commands.TryTake(out command, 5000));
+                client.Send(pinCode, Package.ConnectType.ClientSendCheckCommand, (int)CommandType.Brightness, 42);
+                Thread.Sleep(300);
+                client.Send(pinCode, Package.ConnectType.ClientSendCheckCommand, (int)CommandType.Brightness, 43);
+                Thread.Sleep(300);
+                gate.Set();
+                Assert.True(commands.TryTake(out command, 5000));
+                Assert.Equal(42, command.Item2);
+                Assert.True(commands.TryTake(out command, 5000));
+                Assert.Equal(43, command.Item2);
             }
             finally
             {
+                gate.Set();
+                MonitorCtrlUnit.GetInstance().OnRemote -= failing;
                 MonitorCtrlUnit.GetInstance().OnRemote -= onRemote;
                 StopBeforeTheClientLeaves(unit, client);
             }

@@ -29,6 +29,7 @@ namespace GamingMonitor.Monitor.Remote
         private bool isReceiveRunning = true;
         private Thread TCPReceiveThread;
         private AutoResetEvent receiveResetEvent = new AutoResetEvent(false);
+        private AutoResetEvent receiveDoneEvent = new AutoResetEvent(false);
         private Package package;
         private object writeLockObj = new object();
         private bool isWriteRunning = true;
@@ -667,9 +668,9 @@ namespace GamingMonitor.Monitor.Remote
 
         private void Run_Receive()
         {
-            try
-            {                
-                while (isReceiveRunning)
+            while (isReceiveRunning)
+            {
+                try
                 {
                     receiveResetEvent.WaitOne();
                     if (isCanBeRemoted)
@@ -887,10 +888,14 @@ namespace GamingMonitor.Monitor.Remote
                         }
                     }
                 }
-            }
-            catch
-            {
+                catch
+                {
 
+                }
+                finally
+                {
+                    receiveDoneEvent.Set();
+                }
             }
         }
 
@@ -917,6 +922,7 @@ namespace GamingMonitor.Monitor.Remote
                     package.AnalysisMessage_TCP(receiveQueue.Dequeue());
                     receiveResetEvent.Set();
                 }
+                receiveDoneEvent.WaitOne();
             }
             catch 
             {
