@@ -20,7 +20,6 @@ namespace UC_Gaming_OSD.Tests
         public void FaceRecognitionNeedsASupportedModelWithItsBuiltInWebcam()
         {
             DsDevice.VideoInputDevices.Clear();
-            // A camera once recorded stays recorded for the run, so one another test recorded is forgotten.
             WebcamFactory.devIdxDictionary.Clear();
             try
             {
@@ -34,6 +33,13 @@ namespace UC_Gaming_OSD.Tests
                 Assert.True(WebcamFactory.IsSupportAmbientLight(ModelType.ASUS_PA34VC));
                 Assert.False(WebcamFactory.IsSupportFaceRec(ModelType.G27U_DC));
                 Assert.Equal(1, WebcamFactory.GetDeviceIdx(BuiltIn));
+
+                // Unplugging a camera moves the built-in one up, and with none left there is no face recognition.
+                DsDevice.VideoInputDevices.RemoveAt(0);
+                Assert.True(WebcamFactory.IsSupportFaceRec(ModelType.ARZOPA_G1X_PRO));
+                Assert.Equal(0, WebcamFactory.GetDeviceIdx(BuiltIn));
+                DsDevice.VideoInputDevices.Clear();
+                Assert.False(WebcamFactory.IsSupportFaceRec(ModelType.ARZOPA_G1X_PRO));
             }
             finally
             {

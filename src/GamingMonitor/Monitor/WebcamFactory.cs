@@ -20,8 +20,8 @@ namespace GamingMonitor.Monitor
                                                                                                                       MonitorFactory.ModelType.ASUS_PA34VC
                                                                                                                      };
         /// <summary>
-        /// Keyed by device path. Entries are added and never removed here, so later lists also hold
-        /// paths recorded on earlier calls.
+        /// Keyed by device path. Rebuilt on each refresh, so lists hold only the paths found by the
+        /// latest enumeration.
         /// </summary>
         public static Dictionary<string, int> devIdxDictionary = new Dictionary<string, int>();
         /// <summary>
@@ -51,6 +51,7 @@ namespace GamingMonitor.Monitor
         public static List<string> RefreshWebcamDevices()
         {
             List<string>  list = new List<string>();
+            devIdxDictionary.Clear();
 
             DsDevice[] videoInputDevices = DsVideoDeviceHelper.getWebcamDevices();
             // Position in DirectShow enumeration order, counted over every video input device,
