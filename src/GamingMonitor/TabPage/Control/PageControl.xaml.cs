@@ -52,6 +52,11 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         private bool posValueChanged = false;
         /// <summary>
+        /// True after Unselect has detached the view-model handlers that Init attached. Select
+        /// attaches them again.
+        /// </summary>
+        private bool viewModelEventsDetached = false;
+        /// <summary>
         /// Delegate for delete profile.
         /// </summary>
         public event EventHandler OnDelect;
@@ -498,7 +503,7 @@ namespace GamingMonitor.TabPage.Control
                     viewModel.SetFreeSyncEnabled(viewModel.CurProfile.Global.InputSource.CmdValue);
                     break;
                 default:
-                    if (!viewModel.EnableOSDBehavior_FW17())
+                    if (viewModel.EnableOSDBehavior_FW17())
                     {
                         UpdateUI_Brightness();
                         UpdateUI_ResponseTimeEnabled();
@@ -702,6 +707,26 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void Select()
         {
+            if (viewModelEventsDetached)
+            {
+                viewModel.OnApplySettingDone += viewModel_OnApplySettingDone;
+                viewModel.OnOneSettingDone += viewModel_OnOneSettingDone;
+                viewModel.OnHotkeyCrosshair += viewModel_OnHotkeyCrosshair;
+                viewModel.OnDisplayFrequencyChange += viewModel_OnDisplayFrequencyChange;
+                viewModel.OnCheckMonitorStatus += viewModel_OnCheckMonitorStatus;
+                viewModel.OnCheckInputSource += viewModel_OnCheckInputSource;
+                viewModel.OnSendAdaptiveSync += viewModel_OnSendAdaptiveSync;
+                viewModel.OnCheckFreeSycnStatus += viewModel_OnCheckFreeSycnStatus;
+                viewModel.OnRemoteCheckInputSource += viewModel_OnRemoteCheckInputSource;
+                viewModel.OnAfterCheckingCommandSetting += viewModel_OnAfterCheckingCommandSetting;
+                viewModel.OnAfterCheckingProfileSetting += viewModel_OnAfterCheckingProfileSetting;
+                viewModel.OnRemoteAfterCheckingCommandSetting += viewModel_OnRemoteAfterCheckingCommandSetting;
+                viewModel.OnRemoteAfterCheckingProfileSetting += viewModel_OnRemoteAfterCheckingProfileSetting;
+                viewModel.OnCommandSent += ViewModel_OnCommandSent;
+                viewModel.OnOneKeyChecking += ViewModel_OnOneKeyChecking;
+                viewModel.OnHotkeySendCMD += ViewModel_OnHotkeySendCMD;
+                viewModelEventsDetached = false;
+            }
             viewModel.SendStatusMessageToClient(RemoteStatus.Check, ConnectType.ServerProfileChanged, CommandType.Unkown, "");
             viewModel.OnRemoteApplySettingDone += viewModel_OnRemoteApplySettingDone;
             viewModel.OnRemoteCheckMonitorStatus += viewModel_OnRemoteCheckMonitorStatus;
@@ -765,6 +790,7 @@ namespace GamingMonitor.TabPage.Control
             viewModel.OnCommandSent -= ViewModel_OnCommandSent;
             viewModel.OnOneKeyChecking -= ViewModel_OnOneKeyChecking;
             viewModel.OnHotkeySendCMD -= ViewModel_OnHotkeySendCMD;
+            viewModelEventsDetached = true;
         }
 
         private void ViewModel_OnHotkeySendCMD(CommandType type, int Value)
@@ -1536,7 +1562,8 @@ namespace GamingMonitor.TabPage.Control
             TextBox sen = sender as TextBox;
             Console.WriteLine("TextBox:" + sen.Text);
             //check textbox input is int or not.
-            if (sen.Text.Any(c => !Char.IsDigit(c)) || sen.Text.Length == 0 || ((Convert.ToInt32(sen.Text) < 0)))
+            int parsed;
+            if (sen.Text.Any(c => !Char.IsDigit(c)) || sen.Text.Length == 0 || !int.TryParse(sen.Text, out parsed) || parsed < 0)
             {
                 sen.Text = "0";
             }
@@ -1568,7 +1595,8 @@ namespace GamingMonitor.TabPage.Control
             TextBox sen = sender as TextBox;
             Console.WriteLine("TextBox:" + sen.Text);
             //check textbox input is int or not.
-            if (sen.Text.Any(c => !Char.IsDigit(c)) || sen.Text.Length == 0 || ((Convert.ToInt32(sen.Text) < 0)))
+            int parsed;
+            if (sen.Text.Any(c => !Char.IsDigit(c)) || sen.Text.Length == 0 || !int.TryParse(sen.Text, out parsed) || parsed < 0)
             {
                 sen.Text = "0";
             }
