@@ -64,6 +64,11 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         private int lastMode = -1;
         private SettingStatus settingStatus = SettingStatus.Idle; /* 0: running, 1:Idle */
+        /// <summary>
+        /// True after Unselect has detached the view-model handlers that Init attached. Select
+        /// attaches them again.
+        /// </summary>
+        private bool viewModelEventsDetached = false;
 
         #endregion Event
 
@@ -1026,6 +1031,33 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void Select()
         {
+            if (viewModelEventsDetached)
+            {
+                viewModel.OnApplySettingDone += new EventHandler(viewModel_OnApplySettingDone);
+                viewModel.OnGetMonitorStatus += new EventHandler(viewModel_OnGetMonitorStatus);
+                viewModel.OnOneSettingDone += new EventHandler(viewModel_OnOneSettingDone);
+                viewModel.OnHotkeySwitchMode += new EventHandler(viewModel_OnHotkeySwitchMode);
+                viewModel.OnHotkeyCrosshair += new EventHandler(viewModel_OnHotkeyCrosshair);
+                viewModel.OnRemoteApplySettingDone += new EventHandler(viewModel_OnRemoteApplySettingDone);
+                viewModel.OnRemoteCheckMonitorStatus += new EventHandler(viewModel_OnRemoteCheckMonitorStatus);
+                viewModel.OnRemoteSendAdaptiveSync += new EventHandler(viewModel_OnRemoteSendAdaptiveSync);
+                viewModel.OnRemote += new PageCtrlViewModel.Remote_OnRemote(viewModel_OnRemote);
+                viewModel.OnCommandSent += new EventHandler(viewModel_OnCommandSent);
+                viewModel.OnDisplayFrequencyChange += new EventHandler(viewModel_OnDisplayFrequencyChange);
+                viewModel.OnCheckMonitorStatus += new EventHandler(viewModel_OnCheckMonitorStatus);
+                viewModel.OnCheckInputSource += new EventHandler(viewModel_OnCheckInputSource);
+                viewModel.OnCheckFreeSycnStatus += new EventHandler(viewModel_OnCheckFreeSycnStatus);
+                viewModel.OnSendAdaptiveSync += new EventHandler(viewModel_OnSendAdaptiveSync);
+                viewModel.OnRemoteCheckInputSource += new EventHandler(viewModel_OnRemoteCheckInputSource);
+                viewModel.OnRemoteCheckFreeSyncStatus += new EventHandler(viewModel_OnRemoteCheckFreeSyncStatus);
+                viewModel.OnAfterCheckingCommandSetting += new EventHandler(viewModel_OnAfterCheckingCommandSetting);
+                viewModel.OnAfterCheckingProfileSetting += new EventHandler(viewModel_OnAfterCheckingProfileSetting);
+                viewModel.OnRemoteAfterCheckingCommandSetting += new EventHandler(viewModel_OnRemoteAfterCheckingCommandSetting);
+                viewModel.OnRemoteAfterCheckingProfileSetting += new EventHandler(viewModel_OnRemoteAfterCheckingProfileSetting);
+                viewModel.OnOneKeyChecking += ViewModel_OnOneKeyChecking;
+                viewModel.OnHotkeySendCMD += ViewModel_OnHotkeySendCMD;
+                viewModelEventsDetached = false;
+            }
             if (viewModel.CheckDeviceStatus() == MonitorCtrlUnit.PageInitStatus.Uninit)
             {
                 // Only an uninitialised page announces a profile change to the client.
@@ -1134,7 +1166,7 @@ namespace GamingMonitor.TabPage.Control
             viewModel.OnRemoteAfterCheckingProfileSetting -= new EventHandler(viewModel_OnRemoteAfterCheckingProfileSetting);
             viewModel.OnOneKeyChecking -= ViewModel_OnOneKeyChecking;
             viewModel.OnHotkeySendCMD -= ViewModel_OnHotkeySendCMD;
-
+            viewModelEventsDetached = true;
         }
 
         public void Delete()
@@ -1447,7 +1479,7 @@ namespace GamingMonitor.TabPage.Control
 
             MonitorFactory.ModelType model = viewModel.GetCurentModel();
             // Brightness, response-time availability and free-sync availability are recomputed
-            // only for LG_34GN850_FW17, and for other models when EnableOSDBehavior_FW17 is false.
+            // only for LG_34GN850_FW17, and for other models when EnableOSDBehavior_FW17 is true.
             if (model == MonitorFactory.ModelType.LG_34GN850_FW17)
             {
                 UpdateUI_Brightness();
@@ -1456,7 +1488,7 @@ namespace GamingMonitor.TabPage.Control
             }
             else
             {
-                if (!viewModel.EnableOSDBehavior_FW17())
+                if (viewModel.EnableOSDBehavior_FW17())
                 {
                     UpdateUI_Brightness();
                     UpdateUI_ResponseTimeEnabled();
@@ -2335,8 +2367,8 @@ namespace GamingMonitor.TabPage.Control
 
 
         /// <summary>
-        /// Clears the eight mode buttons and checks the one at index. Index must be 0 to 7, because
-        /// the list holds only eight buttons.
+        /// Clears the eight mode buttons and checks the one at index. An index with no button in
+        /// the list, such as HDR (8), leaves all buttons clear.
         /// </summary>
         private void UpdateModeRbtn(int index)
         {
@@ -2344,7 +2376,10 @@ namespace GamingMonitor.TabPage.Control
             {
                 ModeRbtns[i].IsChecked = false;
             }
-            ModeRbtns[index].IsChecked = true;
+            if (index >= 0 && index < ModeRbtns.Count)
+            {
+                ModeRbtns[index].IsChecked = true;
+            }
         }
 
         /// <summary>
@@ -2545,7 +2580,8 @@ namespace GamingMonitor.TabPage.Control
         {
             TextBox tbox = sender as TextBox;
             Console.WriteLine("TextBox:" + tbox.Text);
-            if (tbox.Text.Any(c => !Char.IsDigit(c)) || tbox.Text.Length == 0 || Convert.ToInt32(tbox.Text) < 0)
+            int parsed;
+            if (tbox.Text.Any(c => !Char.IsDigit(c)) || tbox.Text.Length == 0 || !int.TryParse(tbox.Text, out parsed) || parsed < 0)
             {
                 tbox.Text = "0";
                 return;
@@ -2586,7 +2622,8 @@ namespace GamingMonitor.TabPage.Control
         {
             TextBox tbox = sender as TextBox;
             Console.WriteLine("TextBox:" + tbox.Text);
-            if (tbox.Text.Any(c => !Char.IsDigit(c)) || tbox.Text.Length == 0 || Convert.ToInt32(tbox.Text) < 0)
+            int parsed;
+            if (tbox.Text.Any(c => !Char.IsDigit(c)) || tbox.Text.Length == 0 || !int.TryParse(tbox.Text, out parsed) || parsed < 0)
             {
                 tbox.Text = "0";
                 return;
