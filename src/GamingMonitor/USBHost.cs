@@ -100,46 +100,58 @@ namespace GamingMonitor
         {
             try
             {
-                // The connection is not attempted until FindDetector succeeds, so the thread polls
-                // every 5 seconds and never gives up.
-                while (true)
-                {
-                    if (GamingMonitor.Message.MsgSender.FindDetector())
-                    {
-                        break;
-                    }
-
-                    Thread.Sleep(5000); // wait for 5s and retry conneting namepipe server
-                } // end of while (true)
-
-                pipeClient = new NamedPipeClientStream(".", "msidcgamingmonitorpipe", PipeDirection.InOut);
-                // Connect without a timeout blocks until the server accepts.
-                pipeClient.Connect();
-
-                clientStream = new StreamString(pipeClient);
-                clientStream.OnDisconnect += new EventHandler(clientStream_OnDisconnect);
-
+                // A pipe that the detection service closes is dropped, and the client waits for
+                // the service and connects again.
                 while (IsTrdRunning)
                 {
-                    Thread.Sleep(800);
-
-                    // CurState starts as Running, its default value, so reading begins at once
-                    // unless ChangeStatus(false) is called first.
-                    if (CurState == State.Running)
+                    // The connection is not attempted until FindDetector succeeds, so the thread polls
+                    // every 5 seconds and never gives up.
+                    while (true)
                     {
-                        // After the pipe breaks, ReadString returns "Connect lost" on every pass,
-                        // and that text is still passed to listeners and to the profile check.
-                        string receivedMessage = clientStream.ReadString();
-
-                        if (OnReceiveMessage != null)
+                        if (GamingMonitor.Message.MsgSender.FindDetector())
                         {
-                            OnReceiveMessage(receivedMessage, null);
+                            break;
                         }
 
-                        // The name is checked after listeners run, so a handler that throws ends
-                        // the loop before the profile is applied.
-                        monitorCtrlUnit.CheckAppNameInProfile(receivedMessage);
+                        Thread.Sleep(5000); // wait for 5s and retry conneting namepipe server
+                    } // end of while (true)
+
+                    pipeClient = new NamedPipeClientStream(".", "msidcgamingmonitorpipe", PipeDirection.InOut);
+                    // Connect without a timeout blocks until the server accepts.
+                    pipeClient.Connect();
+
+                    clientStream = new StreamString(pipeClient);
+                    clientStream.OnDisconnect += new EventHandler(clientStream_OnDisconnect);
+
+                    while (IsTrdRunning)
+                    {
+                        Thread.Sleep(800);
+
+                        // CurState starts as Running, its default value, so reading begins at once
+                        // unless ChangeStatus(false) is called first.
+                        if (CurState == State.Running)
+                        {
+                            // After the pipe breaks, ReadString returns "Connect lost"; that text is
+                            // not passed on, and the client connects again.
+                            string receivedMessage = clientStream.ReadString();
+
+                            if (!pipeClient.IsConnected)
+                            {
+                                break;
+                            }
+
+                            if (OnReceiveMessage != null)
+                            {
+                                OnReceiveMessage(receivedMessage, null);
+                            }
+
+                            // The name is checked after listeners run, so a handler that throws ends
+                            // the loop before the profile is applied.
+                            monitorCtrlUnit.CheckAppNameInProfile(receivedMessage);
+                        }
                     }
+
+                    pipeClient.Dispose();
                 }
             }
             catch (System.ObjectDisposedException)
