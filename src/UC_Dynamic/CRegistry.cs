@@ -175,9 +175,8 @@ namespace UC_Dynamic
                 string value = "";
                 Registry_Path = Registry_Base.OpenSubKey(KeyPath);
                 if (Registry_Path == null) { return ""; }
-                // A missing value makes GetValue return null, so ToString throws and the catch
-                // runs, rather than the null check below.
-                value = Registry_Path.GetValue(KeyName).ToString();
+                // A missing value makes GetValue return null, which gives an empty string.
+                value = Convert.ToString(Registry_Path.GetValue(KeyName));
                 if (value == null) { return ""; }
                 //避免資料尾端有'\0'的字元
                 if (value.IndexOf('\0') > -1)
