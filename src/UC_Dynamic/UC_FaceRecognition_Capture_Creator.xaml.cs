@@ -216,9 +216,8 @@ namespace UC_Dynamic
                 msg_text.Text = msgTip;
                 Grid_msg.Visibility = Visibility.Visible;
             }
-            // Compares the typed text with each FileGuid string rather than with a user name, so a
-            // duplicate is found here only when the text equals an existing guid.
-            if (!checkIngnore && DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(Text_UserName.Text)) != null)
+            // Compares the typed text with each saved user name, skipping the face being edited.
+            if (!checkIngnore && DataCenter.UserInfo_Creator.Find(x => string.Equals(x.UserName, Text_UserName.Text) && (EditWebCamImage.Tag == null || !x.FileGuid.ToString().Equals(EditWebCamImage.Tag.ToString()))) != null)
             {
                 checkIngnore = true;
 
