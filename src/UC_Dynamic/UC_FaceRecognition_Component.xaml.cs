@@ -31,8 +31,10 @@ namespace UC_Dynamic
             {
                 // An image that is missing or unreadable leaves the card without a picture instead
                 // of failing construction.
-                Bitmap output1 = new Bitmap(this.LoadImagepath + DataCenter.UserInfo[i].ImagePath, true);
-                UserImage.Source = BmpHelper.CreateBitmapSourceFromBitmap(output1);
+                using (Bitmap output1 = new Bitmap(this.LoadImagepath + DataCenter.UserInfo[i].ImagePath, true))
+                {
+                    UserImage.Source = BmpHelper.CreateBitmapSourceFromBitmap(output1);
+                }
             }
             catch (Exception)
             {
@@ -50,6 +52,12 @@ namespace UC_Dynamic
 
         private void editbtn_Click(object sender, RoutedEventArgs e)
         {
+            // A missing entry stops the edit before the capture dialog is touched.
+            UserFileInfo UserFileInfo = DataCenter.UserInfo.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
+            if (UserFileInfo == null)
+            {
+                return;
+            }
             DataCenter.Bcheck_Save = true;
             Button c = sender as Button;
             // Switches the shared capture dialog to edit mode: the stored photo is shown and the
@@ -71,10 +79,18 @@ namespace UC_Dynamic
             DataCenter.viewModel.SetProfileNameAlarmEnable(false);
             DataCenter.viewModel.SetWebcamAlarmEnable(false);
             DataCenter.viewModel.SetCloseEnable(false);
-            // Unlike the constructor, no try here: a missing entry or image file throws.
-            UserFileInfo UserFileInfo = DataCenter.UserInfo.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
-            Bitmap output1 = new Bitmap(this.LoadImagepath + UserFileInfo.ImagePath, true);
-            DataCenter._FaceRecognition_Capture.EditWebCamImage.Source = BmpHelper.CreateBitmapSourceFromBitmap(output1);
+            // A missing or unreadable image leaves no picture.
+            try
+            {
+                using (Bitmap output1 = new Bitmap(this.LoadImagepath + UserFileInfo.ImagePath, true))
+                {
+                    DataCenter._FaceRecognition_Capture.EditWebCamImage.Source = BmpHelper.CreateBitmapSourceFromBitmap(output1);
+                }
+            }
+            catch (Exception)
+            {
+
+            }
 
             DataCenter._FaceRecognition_Capture.CreateWebCamImage.Visibility = Visibility.Hidden;
             DataCenter._FaceRecognition_Capture.EditWebCamImage.Visibility = Visibility.Visible;
