@@ -33,8 +33,10 @@ public UC_FaceRecognition_Component_Creator(int i)
     {
         // A missing or unreadable image is swallowed below, so the tile still appears, just
         // without a picture.
-        System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(LoadImagepath + DataCenter.UserInfo_Creator[i].ImagePath, true);
-        UserImage.Source = GamingMonitor.Helper.BmpHelper.CreateBitmapSourceFromBitmap(bmp);
+        using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(LoadImagepath + DataCenter.UserInfo_Creator[i].ImagePath, true))
+        {
+            UserImage.Source = GamingMonitor.Helper.BmpHelper.CreateBitmapSourceFromBitmap(bmp);
+        }
     }
     catch (Exception)
     {
@@ -53,6 +55,12 @@ private void UserControl_Loaded(object sender, RoutedEventArgs e)
 
 private void editbtn_Click(object sender, RoutedEventArgs e)
 {
+    // A missing entry stops the edit before the capture dialog is touched.
+    GamingMonitor.Monitor.UserFileInfo file = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
+    if (file == null)
+    {
+        return;
+    }
     DataCenter.Bcheck_Save = true;
     System.Windows.Controls.Button b = sender as System.Windows.Controls.Button;
 
@@ -72,14 +80,19 @@ private void editbtn_Click(object sender, RoutedEventArgs e)
     DataCenter.viewModel_Creator.SetProfileNameAlarmEnable(false);
     DataCenter.viewModel_Creator.SetWebcamAlarmEnable(false);
     DataCenter.viewModel_Creator.SetCloseEnable(false);
-    // Find returns null when no entry has this GUID, and the file.ImagePath read below would then
-    // throw.
-    GamingMonitor.Monitor.UserFileInfo file = DataCenter.UserInfo_Creator.Find(x => x.FileGuid.ToString().Equals(UserName.Tag.ToString()));
-
-    // Unlike the constructor, this load has no try block, so a missing image file throws out of
-    // the click handler.
-    System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(this.LoadImagepath + file.ImagePath, true);
-    DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Source = GamingMonitor.Helper.BmpHelper.CreateBitmapSourceFromBitmap(bmp);
+    // Like the constructor, a missing or unreadable image is swallowed here, so the edit popup
+    // still opens, just without a picture.
+    try
+    {
+        using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(this.LoadImagepath + file.ImagePath, true))
+        {
+            DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Source = GamingMonitor.Helper.BmpHelper.CreateBitmapSourceFromBitmap(bmp);
+        }
+    }
+    catch (Exception)
+    {
+        DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Source = null;
+    }
 
     DataCenter._FaceRecognition_Capture_Creator.CreateWebCamImage.Visibility = Visibility.Collapsed;
     DataCenter._FaceRecognition_Capture_Creator.EditWebCamImage.Visibility = Visibility.Visible;
