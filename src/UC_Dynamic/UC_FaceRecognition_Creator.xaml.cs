@@ -217,6 +217,7 @@ private void btn_OSD_Face_Recognition_Click(object sender, RoutedEventArgs e)
             if (DataCenter.DeviceOpen == false)
             {
                 Grid_FaceRecognition.Visibility = Visibility.Collapsed;
+                DataCenter.CameraFlag = false;
                 DataCenter._W_PopMsg_Mask.msg_text.Text = (string)TryFindResource("T_OSD_Detect_Device");
                 DataCenter._W_PopMsg_Mask.image.Source = null;
                 DataCenter._W_PopMsg_Mask.ShowDialog();
@@ -269,14 +270,20 @@ private void DeleteDataFace(string FilePath)
     {
         System.IO.File.Delete(pathSkinPicture);
         System.IO.File.Delete(pathSkin_Vector);
+    }
+    catch (Exception)
+    {
+    }
+    try
+    {
         byte[] data = null;
         data = Encoding.ASCII.GetBytes(@FilePath.ToString());
         // The command buffer keeps its first 3 bytes and then takes the ASCII GUID text; a
         // 36-character GUID gives 39 bytes.
         Array.Resize(ref DataCenter.CMD_Reg_FACE_Delete, 3 + data.Length);
         Array.Copy(data, 0, DataCenter.CMD_Reg_FACE_Delete, 3, data.Length);
-        // If either file delete throws, the delete command is never sent, because all three steps
-        // share one try block.
+        // The delete command is still sent if a file delete throws, because the file deletes have
+        // their own try block.
         C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_Reg_FACE_Delete);
     }
     catch (Exception)
