@@ -572,17 +572,31 @@ namespace UC_Dynamic
 				}
 			}
 
-			// A new polling thread is started on every Loaded event. Btn_close_Click aborts only
-			// the one most recently stored.
+			// A new polling thread is started on every Loaded event, replacing any earlier one.
+			// It runs in the background so it does not keep the process alive.
+			if (Thread_ReadMonitorInput != null)
+			{
+				Thread_ReadMonitorInput.Abort();
+			}
 			ThreadStart_ReadMonitorInput = new ThreadStart(ReadMonitorInput);
 			Thread_ReadMonitorInput = new Thread(ThreadStart_ReadMonitorInput);
+			Thread_ReadMonitorInput.IsBackground = true;
 			Thread_ReadMonitorInput.Start();
+		}
+
+		private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+		{
+			// The polling thread is stopped when the control unloads; Loaded starts it again.
+			if (Thread_ReadMonitorInput != null)
+			{
+				Thread_ReadMonitorInput.Abort();
+			}
 		}
 
 		/// <summary>
 		/// Polls the monitor's input source every 2.5 s so the radio buttons follow changes made on
-		/// the monitor itself. The loop never ends on its own and is stopped only by Thread.Abort
-		/// in Btn_close_Click.
+		/// the monitor itself. The loop never ends on its own and is stopped by Thread.Abort when
+		/// the control unloads, is loaded again, or in Btn_close_Click.
 		/// </summary>
 		public void ReadMonitorInput()
 		{
