@@ -43,17 +43,18 @@ namespace UC_Dynamic
             switch (EditType)
             {
                 case (int)EditButton.Add:
-                    // Starts at the last existing slot; the new custom button goes in slot
-                    // StandardNumber_Creator, the add button after the last custom slot, and every
+                    // Starts at the last existing slot; the new custom button goes in that slot,
+                    // StandardNumber_Creator + CustomNumber_Creator - 1, the add button after it, and every
                     // later name is blanked or appended so the name list covers the whole array.
                     for (int i = DataCenter.StandardNumber_Creator + DataCenter.CustomNumber_Creator - 1; i < this.StackButtonArray.Length; i++)
                     {
-                        if (i == DataCenter.StandardNumber_Creator)
+                        if (i == DataCenter.StandardNumber_Creator + DataCenter.CustomNumber_Creator - 1)
                         {
-                            // Clears two slots, the one being rebuilt and the next, before the old
-                            // control is removed from the canvas.
-                            Array.Clear(this.StackButtonArray, i, 2);
+                            // Removes the old controls from the canvas, then clears two slots, the
+                            // one being rebuilt and the next.
                             this.cv_SyncBTN_Window.Children.Remove(this.StackButtonArray[i]);
+                            this.cv_SyncBTN_Window.Children.Remove(this.StackButtonArray[i + 1]);
+                            Array.Clear(this.StackButtonArray, i, 2);
 
                             StackButtonNameArray[i] = btnName;
                             StringStyleArray[i] = btnStyle;
