@@ -158,9 +158,9 @@ namespace UC_Dynamic
             // Sized from Array_Reg_Action_Path, so there are five icon slots: one per pane of the
             // largest layout (the two Quintuple layouts).
             Icon_Temp_Array = new BitmapImage[Array_Reg_Action_Path.Length];
-            // The loop runs over the stored entries, not the five slots. Slots with no entry keep
+            // The loop runs over the stored entries, up to the five slots. Slots with no entry keep
             // a null path and a null icon.
-            for (int n = 0; n < Array_Reg_Action_Path_Temp.Length; n++)
+            for (int n = 0; n < Array_Reg_Action_Path_Temp.Length && n < Array_Reg_Action_Path.Length; n++)
             {
                 Array_Reg_Action_Path[n] = Array_Reg_Action_Path_Temp[n];
 
