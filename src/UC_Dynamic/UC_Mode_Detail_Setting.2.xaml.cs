@@ -545,7 +545,7 @@ namespace UC_Dynamic
                     List<ProfileInfo> profiles = EditorHandle.LoadProfiles();
                     int index = 0;
                     // This finds the position of the saved profile whose FileName matches. If none
-                    // matches, index stops at the last entry.
+                    // matches, no saved profile is replaced.
                     foreach (ProfileInfo item in profiles)
                     {
                         if (viewModel.CurProfile.FileName == item.FileName)
@@ -561,9 +561,12 @@ namespace UC_Dynamic
                             index++;
                         }
                     }
-                    profiles[index] = viewModel.CurProfile;
-                    EditorHandle.UpdateProfiles(profiles);
-                    EditorHandle.Save();
+                    if (index < profiles.Count && viewModel.CurProfile.FileName == profiles[index].FileName)
+                    {
+                        profiles[index] = viewModel.CurProfile;
+                        EditorHandle.UpdateProfiles(profiles);
+                        EditorHandle.Save();
+                    }
                 }
             }
             catch (Exception)
