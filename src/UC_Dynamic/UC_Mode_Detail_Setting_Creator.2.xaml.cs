@@ -246,24 +246,6 @@ namespace UC_Dynamic
         {
             viewModel.CurProfile.Gaming.CreatorScreenAssistanceEnable.CmdValue = 1;
 
-            int colorValue = 0;
-            // If no radio button is checked in either grid, FirstOrDefault returns null and the
-            // catch leaves colorValue at 0, so the ruler is still enabled with color 0.
-            try
-            {
-                // The red grid is checked first; the white grid is used only when no red button is
-                // checked.
-                var currentChecked = this.Grid_Assistance_Red.Children.OfType<RadioButton>().Where(x => x.IsChecked == true);
-                if (currentChecked.Count() == 0)
-                {
-                    currentChecked = this.Grid_Assistance_White.Children.OfType<RadioButton>().Where(x => x.IsChecked == true);
-                }
-                colorValue = Convert.ToInt16(currentChecked.FirstOrDefault().Tag);
-            }
-            catch (Exception)
-            {
-            }
-
             // Same pairing rule as in Assistance_Icon_Checked, but only in one direction: with
             // RulerUnit 1, a centimeter value 1 or 3 becomes its inch partner 2 or 4 before the
             // ruler is turned on.
@@ -279,7 +261,7 @@ namespace UC_Dynamic
                 }
             }
 
-            this.monitorUnit.SettingChanged(CommandType.CreatorScreenAssistance, colorValue, DataCenter.PelravelCurrentSelectedIndex);
+            this.monitorUnit.SettingChanged(CommandType.CreatorScreenAssistance, viewModel.CurProfile.Gaming.CreatorScreenAssistance.CmdValue, DataCenter.PelravelCurrentSelectedIndex);
         }
 
         /// <summary>
