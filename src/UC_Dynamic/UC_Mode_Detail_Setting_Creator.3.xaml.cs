@@ -400,7 +400,7 @@ namespace UC_Dynamic
                     viewModel.CurProfile.Image.ColorTemperauter.CmdValue = 1;
                     color_temp_combobox.SelectedIndex = 1;
                     Btn_ColorTemper_Setting.Visibility = Visibility.Hidden;
-                    monitorUnit.SettingChanged(CommandType.CreatorColorTemperauter, 2, DataCenter.PelravelCurrentSelectedIndex);
+                    monitorUnit.SettingChanged(CommandType.CreatorColorTemperauter, 1, DataCenter.PelravelCurrentSelectedIndex);
                     viewModel.CurProfile.Image.Gamma.CmdValue = 2;
                     Gamma_combobox.SelectedIndex = 2;
                     break;
@@ -528,7 +528,7 @@ namespace UC_Dynamic
             viewModel.CurProfile.Gaming.FPSCounter.CmdValue = refresh_rate_toggle.IsChecked.Equals(true) ? 1 : 0;
             viewModel.CurProfile.Image.ZoomIn.CmdValue = ZoomIn_toggle.IsChecked.Equals(true) ? 1 : 0;
 
-            monitorUnit.SettingChanged(CommandType.AdaptiveSync, 1, DataCenter.PelravelCurrentSelectedIndex);
+            monitorUnit.SettingChanged(CommandType.AdaptiveSync, viewModel.CurProfile.Gaming.AdaptiveSync.CmdValue, DataCenter.PelravelCurrentSelectedIndex);
             monitorUnit.SettingChanged(CommandType.ZoomIn, viewModel.CurProfile.Image.ZoomIn.CmdValue, DataCenter.PelravelCurrentSelectedIndex);
             monitorUnit.SettingChanged(CommandType.FPSCounter, viewModel.CurProfile.Gaming.FPSCounter.CmdValue, DataCenter.PelravelCurrentSelectedIndex);
             int pumpingVoltage;
