@@ -400,6 +400,7 @@ namespace UC_Dynamic
                                 #region screen_size_combobox
                                 // While zoom is on, 1:1 is kept in the list but disabled. It is
                                 // replaced at the end of the list, so its index changes.
+                                bool bOneToOneSelected = ScreenSizeList[screen_size_combobox.SelectedIndex].ScreenSize.Equals("1:1");
                                 ScreenSizeList.Remove(ScreenSizeList.Where(x => x.ScreenSize.Equals("1:1")).FirstOrDefault());
                                 ScreenSizeList.Add(new ScreenSizeModel
                                 {
@@ -418,15 +419,15 @@ namespace UC_Dynamic
                                 viewModel.CurProfile.Gaming.AdaptiveSync.CmdValue = 0;
                                 #endregion
 
-                                if (ScreenSizeList[screen_size_combobox.SelectedIndex].ScreenSize.Equals("1:1"))
+                                if (bOneToOneSelected)
                                 {
                                     screen_size_combobox.SelectedIndex = 0;
                                     SetScreenCmd(0);
                                     viewModel.CurProfile.Image.ScreenSize.CmdValue = 0;
-                                    // Reads DisplaySwitch as the refresh rate figure for the 85 Hz
-                                    // threshold, whereas the other handlers use CheckHz(). This
+                                    // Reads the refresh rate with CheckHz() for the 85 Hz
+                                    // threshold, as the other handlers do. This
                                     // runs only when 1:1 had been selected.
-                                    monitorUnit.GetMonitorStatus(CommandType.DisplaySwitch, DataCenter.PelravelCurrentSelectedIndex, out value);
+                                    value = CheckHz();
                                     if (DataCenter.iSSupportAntiMotionBlur_Creator && value >= 85)
                                     {
                                         anti_motion_blur_toggle.IsChecked = false;
