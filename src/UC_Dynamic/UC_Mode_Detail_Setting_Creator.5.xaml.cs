@@ -134,9 +134,14 @@ namespace UC_Dynamic
 
                     DetectAudio();
 
-                    //sleep for 5 seconds before closing the mask
-                    Thread.Sleep(5000);
-                    DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
+                });
+                //wait 5 seconds (on this worker thread) before closing the mask
+                Thread.Sleep(5000);
+                this.Dispatcher.Invoke(() =>
+                {
+                    // A send started meanwhile may already have closed it.
+                    if (DataCenter._W_PopMask_SplitWindow != null)
+                        DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
                 });
             }
         private void SetPIP()
@@ -215,9 +220,14 @@ namespace UC_Dynamic
 
                 DetectAudio();
 
-                //sleep for 5 seconds before closing the mask
-                Thread.Sleep(5000);
-                DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
+            });
+            //wait 5 seconds (on this worker thread) before closing the mask
+            Thread.Sleep(5000);
+            this.Dispatcher.Invoke(() =>
+            {
+                // A send started meanwhile may already have closed it.
+                if (DataCenter._W_PopMask_SplitWindow != null)
+                    DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
             });
         }
 
@@ -260,9 +270,14 @@ namespace UC_Dynamic
 
                 DetectAudio();
 
-                //sleep for 5 seconds before closing the mask
-                Thread.Sleep(5000);
-                DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
+            });
+            //wait 5 seconds (on this worker thread) before closing the mask
+            Thread.Sleep(5000);
+            this.Dispatcher.Invoke(() =>
+            {
+                // A send started meanwhile may already have closed it.
+                if (DataCenter._W_PopMask_SplitWindow != null)
+                    DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
             });
         }
         private void PIPPBP_Start_Unchecked(object sender, RoutedEventArgs e)
