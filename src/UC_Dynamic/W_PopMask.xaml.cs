@@ -97,8 +97,7 @@ namespace UC_Dynamic
             // running count.
             timer_Counter = gsetDelayTime;
             timer.Start();
-            // Both flags stay true while the mask is up and are cleared only in ClosePopWindow, so
-            // the window must close through it.
+            // Both flags stay true while the mask is up and are cleared when the window closes.
             DataCenter.IsMonitorCheckInUse_Gaming = true;
             DataCenter.IsMonitorCheckInUse_Creator = true;
 
@@ -151,6 +150,9 @@ namespace UC_Dynamic
             // Stops ticks if the window is closed by means other than ClosePopWindow, so
             // timer_Tick cannot run on a closed window.
             timer.Stop();
+            DataCenter.IsMonitorCheckInUse_Gaming = false;
+            DataCenter.IsMonitorCheckInUse_Creator = false;
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
         }
 
         protected override void OnSourceInitialized(EventArgs e)
