@@ -89,9 +89,10 @@ namespace UC_Dynamic
             foreach (Window window in Application.Current.Windows)
             {
 
-                // Windows are matched by type name; Owner must be non-null or this line throws.
+                // Windows are matched by type name; the owner is compared only when one is set.
                 if (window.GetType().Name == DataCenter._W_PopMask_SplitWindow.GetType().Name ||
-                    window.GetType().Name == DataCenter._W_PopMask_SplitWindow.Owner.GetType().Name)
+                    (DataCenter._W_PopMask_SplitWindow.Owner != null &&
+                     window.GetType().Name == DataCenter._W_PopMask_SplitWindow.Owner.GetType().Name))
                 {
                     window.Left = DataCenter._W_PopMask_SplitWindow.Left;
                     window.Top = DataCenter._W_PopMask_SplitWindow.Top;
