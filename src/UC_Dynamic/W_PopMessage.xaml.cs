@@ -96,9 +96,9 @@ namespace UC_Dynamic
             foreach (Window window in Application.Current.Windows)
             {
 
-                // Matches by type name; this throws if Owner is null.
+                // Matches by type name; the Owner is compared only when it is set.
                 if (window.GetType().Name == DataCenter.W_PopMessage.GetType().Name ||
-                    window.GetType().Name == DataCenter.W_PopMessage.Owner.GetType().Name)
+                    (DataCenter.W_PopMessage.Owner != null && window.GetType().Name == DataCenter.W_PopMessage.Owner.GetType().Name))
                 {
                     window.Left = DataCenter.W_PopMessage.Left;
                     window.Top = DataCenter.W_PopMessage.Top;
