@@ -76,7 +76,7 @@ namespace UC_Dynamic
                 // mask's position and set topmost, so they drag together.
                 foreach (Window window in Application.Current.Windows)
                 {
-                    if (window.GetType().Name == DataCenter._W_PopMsg_Mask.GetType().Name || window.GetType().Name == DataCenter._W_PopMsg_Mask.Owner.GetType().Name)
+                    if (window.GetType().Name == DataCenter._W_PopMsg_Mask.GetType().Name || (DataCenter._W_PopMsg_Mask.Owner != null && window.GetType().Name == DataCenter._W_PopMsg_Mask.Owner.GetType().Name))
                     {
                         window.Left = DataCenter._W_PopMsg_Mask.Left;
                         window.Top = DataCenter._W_PopMsg_Mask.Top;
