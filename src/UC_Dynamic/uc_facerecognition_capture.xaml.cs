@@ -207,8 +207,8 @@ namespace UC_Dynamic
                 msg_text.Text = AlertString;
                 Grid_msg.Visibility = Visibility.Visible;
             }
-            // This matches when the entered text equals the string form of a record's FileGuid.
-            if (!alert && DataCenter.UserInfo.Find(x => x.FileGuid.ToString().Equals(Text_UserName.Text)) != null)
+            // This matches when the entered text equals the user name of another record than the one being edited.
+            if (!alert && DataCenter.UserInfo.Find(x => string.Equals(x.UserName, Text_UserName.Text) && !x.FileGuid.ToString().Equals(EditWebCamImage.Tag?.ToString())) != null)
             {
                 alert = true;
                 AlertString = (string)FindResource("UserNameExisted");
