@@ -245,7 +245,12 @@ namespace UC_Dynamic
             {
                 System.IO.File.Delete(tempPath_bmp);
                 System.IO.File.Delete(tempPath_dat);
-
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
                 byte[] data_temp = null;
 
                 data_temp = Encoding.ASCII.GetBytes(FilePath);
@@ -253,8 +258,8 @@ namespace UC_Dynamic
                 // copied in from offset 3. It is reused, so its length follows the last GUID sent.
                 Array.Resize(ref DataCenter.CMD_Reg_FACE_Delete, 3 + data_temp.Length);
                 Array.Copy(data_temp, 0, DataCenter.CMD_Reg_FACE_Delete, 3, data_temp.Length);
-                // The delete command is sent only if both file deletes succeeded; any exception
-                // skips it without notice.
+                // The delete command is still sent if a file delete throws, because the file
+                // deletes have their own try block.
                 C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_Reg_FACE_Delete);
             }
             catch(Exception)
