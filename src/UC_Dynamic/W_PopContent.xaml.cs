@@ -208,9 +208,10 @@ namespace UC_Dynamic
             {
 
                 // Matches by type name, so every open window of this type or of the owner's type
-                // is moved to this window's position; Owner must not be null here.
+                // is moved to this window's position; the owner is compared only when one is set.
                 if (window.GetType().Name == DataCenter._W_PopContent.GetType().Name ||
-                    window.GetType().Name == DataCenter._W_PopContent.Owner.GetType().Name)
+                    (DataCenter._W_PopContent.Owner != null &&
+                     window.GetType().Name == DataCenter._W_PopContent.Owner.GetType().Name))
                 {
                     window.Left = DataCenter._W_PopContent.Left;
                     window.Top = DataCenter._W_PopContent.Top;
