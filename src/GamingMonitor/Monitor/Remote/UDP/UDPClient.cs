@@ -68,8 +68,8 @@ namespace GamingMonitor.Monitor.Remote.UDP
         {
      
             // The socket is closed first so a ReceiveFrom blocked in the listen thread returns
-            // before that thread is aborted.
-            mSocket.Close();
+            // before that thread is aborted. The thread may not have created it yet.
+            if (mSocket != null) mSocket.Close();
             StopListening();
         }
 
