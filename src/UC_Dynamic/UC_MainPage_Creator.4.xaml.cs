@@ -33,8 +33,8 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Runs on its own thread, but the body is marshalled to the UI thread with a synchronous
-        /// Invoke. The five-second Sleep therefore blocks the UI thread while the split-window mask
+        /// Runs on its own thread. Showing and closing are marshalled to the UI thread with a synchronous
+        /// Invoke. The five-second Sleep runs on this thread between them, while the split-window mask
         /// is shown. Any exception is swallowed, so a failed mask never reaches the caller.
         /// </summary>
         private void SendRegData_PIPPBP()
@@ -48,9 +48,11 @@ namespace UC_Dynamic
                         DataCenter._W_PopMask_SplitWindow = new W_PopMask_SplitWindow();
                     }
                     DataCenter._W_PopMask_SplitWindow.Show();
-                    // The mask stays up for five seconds before ClosePopWindow. The UI thread does
-                    // not respond during this time.
-                    Thread.Sleep(5000);
+                }));
+                // The mask stays up for five seconds before ClosePopWindow.
+                Thread.Sleep(5000);
+                Dispatcher.Invoke(new Action(() =>
+                {
                     DataCenter._W_PopMask_SplitWindow.ClosePopWindow();
                 }));
             }catch { }
