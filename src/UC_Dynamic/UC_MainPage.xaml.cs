@@ -165,7 +165,7 @@ namespace UC_Dynamic
             // BoundsImage_Icon5.
             Icon_Temp_Array = new BitmapImage[Array_Reg_Action_Path.Length];
 
-            for (int i = 0; i < Array_Reg_Action_Path_Temp.Length; i++)
+            for (int i = 0; i < Array_Reg_Action_Path_Temp.Length && i < Array_Reg_Action_Path.Length; i++)
             {
                 Array_Reg_Action_Path[i] = Array_Reg_Action_Path_Temp[i];
                 Icon_Temp_Array[i] = GetBitmapImage(Array_Reg_Action_Path[i]);
