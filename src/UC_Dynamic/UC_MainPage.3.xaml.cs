@@ -813,7 +813,7 @@ namespace UC_Dynamic
                     viewModel.TransparencyValue = 60;
                     break;
                 case 3:
-                    viewModel.TransparencyValue = 60;
+                    viewModel.TransparencyValue = 40;
                     break;
                 case 4:
                     viewModel.TransparencyValue = 20;
