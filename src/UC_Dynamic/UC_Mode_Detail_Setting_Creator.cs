@@ -667,7 +667,7 @@ namespace UC_Dynamic
             else
             {
                 // Other profiles are located by FileName in the loaded list. The list is written
-                // back in full and then saved.
+                // back in full and then saved; if none matches, no saved profile is replaced.
                 profiles = EditorHandle.LoadProfiles();
                 int index = 0;
                 foreach (ProfileInfo profile in profiles)
@@ -678,9 +678,12 @@ namespace UC_Dynamic
                         break;
                     index++;
                 }
-                profiles[index] = viewModel.CurProfile;
-                EditorHandle.UpdateProfiles(profiles);
-                EditorHandle.Save();
+                if (index < profiles.Count && viewModel.CurProfile.FileName == profiles[index].FileName)
+                {
+                    profiles[index] = viewModel.CurProfile;
+                    EditorHandle.UpdateProfiles(profiles);
+                    EditorHandle.Save();
+                }
             }
         }
 
