@@ -111,8 +111,8 @@ namespace UC_Dynamic
                 // The shared link list is cleared first so entries from a previously opened
                 // profile do not carry over.
                 DataCenter.App_Link_List.Clear();
-                // The loop starts at index 1, so the first LinkAppList entry is never copied into
-                // App_Link_List. An empty or single-entry list adds nothing.
+                // Entry 0 of LinkAppList is the add tile, not a linked app, so copying into
+                // App_Link_List starts at 1; a list holding only that entry adds nothing.
                 for (int i = 1; i < viewModel.CurProfile.LinkAppList.Count(); i++)
                 {
                     String link_path = viewModel.CurProfile.LinkAppList[i].Path;

@@ -69,7 +69,7 @@ namespace UC_Dynamic
 			else
 			{
 				DataCenter.App_Link_List_Creator.Clear();
-				// Starts at 1, so entry 0 of LinkAppList is never copied into the shared list. The
+				// Starts at 1: entry 0 of LinkAppList is the add tile, not a linked app. The
 				// list is cleared first so it does not grow each time the page loads.
 				for (int i = 1; i < this.viewModel.CurProfile.LinkAppList.Count<LinkAppInfo>(); i++)
 				{
