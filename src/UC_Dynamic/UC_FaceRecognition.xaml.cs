@@ -251,9 +251,7 @@ namespace UC_Dynamic
             }
             try
             {
-                byte[] data_temp = null;
-
-                data_temp = Encoding.ASCII.GetBytes(FilePath);
+                byte[] data_temp = Encoding.ASCII.GetBytes(FilePath);
                 // The command buffer is grown to 3 header bytes plus the ASCII GUID, which is
                 // copied in from offset 3. It is reused, so its length follows the last GUID sent.
                 Array.Resize(ref DataCenter.CMD_Reg_FACE_Delete, 3 + data_temp.Length);

@@ -276,8 +276,7 @@ private void DeleteDataFace(string FilePath)
     }
     try
     {
-        byte[] data = null;
-        data = Encoding.ASCII.GetBytes(@FilePath.ToString());
+        byte[] data = Encoding.ASCII.GetBytes(@FilePath.ToString());
         // The command buffer keeps its first 3 bytes and then takes the ASCII GUID text; a
         // 36-character GUID gives 39 bytes.
         Array.Resize(ref DataCenter.CMD_Reg_FACE_Delete, 3 + data.Length);

@@ -606,7 +606,7 @@ namespace UC_Dynamic
 			{
 				try
 				{
-					monitorUnit.GetMonitorStatus((CommandType)CommandType.InputSource, pelravelCurrentSelectedIndex, out GettingValue);
+					monitorUnit.GetMonitorStatus(CommandType.InputSource, pelravelCurrentSelectedIndex, out GettingValue);
 
 					// WPF controls may only be touched on the UI thread, so the update is queued
 					// through the dispatcher. BeginInvoke does not wait for it to run.

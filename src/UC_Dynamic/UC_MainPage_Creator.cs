@@ -50,7 +50,7 @@ namespace UC_Dynamic
         /// <summary>
         /// The number of stack buttons the page expects.
         /// </summary>
-        public int StackButtonArraySize = (int)15;
+        public int StackButtonArraySize = 15;
         //ItemStyle
         String ItemStyle;
         String CustomRadioButtonName;
