@@ -142,7 +142,6 @@ namespace UC_Dynamic
             DataCenter._W_FacePopContent.setUC(DataCenter._FaceRecognition_Capture_Creator);
             // ShowDialog blocks until Close_Window is called from close, cancel or save.
             DataCenter._W_FacePopContent.ShowDialog();
-            DataCenter._W_FacePopContent.ShowDialog();
         }
         public void Currespond_box_Change(object sender, SelectionChangedEventArgs e)
         {

@@ -138,10 +138,10 @@ namespace UC_Dynamic
         {
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new System.EventHandler(this.SystemEvents_DisplaySettingsChanged);
             Close();
-            // Replaces the field with a fresh hidden instance, so callers always have a window to
-            // show. The new instance has already reset the stack. It also starts with i at 0.
-            DataCenter._W_FacePopContent = new W_FacePopContent(new UserControl() , ref DataCenter._W_FacePopContent);
             DataCenter._FacePopWindow_Stack.Clear();
+            // Replaces the field with a fresh hidden instance, so callers always have a window to
+            // show. The new instance starts a new stack of its own, and i at 0.
+            DataCenter._W_FacePopContent = new W_FacePopContent(new UserControl() , ref DataCenter._W_FacePopContent);
         }
 
         private void Visible_Changed(object sender, DependencyPropertyChangedEventArgs e)
