@@ -994,7 +994,10 @@ namespace UC_Dynamic
                 {
                     viewModel.CheckFreeSyncEnabled(cmd.CmdType, cmd.CmdValue);
                 }
-                viewModel.CheckRemoteSendingCmdStatus();
+                if (!viewModel.CheckRemoteSendingCmdStatus())
+                {
+                    AddEvent();
+                }
                 if (OnFreeSyncChange != null)
                 {
                     OnFreeSyncChange(false, null);

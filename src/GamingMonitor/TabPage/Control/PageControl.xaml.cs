@@ -835,7 +835,8 @@ namespace GamingMonitor.TabPage.Control
                     {
                         viewModel.CheckFreeSyncEnabled(data.CmdType, data.CmdValue);
                     }
-                    viewModel.CheckRemoteSendingCmdStatus();
+                    if (!viewModel.CheckRemoteSendingCmdStatus())
+                        AddEvent();
 
                     if (OnFreeSyncChange != null)
                         OnFreeSyncChange(false, null);
@@ -848,7 +849,8 @@ namespace GamingMonitor.TabPage.Control
                         {
                             viewModel.CheckFreeSyncEnabled(data.CmdType, data.CmdValue);
                         }
-                        viewModel.CheckRemoteSendingCmdStatus();
+                        if (!viewModel.CheckRemoteSendingCmdStatus())
+                            AddEvent();
                         
                         if (OnFreeSyncChange != null)
                             OnFreeSyncChange(false, null);

@@ -235,10 +235,10 @@ namespace GamingMonitor.TabPage.Control
         }
 
         /// <summary>
-        /// Remote counterpart of CheckSendingCmdStatus. It works on RemoteCmds and preRemoteCMD and
-        /// returns nothing; a null RemoteCmds sends nothing.
+        /// Remote counterpart of CheckSendingCmdStatus. It works on RemoteCmds and preRemoteCMD and,
+        /// like it, returns false only when there is nothing pending.
         /// </summary>
-        public void CheckRemoteSendingCmdStatus()
+        public bool CheckRemoteSendingCmdStatus()
         {
             if (RemoteCmds != null)
             {
@@ -441,7 +441,9 @@ namespace GamingMonitor.TabPage.Control
                 {
                     UpdateBehavior(cmd.CmdType, cmd.CmdValue);
                 }
+                return true;
             }
+            return false;
         }
     }
 }

@@ -482,7 +482,10 @@ namespace GamingMonitor.TabPage.Control
                 {
                     viewModel.CheckFreeSyncEnabled(cmd.CmdType, cmd.CmdValue);
                 }
-                viewModel.CheckRemoteSendingCmdStatus();
+                if (!viewModel.CheckRemoteSendingCmdStatus())
+                {
+                    AddEvent();
+                }
                 if (OnFreeSyncChange != null)
                 {
                     OnFreeSyncChange(false, null);
@@ -497,7 +500,10 @@ namespace GamingMonitor.TabPage.Control
                     {
                         viewModel.CheckFreeSyncEnabled(cmd.CmdType, cmd.CmdValue);
                     }
-                    viewModel.CheckRemoteSendingCmdStatus();
+                    if (!viewModel.CheckRemoteSendingCmdStatus())
+                    {
+                        AddEvent();
+                    }
                     if (OnFreeSyncChange != null)
                     {
                         OnFreeSyncChange(false, null);
