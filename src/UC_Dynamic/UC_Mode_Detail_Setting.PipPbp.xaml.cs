@@ -509,8 +509,8 @@ namespace UC_Dynamic
         //PIPPBP
         private void SendRegData_Off()
         {
-            // This runs on the dispatcher thread. The 500 × 10 ms sleep loop below therefore holds
-            // the UI thread for about 5 seconds after the close request.
+            // The profile and UI updates run on the dispatcher thread; the 500 × 10 ms sleep loop
+            // after them waits about 5 seconds on this worker thread.
             this.Dispatcher.Invoke((Action)(() =>
             {
                 viewModel.CurProfile.PIPPBP.PIPPBPOff.CmdValue = 0;
@@ -525,12 +525,12 @@ namespace UC_Dynamic
                 DataCenter.UC_MainPage.PiPPbPSelfChecked = false;
 
                 DetectAudio();
-                // 500 iterations of 10 ms each add up to roughly 5 seconds.
-                for(int i = 0;i<500;i++)
-                {
-                    Thread.Sleep(10);
-                }
             }));
+            // 500 iterations of 10 ms each add up to roughly 5 seconds.
+            for(int i = 0;i<500;i++)
+            {
+                Thread.Sleep(10);
+            }
         }
         private void PIPPBP_Start_Unchecked(object sender, RoutedEventArgs e)
         {
