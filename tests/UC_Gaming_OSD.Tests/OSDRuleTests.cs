@@ -154,6 +154,23 @@ namespace UC_Gaming_OSD.Tests
         }
 
         [Fact]
+        public void Mpg341cqrvRules_ScreenSizeFourLocksAntiBlurAndOtherSizesReleaseIt()
+        {
+            var profile = Profile();
+            profile.Perfessional.ImageAntiBlur.CmdValue = 1;
+            profile.Gaming.ResponseTime.Enabled = false;
+
+            Change(profile, ModelType.MPG341CQRV, CommandType.ScreenSize, 4);
+            Assert.Equal(0, profile.Perfessional.ImageAntiBlur.CmdValue);
+            Assert.False(profile.Perfessional.ImageAntiBlur.Enabled);
+            Assert.True(profile.Gaming.ResponseTime.Enabled);
+
+            Change(profile, ModelType.MPG341CQRV, CommandType.ScreenSize, 2);
+            Assert.True(profile.Perfessional.ImageAntiBlur.Enabled);
+            Assert.Equal(0, profile.Perfessional.ImageAntiBlur.CmdValue);
+        }
+
+        [Fact]
         public void Mag270crRules_FreeSyncReenablesAdaptiveSync()
         {
             var profile = Profile();

@@ -30,14 +30,14 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior.MPG341CQRV {
                 foreach (BaseCmd cmd in profile.BuildAllCMD(model, version)) {
                     if (cmd.CmdType == relatedCmd) {
                         if (relatedCmd == CommandType.AntiMotionBlur) {
-                            // Despite CmdValue being 4 here, anti-blur is offered when the refresh
-                            // rate is above 75 Hz, HDR is off and PIP/PBP is off.
+                            // Where anti-blur is offered (above 75 Hz, HDR off, PIP/PBP off), size
+                            // 4 turns it off and greys it out, and the controls it held are released.
                             if (profile.RefreshRateHz.CmdValue > 75 && profile.HDRStatus.CmdValue == 0 && profile.PIPPBP.PIPPBPOff.CmdValue == 0) {
 
                                 profile.Gaming.ResponseTime.Enabled = true;
                                 profile.Perfessional.HDCR.Enabled = true;
                                 profile.Image.Brightness.Enabled = true;
-                                return new BaseCmdRule(new BaseCmd() { CmdType = CommandType.AntiMotionBlur, Enabled = true, CmdValue = 0 }, true);
+                                return new BaseCmdRule(new BaseCmd() { CmdType = CommandType.AntiMotionBlur, Enabled = false, CmdValue = 0 }, true);
                             }
                         } else if (relatedCmd == CommandType.ScreenSize) {
                             if (profile.HDRStatus.CmdValue == 0) {
@@ -58,6 +58,11 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior.MPG341CQRV {
                             // still locks it.
                             if (profile.Perfessional.ImageAntiBlur.CmdValue == 0 && profile.PIPPBP.PIPPBPOff.CmdValue == 0) {
                                 return new BaseCmdRule(new BaseCmd() { CmdType = CommandType.ZeroLatency, Enabled = true, CmdValue = 0 }, false);
+                            }
+                        } else if (relatedCmd == CommandType.AntiMotionBlur) {
+                            // Leaving size 4 offers anti-blur again under the same conditions.
+                            if (profile.RefreshRateHz.CmdValue > 75 && profile.HDRStatus.CmdValue == 0 && profile.PIPPBP.PIPPBPOff.CmdValue == 0) {
+                                return new BaseCmdRule(new BaseCmd() { CmdType = CommandType.AntiMotionBlur, Enabled = true, CmdValue = 0 }, false);
                             }
                         } else if (DisableBehaviorDictionary.ContainsKey(relatedCmd)) {
                             return DisableBehaviorDictionary[relatedCmd];
