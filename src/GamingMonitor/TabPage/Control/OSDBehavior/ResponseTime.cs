@@ -103,13 +103,13 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior
                                 }
 
                             }
-                            // On Gaming, any one of these conditions blocks every related command,
-                            // not just Contrast.
+                            // On Gaming, any one of these conditions keeps Contrast blocked.
                             if (model == ModelType.Gaming)
                             {
-                                if (profile.PIPPBP.PIPPBPOff.CmdValue > 0
+                                if (item.CmdType == CommandType.Contrast
+                                  && (profile.PIPPBP.PIPPBPOff.CmdValue > 0
                                   || profile.Perfessional.HDCR.CmdValue == 1
-                                  || profile.FreeSyncStatus.CmdValue == 1)
+                                  || profile.FreeSyncStatus.CmdValue == 1))
                                 {
                                     return null;
                                 }
