@@ -23,9 +23,9 @@ namespace UC_Dynamic
             Unknow =        0,
             EnteringSuspend = 4,
             ResumeFromSuspend = 7,
-            PowerStatusChange = 16,
-            OEMEvent = 17,
-            ResumeAutomatic = 24,
+            PowerStatusChange = 10,
+            OEMEvent = 11,
+            ResumeAutomatic = 18,
         }
         private static ManagementEventWatcher PowerEventWatcher = null;
         private static ManagementEventWatcher TrueColorSyncEventWatcher = null;
