@@ -30,8 +30,8 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior.MPG341CQRV {
                 foreach (BaseCmd cmd in profile.BuildAllCMD(model, version)) {
                     if (cmd.CmdType == relatedCmd) {
                         if (relatedCmd == CommandType.AntiMotionBlur) {
-                            // Where anti-blur is offered (above 75 Hz, HDR off, PIP/PBP off), size
-                            // 4 turns it off and greys it out, and the controls it held are released.
+                            // Where anti-blur is offered (above 75 Hz, HDR off, PIP/PBP off), size 4
+                            // turns it off and greys it out, and releases the controls it held.
                             if (profile.RefreshRateHz.CmdValue > 75 && profile.HDRStatus.CmdValue == 0 && profile.PIPPBP.PIPPBPOff.CmdValue == 0) {
 
                                 profile.Gaming.ResponseTime.Enabled = true;
